@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses RobotSword behaviour unchanged, under its own type.
+/// </summary>
+public class DemonSword : RobotSword 
+{	 
+}

@@ -1,0 +1,94 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+/// <summary>
+/// Special move that, after a delay, buffs its user and each frame checks for rivals within
+/// BladesRange, stopping and smashing them.
+/// </summary>
+public class LoreleiSuper : BasicSuper
+{
+    public AudioClip LoreleiSound;
+
+    public float ExtraSuperSpeedBoost = 1;
+    public float SlowsCharactersForAmmount = 6;
+    public float DebuffLastsForTime = 4;
+    public float ActivationDelay = 1f;
+	public float BladesRange = 1.8f;
+    public float LastForLengthOfTime;
+    public int MoveTowardsFoeOverTime = 100;
+
+    public Vector3 LaunchAfterHitSpeedAndDirection = new Vector3(0f, 1f, 1f);
+    public Vector3 ShootThemBackSpeedAndDirection = Vector3.back;
+
+    private float _delay;
+    private Transform _transform;
+    private bool _enabled;
+    private string _myName;
+
+
+    private bool _hasTarget;
+    private CharacterInformation.CharacterValues _target;
+
+    private void OnEnable()
+    {
+        // False until Start has run, so Start's own disable and any earlier enable never fire the
+        // move.
+        if (!_enabled) return;
+
+        AudioGameMaster.PlaySoundEffect(LoreleiSound);
+        RunMethodMaster.Instance.RunFunctionAfterDelay(ActivationDelay, DoSuper, false);
+    }
+
+
+
+    private void DoSuper()
+    {
+        // Absolute end time; the loop stops at this time or once a target is caught.
+        _delay = Time.time + LastForLengthOfTime;
+        StartCoroutine(DoingDangerousSuper());
+        // The coroutine keeps running although the behaviour is disabled.
+        enabled = false;
+    }
+
+    private IEnumerator DoingDangerousSuper()
+    {
+        _hasTarget = false;
+        MailBox.Instance.InvokeCharacterBuffedOrDebuffed(_myName, ExtraSuperSpeedBoost, LastForLengthOfTime);
+        // Any hit ends the loop early.
+        while (Time.time < _delay && !_hasTarget)
+        {
+            // Checks about thirty times a second.
+            yield return new WaitForSeconds(0.033333335f);
+            foreach (var values in CharacterInformation.Instance.CharacterStatistics.Where(values => values.CharacterCollider != ImmunityToCharacter)
+                .Where(values => Vector3.Distance(_transform.position, values.CharacterTransform.position) < BladesRange))
+            {
+                _target = values;
+                _hasTarget = true;
+                values.CharacterCollider.rigidbody.velocity = Vector3.zero;
+                MailBox.Instance.InvokePlayerSmashed(transform.parent.collider, values.CharacterCollider);
+            }
+        }
+    }
+
+    // Use this for initialization
+    private void Start()
+    {
+        _myName = transform.parent.name;
+        _transform = transform;
+        _enabled = true;
+        // Idle until something enables it.
+        enabled = false;
+    }
+
+    private void OnTriggerEnter(Collider other)
+    {
+        // Clears the catch when the held target touches this trigger again.
+        if (!_hasTarget) return;
+        if (other == _target.CharacterCollider)
+        {
+            _hasTarget = false;
+        }
+    }
+}

@@ -1,0 +1,81 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.Linq;
+
+/// <summary>
+/// Fires one homing missile at each rival, placed by iTween before seeking.
+/// </summary>
+public class PyrhonSupervertwo : BasicSuper
+{
+    [System.Serializable]
+    public class PhyronMissile
+    {
+        public GameObject MissileObject;
+        /// <summary>
+        /// Binds the missile object to the rival it will chase.
+        /// </summary>
+        public PhyronMissile(GameObject target, Transform assignedTo)
+        {
+            MissileObject = target;
+            PhyronSingleMissile csm = target.GetComponent<PhyronSingleMissile>();
+            csm.TargetTransform = assignedTo;
+        }
+    }
+
+    public AudioClip PhyronSound;
+
+    /// <summary>
+    /// Launch delays by missile index; indices past the end reuse the last entry.
+    /// </summary>
+    public float[] SpawnShotsAtTime = new float[] { 0.1f, 0.3f };
+    public GameObject DisabledMissile;
+    public MovementAnimation InitialMissilePlacement;
+
+    private bool _enable;
+    private Transform _transform;
+
+    private List<PhyronMissile> _activeMissiles = new List<PhyronMissile>();
+    private List<Transform> _playerPositions = new List<Transform>();
+    private void Start()
+    {
+        _transform = transform;
+        _enable = true;
+        enabled = false;
+        // Targets are built a second after start, so each rival is registered by then.
+        RunMethodMaster.Instance.RunFunctionAfterDelay(1f, SetMissileTarget, true);
+    }
+
+    private void SetMissileTarget()
+    {
+        // Builds the missiles only once.
+        if (_activeMissiles.Count > 0) return;
+        foreach (var characterValuese in CharacterInformation.Instance.CharacterStatistics.Where(charactersCollider => charactersCollider.CharacterCollider != ImmunityToCharacter))
+        {
+            // Kept at the same index as its missile for SpawnMissileLate.
+            _playerPositions.Add(characterValuese.CharacterTransform);
+            _activeMissiles.Add(new PhyronMissile(
+                BaseClasses.CreateObjectInherited(DisabledMissile, _transform), characterValuese.CharacterTransform));
+        }
+    }
+
+    private void OnEnable()
+    {
+        if (!_enable) return;
+        AudioGameMaster.PlaySoundEffect(PhyronSound);
+        for (int i = 0; i < _activeMissiles.Count; i++)
+        {
+            RunMethodMaster.Instance.RunFunctionAfterDelay(
+                SpawnShotsAtTime[Mathf.Clamp(i, 0, SpawnShotsAtTime.Length - 1)], SpawnMissileLate, i, false);
+        }
+        enabled = false;
+    }
+
+    private void SpawnMissileLate(int i)
+    {
+        _activeMissiles[i].MissileObject.transform.position = _transform.position;
+        // Local target is ToPoint plus twice the rival's x to the right.
+        iTween.MoveTo(_activeMissiles[i].MissileObject, iTween.Hash("easetype", InitialMissilePlacement.EaseType, "position", (_transform.position + InitialMissilePlacement.ToPoint) + ((Vector3.right * 2f * _playerPositions[i].position.x) - _transform.position), "time", InitialMissilePlacement.OverTime,
+                                                                                                                "ignoretimescale", false, "onstart", "StartMissile", "oncomplete", "EnableMissile", "islocal", true));
+
+    }
+}
