@@ -1,0 +1,40 @@
+// Engine stand-in: UnityEngine.Application. Scenes are the ones the host registers; a load
+// happens at the end of the frame.
+namespace UnityEngine {
+	public enum RuntimePlatform {
+		OSXPlayer,
+		WindowsPlayer,
+		IPhonePlayer,
+		Android,
+		LinuxPlayer
+	}
+
+	public static class Application {
+		public static string loadedLevelName { get; internal set; }
+		public static int loadedLevel { get; internal set; }
+		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
+		internal static bool quit;
+
+		public static bool isPlaying {
+			get { return true; }
+		}
+
+		public static void LoadLevel(string name) {
+			World.pendingLevel = name;
+			World.pendingAdditive = false;
+		}
+
+		public static void LoadLevel(int index) {
+			LoadLevel(index >= 0 && index < World.sceneOrder.Count ? World.sceneOrder[index] : "#" + index);
+		}
+
+		public static void LoadLevelAdditive(string name) {
+			World.pendingLevel = name;
+			World.pendingAdditive = true;
+		}
+
+		public static void Quit() {
+			quit = true;
+		}
+	}
+}

@@ -1,0 +1,84 @@
+// Engine stand-in: UnityEngine.PlayerPrefs, kept in memory and written to the file the host names
+// (one "key<TAB>type<TAB>value" line each) on every change, so saved data outlives a run.
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine {
+	public static class PlayerPrefs {
+		static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+		static string file;
+
+		internal static void Open(string path) {
+			file = path;
+			values.Clear();
+			if (path == null || !File.Exists(path)) return;
+			foreach (string line in File.ReadAllLines(path)) {
+				string[] parts = line.Split('\t');
+				if (parts.Length != 3) continue;
+				string key = parts[0].Replace("\\t", "\t").Replace("\\n", "\n").Replace("\\\\", "\\");
+				string text = parts[2].Replace("\\t", "\t").Replace("\\n", "\n").Replace("\\\\", "\\");
+				if (parts[1] == "i") values[key] = int.Parse(text, CultureInfo.InvariantCulture);
+				else if (parts[1] == "f") values[key] = float.Parse(text, CultureInfo.InvariantCulture);
+				else values[key] = text;
+			}
+		}
+
+		static string Escape(string s) {
+			return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n");
+		}
+
+		public static void Save() {
+			if (file == null) return;
+			File.WriteAllLines(file, values.Select(kv => Escape(kv.Key) + "\t" + (kv.Value is int ? "i" : kv.Value is float ? "f" : "s") + "\t"
+				+ Escape(string.Format(CultureInfo.InvariantCulture, "{0}", kv.Value))));
+		}
+
+		static void Set(string key, object value) {
+			values[key] = value;
+			Save();
+		}
+
+		public static void SetInt(string key, int value) {
+			Set(key, value);
+		}
+
+		public static void SetFloat(string key, float value) {
+			Set(key, value);
+		}
+
+		public static void SetString(string key, string value) {
+			Set(key, value);
+		}
+
+		public static int GetInt(string key, int defaultValue = 0) {
+			object v;
+			return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
+		}
+
+		public static float GetFloat(string key, float defaultValue = 0f) {
+			object v;
+			return values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
+		}
+
+		public static string GetString(string key, string defaultValue = "") {
+			object v;
+			return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
+		}
+
+		public static bool HasKey(string key) {
+			return values.ContainsKey(key);
+		}
+
+		public static void DeleteKey(string key) {
+			values.Remove(key);
+			Save();
+		}
+
+		public static void DeleteAll() {
+			values.Clear();
+			Save();
+		}
+	}
+}
