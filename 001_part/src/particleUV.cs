@@ -3,6 +3,8 @@ using UnityEngine;
 
 [System.Serializable]
 public partial class particleUV : MonoBehaviour {
+	public Vector2 offsetUV;
+	public Vector2 scaleUV = Vector2.one;
 	public particleUV() {
 	}
 	/// <summary>

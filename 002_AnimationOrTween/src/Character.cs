@@ -25,7 +25,13 @@ public enum CharacterMetaPurpose : int
 	HitWallLeft,
 	HitWallRight,
 	FallingDownLeft,
-	FallingDownRight
+	FallingDownRight,
+	Buffed,
+	Debuff,
+	SpeedBeingPushedBack,
+	PushingSpeedBack,
+	DiedMovingForwards,
+	DiedMovingBackwards
 }
 public enum CharacterMovement : int
 {

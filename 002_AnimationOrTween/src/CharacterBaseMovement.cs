@@ -5,39 +5,6 @@ public class CharacterBaseMovement : MonoBehaviour
 {
 	private const int UpdateFrequency = 6;
 
-	public enum CharacterMetaPurpose
-	{
-		None,
-		Buffed,
-		Debuff,
-		SpeedBeingPushedBack,
-		PushingSpeedBack,
-		DiedMovingForwards,
-		DiedMovingBackwards
-	}
-
-	public enum CharacterAction
-	{
-		Ready,
-		Ducking,
-		Landing,
-		Jumping,
-		DoubleJumping,
-		Falling,
-		Respawning,
-		CharacterFloat,
-		Grinding,
-		MovingAlongPath,
-		Dead
-	}
-
-	public enum CharacterMovement
-	{
-		GlideBackwards,
-		GlideForwards,
-		Idle
-	}
-
 	public Cleaner MyLane;
 
 	public enum LanePosition

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Linq;
 
-public enum LanePosition  { Bottom, Center, Top}
-
 public class CharacterSpawners : MonoBehaviour 
 {
 	public static readonly Vector3[] DefaultSpawnPositions = new Vector3[]

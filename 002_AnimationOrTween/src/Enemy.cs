@@ -9,6 +9,7 @@ public enum RobotAction : int
   PrepareAttack,
   MissileAttack,
   SwordAttack,
+  None,
 }
 public enum RobotMetaAction : int
 {

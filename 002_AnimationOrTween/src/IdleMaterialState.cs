@@ -20,12 +20,12 @@ public class IdleMaterialState : MaterialAnimator
     {
         // Requests for any other camera are ignored.
         if (toState != ActiveCamera) return;
-        RunMethodMaster.Instance.RunFunctionAfterDelay(EnterDelay, AnimateIn);
+        RunMethodMaster.Instance.RunFunctionAfterDelay(EnterDelay, AnimateIn, true);
     }
 
     public void AnimateOut(Camera toState)
     {
         if (toState != ActiveCamera) return;
-        RunMethodMaster.Instance.RunFunctionAfterDelay(LeaveDelay, AnimateOut);
+        RunMethodMaster.Instance.RunFunctionAfterDelay(LeaveDelay, AnimateOut, true);
     }
 }

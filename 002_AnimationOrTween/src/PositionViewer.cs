@@ -28,8 +28,8 @@ public class PositionViewer : MonoBehaviour {
         StartCoroutine(PositionUpdate());
 
         for (var i = 0; i < TagNumbers.Count; ++i) { 
-            _tagChildren.Add(TagNumbers[i].SetRecursiveChildren());
-            _tagChildren[i].SetAllActiveStates(false);
+            _tagChildren.Add(BaseClasses.SetRecursiveChildren(TagNumbers[i]));
+            BaseClasses.SetAllActiveStates(_tagChildren[i], false);
         }
         // The list is cleared once its children are cached; only _tagChildren is used afterwards.
         TagNumbers.Clear();
@@ -52,10 +52,10 @@ public class PositionViewer : MonoBehaviour {
                 if (_myPlayers[i].IsPlayer) {
                     // Zero-based, so first place stores 0 even though the default is 1.
                     PlayerPosition = i;
-                    _tagChildren[i].SetAllActiveStates(true);
+                    BaseClasses.SetAllActiveStates(_tagChildren[i], true);
                 }
                 else 
-                    _tagChildren[i].SetAllActiveStates(false);
+                    BaseClasses.SetAllActiveStates(_tagChildren[i], false);
             }
         }
     }

@@ -12,16 +12,16 @@ public class StartAtEndIdleState : MonoBehaviour
 	void Start () {
 	   this._idle = this.GetComponent<IdleMenuState>();
 	    // Each property is applied only when its tween is not None.
-	    if (this._idle.LeaveAnimate.MyMovement.MoveTween != SpeedBlazersSettings.Movement.None)
+	    if (this._idle.LeaveAnimate.MyMovement.MoveTween != MasterTween.PositionTween.None)
 	        this.transform.position =  this._idle.LeaveAnimate.MyMovement.ToPoint;
-        if (this._idle.LeaveAnimate.MyScaling.ScaleTween != SpeedBlazersSettings.Scaling.None)
+        if (this._idle.LeaveAnimate.MyScaling.ScaleTween != MasterTween.ScaleTween.None)
 	        this.transform.localScale = this._idle.LeaveAnimate.MyScaling.ToPoint;
-        if (this._idle.LeaveAnimate.MyRotation.RotateTween != SpeedBlazersSettings.Rotation.None)
+        if (this._idle.LeaveAnimate.MyRotation.RotateTween != MasterTween.RotateTween.None)
             this.transform.rotation = Quaternion.Euler(this._idle.LeaveAnimate.MyRotation.ToPoint);
-        if (this._idle.LeaveAnimate.MyColor.ColorTween != SpeedBlazersSettings.Color.None)
+        if (this._idle.LeaveAnimate.MyColor.ColorTween != MasterTween.ColorTween.None)
             this.renderer.material.color = this._idle.LeaveAnimate.MyColor.ColorType;
         // Fade runs after color, so its alpha replaces the color's alpha and keeps the RGB.
-        if (this._idle.LeaveAnimate.MyFade.FadeTween != SpeedBlazersSettings.Color.None)
+        if (this._idle.LeaveAnimate.MyFade.FadeTween != MasterTween.FadeTween.None)
             this.renderer.material.color = new Color(this.renderer.material.color.r, this.renderer.material.color.g, this.renderer.material.color.b, this._idle.LeaveAnimate.MyFade.ToAlpha);
 	}
 

@@ -35,10 +35,10 @@ public class SuperVisualEffectsMaster : MonoBehaviour {
 
         BaseClasses.CreateObjectInherited(EmitWhenReady, transform);
         BaseClasses.CreateObjectInherited(FireWhenReady, transform);
-        _emittersReady = EmitWhenReady.AquireParticleEmitters();
+        _emittersReady = BaseClasses.AquireParticleEmitters(EmitWhenReady);
         BaseClasses.CreateObjectInherited(FireWhenActivated, transform);
         BaseClasses.CreateObjectInherited(EmitWhenActivated, transform);
-        _emittersActive = EmitWhenActivated.AquireParticleEmitters();
+        _emittersActive = BaseClasses.AquireParticleEmitters(EmitWhenActivated);
         // Both groups start hidden; the Stop calls also clear the flags.
         StopReadyAnimations();
         StopActiveAnimations();
