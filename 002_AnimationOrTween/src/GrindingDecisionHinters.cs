@@ -8,8 +8,7 @@ using UnityEngine;
 public class GrindingDecisionHinters : MonoBehaviour
 {
     /// <summary>
-    /// Must be set before Awake runs, which means assigning it in the same frame the component is
-    /// added.
+    /// The split on this object; it adds this component in its Awake.
     /// </summary>
     [HideInInspector]
     public SplitPathsDecision MasterDecision;
@@ -33,10 +32,10 @@ public class GrindingDecisionHinters : MonoBehaviour
 
     void Awake()
     {
+        MasterDecision = GetComponent<SplitPathsDecision>();
         if (MasterDecision == null)
         {
-            // Awake throws when MasterDecision is unset, so placing this component in a scene by
-            // hand always fails.
+            // Awake throws when this object has no SplitPathsDecision.
             throw new System.Reflection.TargetException("You must have this dynamically spawned by a split path decision.");
         }
 
@@ -133,7 +132,7 @@ public class GrindingDecisionHinters : MonoBehaviour
     /// <summary>
     /// Enter starts animations and entry particles for each path this split offers.
     /// </summary>
-    void OnTriggerEnter(Object other)
+    void OnTriggerEnter(Collider other)
     {
         if (other != _playerCollider) return;
 
@@ -161,7 +160,7 @@ public class GrindingDecisionHinters : MonoBehaviour
     /// <summary>
     /// Exit stops the motion and hides the arrows again, leaving particles as they are.
     /// </summary>
-    void OnTriggerExit(Object other)
+    void OnTriggerExit(Collider other)
     {
         if (other != _playerCollider) return;
 
