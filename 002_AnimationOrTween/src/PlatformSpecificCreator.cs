@@ -71,6 +71,7 @@ public class PlatformSpecificCreator : MonoBehaviour
 			
 			SpawnAspect(aspectRatioMode);
 		}
+		SpeedBlazersSettings.aspectRatioMode = aspectRatioMode;
 		
 		// Removes only this component, so the objects it spawned and its game object stay.
 		DestroyImmediate(this);
