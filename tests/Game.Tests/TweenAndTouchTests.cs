@@ -1,0 +1,124 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests {
+	// The game's tween presets and touch controls on the iTween and EasyTouch stand-ins.
+	public class TweenAndTouchTests {
+		static GameObject Painted(string name) {
+			GameObject go = new GameObject(name);
+			go.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
+			return go;
+		}
+
+		[Fact]
+		public void PresetMovesScalesAndColoursOverItsTimeEvenWhilePaused() {
+			Host.Reset();
+			GameObject go = null;
+			Host.Build(() => go = Painted("panel"));
+			ObjectAnimation anim = new ObjectAnimation {
+				MyMovement = new MovementAnimation { MoveTween = MasterTween.PositionTween.MoveTo, EaseType = iTween.EaseType.linear, ToPoint = new Vector3(0f, 4f, 0f), OverTime = 1f },
+				MyScaling = new ScaleAnimation { ScaleTween = MasterTween.ScaleTween.ScaleTo, EaseType = iTween.EaseType.linear, ToPoint = new Vector3(2f, 2f, 2f), OverTime = 1f },
+				MyRotation = new RotateAnimation(),
+				MyColor = new ColorAnimation { ColorTween = MasterTween.ColorTween.ColorTo, EaseType = iTween.EaseType.linear, ColorType = Color.red, OverTime = 1f },
+				MyFade = new FadeAnimation()
+			};
+			Time.timeScale = 0f;
+			anim.RunAnimation(go);
+			Host.RunFrame(.5f);
+			Assert.Equal(2f, go.transform.position.y, 3);
+			Assert.Equal(1.5f, go.transform.localScale.x, 3);
+			Assert.Equal(.5f, go.renderer.material.color.g, 3);
+			Host.Run(.6f);
+			Assert.Equal(new Vector3(0f, 4f, 0f), go.transform.position);
+			Assert.Equal(new Vector3(2f, 2f, 2f), go.transform.localScale);
+			Assert.Equal(Color.red, go.renderer.material.color);
+		}
+
+		[Fact]
+		public void MaterialAnimatorAnnouncesEachFinishedDirection() {
+			Host.Reset();
+			MaterialAnimator animator = null;
+			Material shared = new Material((Shader)null);
+			Host.Build(() => {
+				animator = new GameObject("mat").AddComponent<MaterialAnimator>();
+				animator.ChosenMaterial = shared;
+				animator.InitialColor = new Color(1f, 1f, 1f, 0f);
+				animator.FinalColor = Color.white;
+				animator.MaterialAnimation = new FadeAnimation { EaseType = iTween.EaseType.linear, OverTime = .5f };
+			});
+			List<string> finished = new List<string>();
+			MailBox.Instance.MaterialFinishedAnimating += (a, animatedIn) => finished.Add(a.name + ":" + animatedIn);
+			animator.AnimateOut();
+			Host.RunFrame(.25f);
+			Assert.Equal(.5f, shared.color.a, 3);
+			Host.Run(.3f);
+			Assert.Equal(new[] { "mat:False" }, finished);
+			animator.AnimateIn();
+			Host.Run(.6f);
+			Assert.Equal(new[] { "mat:False", "mat:True" }, finished);
+			Assert.Equal(0f, shared.color.a);
+		}
+
+		[Fact]
+		public void FadeOutDeleteRemovesItsObjectOnceFaded() {
+			Host.Reset();
+			GameObject go = null;
+			Host.Build(() => {
+				go = Painted("score popup");
+				FadeOutDelete fade = go.AddComponent<FadeOutDelete>();
+				fade.Renderer = go.GetComponent<MeshRenderer>();
+				fade.FinalColor = new Color(1f, 1f, 1f, 0f);
+			});
+			Host.Run(.9f);
+			Assert.True(go != null && go.renderer.material.color.a < .7f);
+			Host.Run(.3f);
+			Assert.True(go == null);
+		}
+
+		[Fact]
+		public void JumpButtonPressesJumpOnlyOnceTheRaceStarted() {
+			Host.Reset();
+			int jumps = 0;
+			Host.Build(() => {
+				GameObject button = new GameObject("JumpButton");
+				button.AddComponent<EasyButton>().buttonRect = new Rect(900f, 0f, 124f, 124f);
+				button.AddComponent<EasyTouchInGameButton>().DoAction = EasyTouchInGameButton.ButtonActionsType.JumpButton;
+			});
+			MailBox.Instance.JumpButtonDown += () => jumps++;
+			Host.RunFrame();
+			Host.SetTouch(0, new Vector2(950f, 50f), TouchPhase.Began);
+			Host.RunFrame();
+			Host.SetTouch(0, new Vector2(950f, 50f), TouchPhase.Ended);
+			Host.RunFrame();
+			Assert.Equal(0, jumps);
+			MailBox.Instance.InvokeStartButtonPressed();
+			Host.SetTouch(0, new Vector2(950f, 50f), TouchPhase.Began);
+			Host.RunFrame();
+			Assert.Equal(1, jumps);
+		}
+
+		[Fact]
+		public void JoystickSteersWithItsAxisAndReportsTheRelease() {
+			Host.Reset();
+			List<Vector2> axes = new List<Vector2>();
+			int released = 0;
+			Host.Build(() => {
+				GameObject stick = new GameObject("Joystick");
+				stick.AddComponent<EasyJoystick>();
+				stick.AddComponent<EasyTouchJoystickController>();
+			});
+			MailBox.Instance.JoyStickHorizontal += v => axes.Add(v);
+			MailBox.Instance.JoyStickReleased += v => released++;
+			Host.RunFrame();
+			MailBox.Instance.InvokeStartButtonPressed();
+			Host.SetTouch(1, new Vector2(70f, 120f), TouchPhase.Began);
+			Host.Run(2 * Host.FrameTime);
+			Assert.Equal(new[] { new Vector2(-.5f, 0f), new Vector2(-.5f, 0f) }, axes);
+			Host.SetTouch(1, new Vector2(70f, 120f), TouchPhase.Ended);
+			Host.RunFrame();
+			Assert.Equal(1, released);
+			Assert.Empty(Host.Errors);
+		}
+	}
+}
