@@ -83,6 +83,7 @@ public class DemonAnimation : RobotAnimation
 		{
 			// Once the clip stops, physics is restored and the demon goes back to chasing.
 			_controls._rigidBody.isKinematic = false;
+			hasAnimStarted = false;
 			_controls.CurrentMetaAction = RobotMetaAction.SpeedUpToPlayer;
 			_controls.CurrentAction = RobotAction.Ready;		
 		}

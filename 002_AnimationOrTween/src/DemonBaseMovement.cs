@@ -4,7 +4,6 @@ public class DemonBaseMovement : RobotBaseMovement
 {
 
 	public DemonAnimation _demonAnim;
-	private float platformPos;
 	
 	void Awake ()
 	{
@@ -30,8 +29,8 @@ public class DemonBaseMovement : RobotBaseMovement
 
 	public override void PrepareSliceAttack (Collider whoHit, GameObject wall, float pos)
 	{
-		// platformPos is stored but the demon animation receives the raw pos.
-		platformPos = pos+0.5f;
+		// The slice fires at wallPos, as for the robot, but the demon animation receives the raw pos.
+		wallPos = pos+0.5f;
 		_demonAnim.SetPlatformTarget(wall, pos);
 		CurrentMetaAction = RobotMetaAction.SpeedUpToSlice;
 	}

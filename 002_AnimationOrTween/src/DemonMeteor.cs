@@ -132,7 +132,7 @@ public class DemonMeteor : MonoBehaviour
 			}
 		}
 					
-		Vector3 _targetPosition = new Vector3(_playerRef.transform.position.x, yPos, _playerRef.transform.position.z + zPos);
+		_targetPosition = new Vector3(_playerRef.transform.position.x, yPos, _playerRef.transform.position.z + zPos);
 		
 				
 		if(_hasMeshTrail)
@@ -201,7 +201,7 @@ public class DemonMeteor : MonoBehaviour
 			}
 		}
 					
-		Vector3 _targetPosition = new Vector3(xPos, yPos, info.transform.position.z + zPos);
+		_targetPosition = new Vector3(xPos, yPos, info.transform.position.z + zPos);
 		
 				
 		if(_hasMeshTrail)

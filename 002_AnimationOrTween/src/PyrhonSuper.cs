@@ -65,15 +65,15 @@ public class PyrhonSuper : BasicSuper
 	    float ellapsed = 0;
 	    float startTime = Time.time;
 	    int i = 0;
-	    while (true)
+	    while (i < MeteorCount)
 	    {
-            ellapsed = startTime - Time.time;
+            ellapsed = Time.time - startTime;
 	        yield return new WaitForSeconds(MeteorDurationDelay);
             if (ellapsed > MeteorDuration)
             {
                 meteors[i].GetComponent<DemonMeteor>().LaunchMeteorFromPyrhon(_transform, ImmunityToCharacter);
+	            i++;
             }
-	        i++;
 	    }
 	}
 

@@ -24,7 +24,7 @@ public class RobotBaseMovement : MonoBehaviour {
 	private float RobotMaxMovementSpeed = 13f;
 	public float _playerRobotDistance;
 	
-	private float wallPos;
+	protected float wallPos;
 	private bool isReady;
 	public bool isToFallBack;
 	void Awake(){

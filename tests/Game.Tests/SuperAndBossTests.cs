@@ -1,0 +1,170 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+using Zone = AiAreaMechanic.NewAiState;
+
+namespace Game.Tests {
+	public class SuperAndBossTests {
+		const string Level = "_8inferno_1";
+
+		// Loads a stage level with the race's shared objects and what build adds.
+		static void Race(Action build) {
+			Host.RegisterScene(Level, () => {
+				new GameObject("info").AddComponent<CharacterInformation>();
+				new GameObject("audio").AddComponent<AudioGameMaster>().NormalLevelMusicSkyToEnd = new AudioClip[8];
+				build();
+			});
+			Host.LoadScene(Level);
+		}
+
+		// A racer standing at the point: no gravity, no velocity lerp, staying dead once smashed.
+		static CharacterBaseMovement Racer(string name, Vector3 at) {
+			GameObject racer = new GameObject(name);
+			racer.transform.position = at;
+			CapsuleCollider body = racer.AddComponent<CapsuleCollider>();
+			body.radius = .1f;
+			body.height = .4f;
+			body.center = Vector3.up * .2f;
+			racer.AddComponent<Rigidbody>().useGravity = false;
+			GameObject hover = new GameObject("hover");
+			hover.transform.parent = racer.transform;
+			hover.transform.localPosition = Vector3.zero;
+			BoxCollider feet = hover.AddComponent<BoxCollider>();
+			feet.isTrigger = true;
+			feet.size = Vector3.one * .2f;
+			hover.AddComponent<CharacterHoverMechanic>();
+			CharacterBaseMovement move = racer.AddComponent<CharacterBaseMovement>();
+			move.VelocityLerpSpeed = 0f;
+			move.DeathTime = 100f;
+			return move;
+		}
+
+		static GameObject Meteor() {
+			GameObject meteor = Host.Prefab(new GameObject("meteor"));
+			meteor.AddComponent<DemonMeteor>();
+			return meteor;
+		}
+
+		// The boss with its clips (the default clip is the slice) on the ground at z, chasing the
+		// player at playerZ, with a zone of the type at each of zones.
+		static DemonBaseMovement Demon(float z, float playerZ, Zone type, params float[] zones) {
+			DemonBaseMovement demon = null;
+			GameObject player = null;
+			Race(() => {
+				GameObject boss = new GameObject("demon");
+				boss.transform.position = Vector3.forward * z;
+				boss.AddComponent<BoxCollider>().size = Vector3.one * .5f;
+				boss.AddComponent<Rigidbody>().useGravity = false;
+				Animation anim = boss.AddComponent<Animation>();
+				anim.playAutomatically = false;
+				foreach (string clip in new[] { "forward", "back", "missile", "slice" })
+					anim.clip = new AnimationClip { name = clip, length = 2f, wrapMode = clip == "forward" || clip == "back" ? WrapMode.Loop : WrapMode.Once };
+				demon = boss.AddComponent<DemonBaseMovement>();
+				DemonAnimation look = boss.AddComponent<DemonAnimation>();
+				look.MeteorPrefab = Meteor();
+				look.SwordWallBreakSound = new AudioClip { name = "wallbreak" };
+				player = new GameObject("1axel");
+				player.transform.position = Vector3.forward * playerZ;
+				foreach (float at in zones) {
+					GameObject zone = new GameObject(type.ToString());
+					zone.transform.position = Vector3.forward * at;
+					BoxCollider box = zone.AddComponent<BoxCollider>();
+					box.isTrigger = true;
+					box.size = new Vector3(2f, 2f, 1f);
+					zone.AddComponent<AiAreaMechanic>().MyZoneType = type;
+				}
+			});
+			Host.RunFrame();
+			MailBox.Instance.InvokeAssignPlayerControls(player.transform);
+			return demon;
+		}
+
+		// Runs the frames; gives the largest angle, over every frame a meteor flew through the air,
+		// between where its container faces and where it moved, and how many meteors flew.
+		static float FlightFacing(float seconds, out int flown) {
+			DemonMeteor[] meteors = UnityEngine.Object.FindObjectsOfType<DemonMeteor>();
+			bool[] flew = new bool[meteors.Length];
+			float worst = 0f;
+			for (float t = 0f; t < seconds; t += Host.FrameTime) {
+				Vector3[] before = Array.ConvertAll(meteors, m => m.transform.parent.position);
+				Host.RunFrame();
+				for (int i = 0; i < meteors.Length; i++) {
+					Transform container = meteors[i].transform.parent;
+					Vector3 moved = container.position - before[i];
+					if (before[i].y > 2f || container.position.y < .1f || moved.magnitude < .01f) continue;
+					flew[i] = true;
+					worst = Mathf.Max(worst, Vector3.Angle(container.forward, moved));
+				}
+			}
+			flown = Array.FindAll(flew, f => f).Length;
+			return worst;
+		}
+
+		[Fact]
+		public void PyrhonsPooledMeteorsFallOnTheRacerAheadFacingTheirLandingSpot() {
+			Host.Reset();
+			CharacterBaseMovement user = null, racer = null;
+			PyrhonSuper super = null;
+			Race(() => {
+				user = Racer("1pyrhon", Vector3.zero);
+				racer = Racer("2axel", Vector3.forward * .8f);
+				super = new GameObject("super").AddComponent<PyrhonSuper>();
+				super.transform.parent = user.transform;
+				super.transform.localPosition = Vector3.zero;
+				super.FireballPrefab = Meteor();
+				super.ImmunityToCharacter = user.collider;
+			});
+			Host.Run(.2f);
+			// Down the track, away from the world origin.
+			user.MoveCharacterToPosition(Vector3.forward * 50f);
+			racer.MoveCharacterToPosition(Vector3.forward * 50.8f);
+			// The super is switched on as CharacterPowerEffects does; the rain starts after
+			// ActivationDelay plus MeteorDuration, one meteor each MeteorDurationDelay.
+			super.enabled = true;
+			Host.Run(4.4f);
+			Assert.NotEqual(CharacterAction.Dead, racer.CurrentAction);
+			int flown;
+			Assert.True(FlightFacing(2f, out flown) < 1f);
+			Assert.Equal(super.MeteorCount, flown);
+			Assert.Equal(CharacterAction.Dead, racer.CurrentAction);
+			Assert.Empty(Host.Errors);
+		}
+
+		[Fact]
+		public void DemonSlicesAtEachWallItReachesAndShakesTheScreenOnEverySlice() {
+			Host.Reset();
+			DemonBaseMovement demon = Demon(0f, 100f, Zone.DemonSwordZone, 10f, 20f);
+			TextWriter console = Console.Out;
+			StringWriter log = new StringWriter();
+			Console.SetOut(log);
+			List<float> slices = new List<float>();
+			try {
+				for (int i = 0; i < 300; i++) {
+					bool slicing = demon.CurrentAction == RobotAction.SwordAttack;
+					Host.RunFrame();
+					if (!slicing && demon.CurrentAction == RobotAction.SwordAttack) slices.Add(demon.transform.position.z);
+				}
+			} finally { Console.SetOut(console); }
+			// Each wall is sliced once the demon is half a unit past it, not on entering its zone.
+			Assert.Equal(2, slices.Count);
+			Assert.InRange(slices[0], 10.5f, 11f);
+			Assert.InRange(slices[1], 20.5f, 21f);
+			// Each slice breaks its wall: ShakeScreen shakes the camera and plays the break sound.
+			Assert.Equal(2, log.ToString().Split("[audio] wallbreak").Length - 1);
+			Assert.Empty(Host.Errors);
+		}
+
+		[Fact]
+		public void DemonsMeteorFacesThePointAheadOfThePlayerItFallsOn() {
+			Host.Reset();
+			// In its meteor zone the demon runs 4 ahead of the player and launches one meteor back.
+			Demon(46f, 50f, Zone.DemonMeteorZone, 46.5f);
+			int flown;
+			Assert.True(FlightFacing(5f, out flown) < 1f);
+			Assert.Equal(1, flown);
+			Assert.Empty(Host.Errors);
+		}
+	}
+}
