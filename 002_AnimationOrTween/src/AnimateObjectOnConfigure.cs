@@ -11,7 +11,7 @@ public class AnimateObjectOnConfigure : MonoBehaviour
     {
         _idle = GetComponent<IdleMenuState>();
         // Hides at start so the object only appears once configuration is entered.
-        _idle.AnimateOut(_idle.camera);
+        _idle.AnimateOut(_idle.ActiveCamera);
         MailBox.Instance.EnteredConfiguration += AnimateIn;
         MailBox.Instance.ExitedConfiguration += AnimateOut;
     }

@@ -12,7 +12,7 @@ public class AnimateObjectOnSuper : MonoBehaviour
     {
         _idle = GetComponent<IdleMenuState>();
         // Starts hidden until the bar fills.
-        _idle.AnimateOut(_idle.camera);
+        _idle.AnimateOut(_idle.ActiveCamera);
         MailBox.Instance.AnnouncePowerBarFull += BarFull;
         MailBox.Instance.AnnounceSuperActive += SuperActive;
         MailBox.Instance.SuperHasBeenActivated += ActiveHit;

@@ -86,9 +86,9 @@ public class FadeInAchievement : MonoBehaviour
 			// to continue.
 			return;
 		}
-		// The loop stops before the last entry, so the last flag is never read and _lastInArray is
-		// never set true here. Several true flags each schedule a panel after 3 seconds.
-		for (int i = 0; i < onBools.Length-1; i++)
+		// Several true flags each schedule a panel after 3 seconds; a true last flag also sets
+		// _lastInArray.
+		for (int i = 0; i < onBools.Length; i++)
 		{
 			//if the unlock is true, display and pause input
 			if (onBools[i])

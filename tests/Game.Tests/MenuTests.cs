@@ -1,0 +1,78 @@
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests {
+	public class MenuTests {
+		static MeshRenderer Mesh(string name) {
+			MeshRenderer mesh = new GameObject(name).AddComponent<MeshRenderer>();
+			mesh.sharedMaterial = new Material(Shader.Find("Sprite"));
+			return mesh;
+		}
+
+		[Fact]
+		public void TheLastUnlockIsAnnouncedThreeSecondsInWithItsPersonFadedIn() {
+			Host.Reset();
+			SpeedBlazersSettings.ShowUnlockScreen = new[] { false, false, true };
+			FadeInAchievement unlocks = null;
+			Host.Build(() => {
+				unlocks = new GameObject("unlocks").AddComponent<FadeInAchievement>();
+				unlocks.ThisCamera = new GameObject("ui").AddComponent<Camera>();
+				unlocks.ThisCamera.enabled = false;
+				for (int i = 0; i < 3; i++) {
+					MaterialAnimator material = new GameObject("material").AddComponent<MaterialAnimator>();
+					material.ChosenMaterial = new Material(Shader.Find("Sprite"));
+					material.MaterialAnimation = new FadeAnimation();
+					unlocks.AnimateMaterials[i] = material;
+					unlocks.AnimatePanels[i] = Mesh("panel");
+					unlocks.AnimatePeople[i] = Mesh("person");
+				}
+			});
+			Host.Run(2.9f);
+			Assert.False(unlocks.ThisCamera.enabled);
+			Assert.Equal(0f, unlocks.AnimatePeople[2].material.color.a);
+			Host.Run(1.5f);
+			Assert.True(unlocks.ThisCamera.enabled);
+			Assert.Equal(1f, unlocks.AnimatePeople[2].material.color.a);
+			// Unlocks not announced keep their panel hidden.
+			Assert.False(unlocks.AnimatePanels[0].gameObject.active);
+			Assert.Empty(Host.Errors);
+		}
+
+		static ObjectAnimation Move(Vector3 offset) {
+			return new ObjectAnimation { MyMovement = new MovementAnimation { MoveTween = MasterTween.PositionTween.MoveTo, ToPoint = offset, OverTime = .5f },
+				MyScaling = new ScaleAnimation(), MyRotation = new RotateAnimation(), MyColor = new ColorAnimation(), MyFade = new FadeAnimation() };
+		}
+
+		// A HUD object of the camera that enters at the origin and leaves 10 up.
+		static IdleMenuState Hud(string name, Camera camera) {
+			IdleMenuState idle = new GameObject(name).AddComponent<IdleMenuState>();
+			idle.ActiveCamera = camera;
+			idle.EnterAnimate = Move(Vector3.zero);
+			idle.LeaveAnimate = Move(Vector3.up * 10f);
+			return idle;
+		}
+
+		[Fact]
+		public void ConfigureAndSuperObjectsStartHiddenAndEnterOnTheirEvent() {
+			Host.Reset();
+			PlayerControls.PlayerName = "1axel";
+			IdleMenuState configure = null, super = null;
+			Host.Build(() => {
+				Camera camera = new GameObject("hud").AddComponent<Camera>();
+				configure = Hud("configure", camera);
+				configure.gameObject.AddComponent<AnimateObjectOnConfigure>();
+				super = Hud("super", camera);
+				super.gameObject.AddComponent<AnimateObjectOnSuper>();
+			});
+			Host.Run(1f);
+			Assert.Equal(10f, configure.transform.position.y, 3);
+			Assert.Equal(10f, super.transform.position.y, 3);
+			MailBox.Instance.InvokeEnteredConfiguration();
+			MailBox.Instance.InvokeAnnouncePowerBarFull("1axel");
+			Host.Run(1f);
+			Assert.Equal(0f, configure.transform.position.y, 3);
+			Assert.Equal(0f, super.transform.position.y, 3);
+			Assert.Empty(Host.Errors);
+		}
+	}
+}
