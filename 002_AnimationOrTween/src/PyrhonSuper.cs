@@ -75,6 +75,8 @@ public class PyrhonSuper : BasicSuper
 	            i++;
             }
 	    }
+	    // Clearing enabled lets the next enable fire the move again, as the other supers do.
+	    enabled = false;
 	}
 
     private void OnTriggerEnter(Collider other)

@@ -129,6 +129,8 @@ namespace Game.Tests {
 			Assert.True(FlightFacing(2f, out flown) < 1f);
 			Assert.Equal(super.MeteorCount, flown);
 			Assert.Equal(CharacterAction.Dead, racer.CurrentAction);
+			// Switched off after its rain, so the next activation fires it again.
+			Assert.False(super.enabled);
 			Assert.Empty(Host.Errors);
 		}
 
