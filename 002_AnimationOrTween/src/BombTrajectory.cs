@@ -75,7 +75,7 @@ public class BombTrajectory : MonoBehaviour
 			Explode();
 		}
 		
-		if(other.tag == "robo" && isTrick == false && _playerControls.CurrentTrick != CharacterTrick.NoTrick && isTrick == false)
+		if(other.name == _player.name && isTrick == false && _playerControls.CurrentTrick != CharacterTrick.NoTrick && isTrick == false)
 		{
 			// trick is successful, need to calculate player distance to robot			
 			_playerRoboDistance = _robo.transform.position.z - _player.transform.position.z;

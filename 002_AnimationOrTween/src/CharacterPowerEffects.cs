@@ -201,6 +201,9 @@ public class CharacterPowerEffects : MonoBehaviour
 
 	IEnumerator PrepareAISuperAttack() //Player wishes to perform an active attack
 	{
+		// The attack becomes available once the super conversion has run.
+		while (!_attackAvailable)
+			yield return null;
 		while (_attackAvailable)
 		{
 			// A squared distance under 1 means the rival is within one unit of the player.

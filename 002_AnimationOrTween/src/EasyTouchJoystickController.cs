@@ -96,10 +96,8 @@ public class EasyTouchJoystickController : MonoBehaviour {
 
     public void OnJoystickMove(MovingJoystick move)
     {
-        MailBox.Instance.InvokeJoyStickHorizontal(move.joystickAxis);
-        // Runs after the axis has been sent, so the keyboard axis is added only to the joystick's
-        // own value and not to what was broadcast.
         move.joystickAxis.x += Input.GetAxis("Horizontal");
+        MailBox.Instance.InvokeJoyStickHorizontal(move.joystickAxis);
     }
 
     void JoystickMoveEnd(MovingJoystick move)

@@ -48,7 +48,7 @@ public class OrbsScaleMaster : MonoBehaviour
 		_oddAtZero = TargetIncrements;
 	}
 
-	private void BeginOddScaling()
+	private void Update()
 	{
 		// Counts only every second call, so _oddAtZero drains at half the rate of calls.
 		_i++;

@@ -52,8 +52,8 @@ public class PlatformFallTrigger : TriggerBehaviour
 		float waitUntil=0f;
 		foreach(TriggerObject obj in triggerObjects)
 		{
-			if( obj.EnterAnimate.MyMovement.OverTime>waitUntil)
-				waitUntil = obj.EnterAnimate.MyMovement.OverTime;
+			if( obj.LeaveAnimate.MyMovement.OverTime>waitUntil)
+				waitUntil = obj.LeaveAnimate.MyMovement.OverTime;
 		}
 
 		DoAnimationOut();

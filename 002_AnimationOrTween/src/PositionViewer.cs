@@ -25,6 +25,7 @@ public class PositionViewer : MonoBehaviour {
         _update = UpdateFrequency/60f;
         
         MailBox.Instance.NewCharacterCreated += NewTagAssignment;
+        MailBox.Instance.AssignPlayerControls += AssignPlayer;
         StartCoroutine(PositionUpdate());
 
         for (var i = 0; i < TagNumbers.Count; ++i) { 
@@ -42,6 +43,11 @@ public class PositionViewer : MonoBehaviour {
         if ((prefabchampion.GetComponent<PlayerControls>()) == null)
             return;
         _myPlayers[_myPlayers.Count - 1].IsPlayer = true;
+    }
+
+    // PlayerControls is added when the race begins, after the racers were created.
+    private void AssignPlayer(Transform player) {
+        _myPlayers.Find(e => e.Location == player).IsPlayer = true;
     }
 
     private IEnumerator PositionUpdate()  {

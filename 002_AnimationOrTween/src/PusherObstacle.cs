@@ -19,7 +19,7 @@ public class PusherObstacle : MonoBehaviour {
 		BaseClasses.CreateObjectInherited(ref IdleParticles, transform);
 	}
 
-	void OnTriggerStay(Component other) {
+	void OnTriggerStay(Collider other) {
 		_rigidbody = other.rigidbody;
 
 		if(_rigidbody == null)

@@ -21,6 +21,7 @@ public class SimpleScaleLoop : MonoBehaviour
 	public void Initialize(Vector3 toPoint ,int targetIncrements)
 	{
 		_targetIncrements = targetIncrements;
+		_currentIncrement = 0;
 		// Scales from 1 towards toPoint. With toPoint (3,3,3) and 10 increments, each step adds
 		// 0.2 per axis. targetIncrements must be nonzero.
 		_pointIncrements = (toPoint-Vector3.one)/ _targetIncrements;

@@ -219,15 +219,15 @@ public class TrickScorePowerTracker : MonoBehaviour
     }
 
     /// <summary>
-    /// The bar loss is not capped, so 8 tricks lose 80. The score step is -8, which falls into the
-    /// default case and changes nothing.
+    /// Takes 10 bar points per trick, capped at 6 tricks, and the matching negative score step.
+    /// Example: 8 tricks lose 60 bar and step -6, so -500 score.
     /// </summary>
     void LoseTrickPoints(int i)
     {
         MailBox.Instance.InvokeTrickFailedAmmount(CharacterPointPowerSystems[i].Name, Mathf.Clamp(CharacterPointPowerSystems[i].AmmountTricksDone, 0, 6));
         //neg bar movement
-        CharacterPointPowerSystems[i].PowerBar -= CharacterPointPowerSystems[i].AmmountTricksDone * 10;
-        CharacterPointPowerSystems[i] += -CharacterPointPowerSystems[i].AmmountTricksDone;
+        CharacterPointPowerSystems[i].PowerBar -= Mathf.Clamp(CharacterPointPowerSystems[i].AmmountTricksDone, 0, 6) * 10;
+        CharacterPointPowerSystems[i] += -Mathf.Clamp(CharacterPointPowerSystems[i].AmmountTricksDone, 0, 6);
         CharacterPointPowerSystems[i].AmmountTricksDone = 0;
     }
 

@@ -1,0 +1,229 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests {
+	public class RaceTests {
+		// A stage level with the trick tracker, the player and a rival beside it ("ai", the player
+		// ahead by lead) and what build adds; the race begins after the first frame, when
+		// CharacterEnable gives the player its controls.
+		static CharacterBaseMovement Begin(float lead, System.Action<CharacterBaseMovement> build) {
+			CharacterBaseMovement player = null;
+			PathTests.Race(() => {
+				new GameObject("tracker").AddComponent<TrickScorePowerTracker>();
+				player = PathTests.Racer("player", 0f, 0f);
+				player.transform.position += Vector3.forward * lead;
+				player.gameObject.AddComponent<CharacterEnable>().IsPlayer = true;
+				build(PathTests.Racer("ai", .35f, 0f));
+			});
+			Host.RunFrame();
+			MailBox.Instance.InvokeGameRaceBegins();
+			Host.Run(.2f);
+			return player;
+		}
+
+		// The racer's tricks as its movement announces them: count completed, then landed or crashed.
+		static void Tricks(string racer, int count, bool landed) {
+			for (int i = 0; i < count; i++)
+				MailBox.Instance.InvokeTrickComplete(racer);
+			if (landed)
+				MailBox.Instance.InvokeTrickLanded(racer);
+			else
+				MailBox.Instance.InvokeTrickCrashed(racer);
+		}
+
+		[Fact]
+		public void CrashAfterSevenTricksLosesTheSixTrickBarAndScoreStep() {
+			Host.Reset();
+			Begin(0f, ai => { });
+			Tricks("player", 6, true);
+			Tricks("player", 6, true);
+			Tricks("player", 7, false);
+			PlayerPointSystem points = TrickScorePowerTracker.Instance.GetPlayerPointSystem("player");
+			Assert.Equal(120 - 60, points.PowerBar);
+			Assert.Equal(2000 - 500, points.Score);
+			Assert.Empty(Host.Errors);
+		}
+
+		[Fact]
+		public void RivalWithAFullBarTurnsSuperAndAttacksThePlayerItReaches() {
+			Host.Reset();
+			CharacterBaseMovement rival = null;
+			Begin(0f, ai => {
+				rival = ai;
+				GameObject powers = new GameObject("powers");
+				powers.transform.parent = ai.transform;
+				CharacterPowerEffects effects = powers.AddComponent<CharacterPowerEffects>();
+				effects.SwitchingToSuperOneShot = effects.CharacterOneShotSuperActivation = effects.SuperStaticParticles =
+					effects.BuffedStaticParticles = effects.DeBuffedStaticParticles = new OneShotObjects[0];
+				powers.AddComponent<BasicSuper>();
+			});
+			List<string> attacks = new List<string>();
+			MailBox.Instance.SuperHasBeenActivated += attacks.Add;
+			TrickScorePowerTracker.Instance.MaxBarLength = 60;
+			Tricks("ai", 6, true);
+			Host.Run(.9f);
+			Assert.Equal(CharacterMetaPurpose.ChangingSuperState, rival.CurrentMeta);
+			Host.Run(.5f);
+			Assert.Equal(new[] { "ai" }, attacks);
+			Assert.Equal(CharacterMetaPurpose.DoingSuperAttack, rival.CurrentMeta);
+			Assert.Empty(Host.Errors);
+		}
+
+		[Fact]
+		public void PositionTagLightsForThePlayersPlace() {
+			Host.Reset();
+			List<GameObject> tags = null;
+			Begin(-.4f, ai => {
+				tags = SettingsTests.Objects(2);
+				tags.ForEach(t => new GameObject("digit").transform.parent = t.transform);
+				PositionViewer viewer = new GameObject("positions").AddComponent<PositionViewer>();
+				viewer.UpdateFrequency = 6;
+				viewer.TagNumbers = new List<GameObject>(tags);
+			});
+			Assert.False(tags[0].activeSelf);
+			Assert.True(tags[1].activeSelf);
+			Assert.True(tags[1].transform.GetChild(0).gameObject.activeSelf);
+			Assert.Equal(1, PositionViewer.PlayerPosition);
+			Assert.Empty(Host.Errors);
+		}
+
+		[Fact]
+		public void KeyboardAxisSteersAlongWithTheHeldJoystick() {
+			Host.Reset();
+			CharacterBaseMovement player = Begin(0f, ai => {
+				GameObject stick = new GameObject("joystick");
+				stick.AddComponent<EasyJoystick>();
+				stick.AddComponent<EasyTouchJoystickController>();
+			});
+			MailBox.Instance.InvokeStartButtonPressed();
+			// The stick held straight up and the left key down.
+			Host.SetTouch(0, new Vector2(120f, 170f), TouchPhase.Began);
+			Host.SetAxis("Horizontal", -1f);
+			Host.RunFrame();
+			Assert.Equal(CharacterMovement.GlideBackwards, player.CurrentMovement);
+			Assert.Empty(Host.Errors);
+		}
+
+		[Fact]
+		public void OddOrbsStartPulsingAsTheEvenOnesPeak() {
+			Host.Reset();
+			List<Transform> orbs = new List<Transform>();
+			OrbsScaleMaster master = null;
+			Host.Build(() => {
+				for (int i = 0; i < 4; i++) {
+					PickUpObject orb = new GameObject("orb").AddComponent<PickUpObject>();
+					orb.PickUpAutoDestroyParticles = new EmitterObjects[0];
+					orb.PickUpAutoDestroyMeshes = new OneShotObjects[0];
+					orb.transform.position = Vector3.forward * i;
+					orbs.Add(orb.transform);
+				}
+				master = new GameObject("orbs").AddComponent<OrbsScaleMaster>();
+				master.TargetIncrements = 2;
+				master.ToPoint = Vector3.one * 3f;
+			});
+			// Each group swells from 1 to ToPoint and back; the odd one starts as the even one reaches its top.
+			float oddLow = 3f, oddHigh = 1f;
+			bool apart = false;
+			for (int f = 0; f < 30; f++) {
+				Host.RunFrame();
+				oddLow = Mathf.Min(oddLow, orbs[1].localScale.x);
+				oddHigh = Mathf.Max(oddHigh, orbs[1].localScale.x);
+				apart |= orbs[1].localScale.x == 3f && orbs[0].localScale.x < 3f;
+			}
+			Assert.Equal(1f, oddLow);
+			Assert.Equal(3f, oddHigh);
+			Assert.True(apart);
+			Assert.Equal(orbs[1].localScale, orbs[3].localScale);
+			Assert.True(master == null);
+			Assert.Empty(Host.Errors);
+		}
+
+		[Fact]
+		public void PusherLiftsARacerInsideIt() {
+			Host.Reset();
+			CharacterBaseMovement racer = null;
+			PathTests.Race(() => {
+				GameObject pusher = new GameObject("pusher");
+				pusher.transform.position = new Vector3(0f, 0f, .6f);
+				BoxCollider box = pusher.AddComponent<BoxCollider>();
+				box.isTrigger = true;
+				box.size = new Vector3(1f, 2f, 1f);
+				pusher.AddComponent<PusherObstacle>().IdleParticles = new GameObject[0];
+				racer = PathTests.Racer("racer", 0f, 0f);
+			});
+			Host.Run(.1f);
+			Assert.True(racer.rigidbody.velocity.y > 0f);
+			Assert.True(racer.transform.position.y > .1f);
+			Assert.Empty(Host.Errors);
+		}
+
+		static ObjectAnimation MoveTo(float y, float time) {
+			ObjectAnimation move = SettingsTests.Still();
+			move.MyMovement = new MovementAnimation { MoveTween = MasterTween.PositionTween.MoveTo, ToPoint = Vector3.up * y, OverTime = time };
+			return move;
+		}
+
+		[Fact]
+		public void FallenPlatformRisesBackBeforeTheNextRacerCanDropItAgain() {
+			Host.Reset();
+			GameObject platform = null;
+			PathTests.Race(() => {
+				platform = new GameObject("platform");
+				GameObject zone = new GameObject("fall");
+				zone.transform.position = new Vector3(0f, .1f, 1f);
+				BoxCollider box = zone.AddComponent<BoxCollider>();
+				box.isTrigger = true;
+				box.size = new Vector3(1.2f, .6f, .2f);
+				zone.AddComponent<PlatformFallTrigger>().triggerObjects = new[] {
+					new TriggerBehaviour.TriggerObject { _myGameObject = platform, EnterAnimate = MoveTo(-1f, .2f), LeaveAnimate = MoveTo(0f, 1f) } };
+				PathTests.Racer("first", 0f, 2f);
+				PathTests.Racer("second", 0f, 2f).transform.position = new Vector3(0f, 0f, -.8f);
+			});
+			// The first racer drops the platform; it rises for a second, while the second racer crosses.
+			Host.Run(.3f);
+			Assert.Equal(-1f, platform.transform.position.y, 2);
+			Host.Run(1.1f);
+			Assert.Equal(0f, platform.transform.position.y, 2);
+			Assert.Empty(Host.Errors);
+		}
+
+		[Fact]
+		public void PlayersTrickLaunchesTheBombAtTheRobotAndTheRobotPassingItDoesNot() {
+			Host.Reset();
+			CharacterBaseMovement player = null;
+			GameObject bomb = null, robot = null;
+			PathTests.Race(() => {
+				bomb = new GameObject("bomb");
+				bomb.transform.position = new Vector3(0f, .2f, 3f);
+				SphereCollider ball = bomb.AddComponent<SphereCollider>();
+				ball.isTrigger = true;
+				ball.radius = .2f;
+				bomb.AddComponent<BombTrajectory>();
+				robot = new GameObject("robot");
+				robot.tag = "robo";
+				robot.transform.position = new Vector3(0f, .2f, 2.4f);
+				robot.AddComponent<BoxCollider>().size = Vector3.one * .4f;
+				Rigidbody body = robot.AddComponent<Rigidbody>();
+				body.useGravity = false;
+				body.velocity = Vector3.forward * 3f;
+				player = PathTests.Racer("player", 0f, 3f);
+				player.gameObject.AddComponent<PlayerControls>();
+			});
+			// As the robot announces itself.
+			MailBox.Instance.InvokeRobotAnnouncement(robot.transform);
+			int hits = 0;
+			MailBox.Instance.RobotDamaged += () => hits++;
+			Host.RunFrame();
+			// The robot runs through the bomb during the player's trick, then the player reaches it.
+			player.ChangeTrickState(CharacterTrick.UpTrick);
+			Host.Run(.4f);
+			Assert.Equal(0, hits);
+			Assert.True(bomb.activeSelf);
+			Host.Run(.5f);
+			Assert.Equal(1, hits);
+			Assert.False(bomb.activeSelf);
+			Assert.Empty(Host.Errors);
+		}
+	}
+}
