@@ -21,22 +21,8 @@ namespace Game.Tests {
 
 		// A racer standing at the point: no gravity, no velocity lerp, staying dead once smashed.
 		static CharacterBaseMovement Racer(string name, Vector3 at) {
-			GameObject racer = new GameObject(name);
-			racer.transform.position = at;
-			CapsuleCollider body = racer.AddComponent<CapsuleCollider>();
-			body.radius = .1f;
-			body.height = .4f;
-			body.center = Vector3.up * .2f;
-			racer.AddComponent<Rigidbody>().useGravity = false;
-			GameObject hover = new GameObject("hover");
-			hover.transform.parent = racer.transform;
-			hover.transform.localPosition = Vector3.zero;
-			BoxCollider feet = hover.AddComponent<BoxCollider>();
-			feet.isTrigger = true;
-			feet.size = Vector3.one * .2f;
-			hover.AddComponent<CharacterHoverMechanic>();
-			CharacterBaseMovement move = racer.AddComponent<CharacterBaseMovement>();
-			move.VelocityLerpSpeed = 0f;
+			CharacterBaseMovement move = PathTests.Racer(name, 0f, 0f);
+			move.transform.position = at;
 			move.DeathTime = 100f;
 			return move;
 		}
