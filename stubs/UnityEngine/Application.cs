@@ -1,5 +1,7 @@
 // Engine stand-in: UnityEngine.Application. Scenes are the ones the host registers; a load
 // happens at the end of the frame.
+using System.Collections.Generic;
+
 namespace UnityEngine {
 	public enum RuntimePlatform {
 		OSXPlayer,
@@ -20,8 +22,7 @@ namespace UnityEngine {
 		}
 
 		public static void LoadLevel(string name) {
-			World.pendingLevel = name;
-			World.pendingAdditive = false;
+			World.pendingLevels.Add(new KeyValuePair<string, bool>(name, false));
 		}
 
 		public static void LoadLevel(int index) {
@@ -29,8 +30,7 @@ namespace UnityEngine {
 		}
 
 		public static void LoadLevelAdditive(string name) {
-			World.pendingLevel = name;
-			World.pendingAdditive = true;
+			World.pendingLevels.Add(new KeyValuePair<string, bool>(name, true));
 		}
 
 		public static void Quit() {

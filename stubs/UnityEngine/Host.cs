@@ -53,8 +53,8 @@ namespace UnityEngine {
 
 		// Loads the scene now, as the player does with its first scene.
 		public static void LoadScene(string name) {
-			Application.LoadLevel(name);
-			World.Step(0f);
+			World.LoadLevel(name, false, false);
+			World.DestroyDue();
 		}
 
 		public static void RunFrame(float seconds = FrameTime) {

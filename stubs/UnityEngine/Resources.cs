@@ -11,11 +11,13 @@ namespace UnityEngine {
 		internal static readonly Dictionary<string, AudioClip> clips = new Dictionary<string, AudioClip>();
 		internal static string folder = FindFolder();
 
+		// The nearest Resources folder above the binary, else above the working folder.
 		static string FindFolder() {
-			for (DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent) {
-				string candidate = Path.Combine(dir.FullName, "Resources");
-				if (Directory.Exists(candidate)) return candidate;
-			}
+			foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
+				for (DirectoryInfo dir = new DirectoryInfo(start); dir != null; dir = dir.Parent) {
+					string candidate = Path.Combine(dir.FullName, "Resources");
+					if (Directory.Exists(candidate)) return candidate;
+				}
 			return null;
 		}
 

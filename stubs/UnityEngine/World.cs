@@ -20,8 +20,8 @@ namespace UnityEngine {
 		static readonly List<MonoBehaviour> pendingWake = new List<MonoBehaviour>();
 		internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		internal static readonly List<string> sceneOrder = new List<string>();
-		internal static string pendingLevel;
-		internal static bool pendingAdditive;
+		// Scene loads asked for this frame, in order, each with whether it is additive.
+		internal static readonly List<KeyValuePair<string, bool>> pendingLevels = new List<KeyValuePair<string, bool>>();
 		static int building;
 
 		internal static void Register(GameObject go) {
@@ -49,7 +49,7 @@ namespace UnityEngine {
 			pendingWake.Clear();
 			scenes.Clear();
 			sceneOrder.Clear();
-			pendingLevel = null;
+			pendingLevels.Clear();
 			building = 0;
 		}
 
@@ -196,11 +196,20 @@ namespace UnityEngine {
 			Renderer.UpdateVisibility();
 			foreach (Coroutine co in coroutines.Where(c => c.waitEndOfFrame).ToArray()) co.Step();
 
+			DestroyDue();
+			if (pendingLevels.Count == 0) return;
+			KeyValuePair<string, bool>[] loads = pendingLevels.ToArray();
+			pendingLevels.Clear();
+			foreach (KeyValuePair<string, bool> load in loads) LoadLevel(load.Key, load.Value, true);
+			// What the new scene's scripts destroyed as it woke goes before its first frame.
+			DestroyDue();
+		}
+
+		internal static void DestroyDue() {
 			foreach (KeyValuePair<Object, float> d in destroys.Where(d => d.Value <= Time.time).ToArray()) {
 				destroys.Remove(d);
 				DestroyNow(d.Key);
 			}
-			if (pendingLevel != null) LoadLevel();
 		}
 
 		static void RunInvokes() {
@@ -212,21 +221,21 @@ namespace UnityEngine {
 			}
 		}
 
-		static void LoadLevel() {
-			string name = pendingLevel;
-			pendingLevel = null;
+		// OnLevelWasLoaded is announced for every load but the first scene's.
+		internal static void LoadLevel(string name, bool additive, bool announce) {
 			Action build;
 			if (!scenes.TryGetValue(name, out build)) {
 				Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
 				return;
 			}
-			if (!pendingAdditive)
+			if (!additive)
 				foreach (GameObject go in SceneObjects().Where(g => g.transform.parent == null && !g.keepOnLoad).ToArray())
 					DestroyNow(go);
 			Application.loadedLevelName = name;
 			Application.loadedLevel = sceneOrder.IndexOf(name);
 			Time.levelLoadTime = Time.time;
 			Build(build);
+			if (!announce) return;
 			foreach (MonoBehaviour mb in Running()) Messages.Send(mb, "OnLevelWasLoaded", Application.loadedLevel, false);
 		}
 	}
