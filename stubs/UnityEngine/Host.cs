@@ -55,6 +55,7 @@ namespace UnityEngine {
 		public static void LoadScene(string name) {
 			World.LoadLevel(name, false, false);
 			World.DestroyDue();
+			PlayerPrefs.Flush();
 		}
 
 		public static void RunFrame(float seconds = FrameTime) {

@@ -1,5 +1,6 @@
 // Engine stand-in: UnityEngine.PlayerPrefs, kept in memory and written to the file the host names
-// (one "key<TAB>type<TAB>value" line each) on every change, so saved data outlives a run.
+// (one "key<TAB>type<TAB>value" line each) at the end of a frame that changed it, so saved data
+// outlives a run.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -9,8 +10,10 @@ namespace UnityEngine {
 	public static class PlayerPrefs {
 		static readonly Dictionary<string, object> values = new Dictionary<string, object>();
 		static string file;
+		static bool changed;
 
 		internal static void Open(string path) {
+			Flush();
 			file = path;
 			values.Clear();
 			if (path == null || !File.Exists(path)) return;
@@ -29,7 +32,13 @@ namespace UnityEngine {
 			return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n");
 		}
 
+		// Writes what changed since the last write; the loop calls it at the end of each frame.
+		internal static void Flush() {
+			if (changed) Save();
+		}
+
 		public static void Save() {
+			changed = false;
 			if (file == null) return;
 			File.WriteAllLines(file, values.Select(kv => Escape(kv.Key) + "\t" + (kv.Value is int ? "i" : kv.Value is float ? "f" : "s") + "\t"
 				+ Escape(string.Format(CultureInfo.InvariantCulture, "{0}", kv.Value))));
@@ -37,7 +46,7 @@ namespace UnityEngine {
 
 		static void Set(string key, object value) {
 			values[key] = value;
-			Save();
+			changed = true;
 		}
 
 		public static void SetInt(string key, int value) {
@@ -72,13 +81,12 @@ namespace UnityEngine {
 		}
 
 		public static void DeleteKey(string key) {
-			values.Remove(key);
-			Save();
+			changed |= values.Remove(key);
 		}
 
 		public static void DeleteAll() {
 			values.Clear();
-			Save();
+			changed = true;
 		}
 	}
 }

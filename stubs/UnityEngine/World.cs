@@ -197,12 +197,14 @@ namespace UnityEngine {
 			foreach (Coroutine co in coroutines.Where(c => c.waitEndOfFrame).ToArray()) co.Step();
 
 			DestroyDue();
-			if (pendingLevels.Count == 0) return;
-			KeyValuePair<string, bool>[] loads = pendingLevels.ToArray();
-			pendingLevels.Clear();
-			foreach (KeyValuePair<string, bool> load in loads) LoadLevel(load.Key, load.Value, true);
-			// What the new scene's scripts destroyed as it woke goes before its first frame.
-			DestroyDue();
+			if (pendingLevels.Count > 0) {
+				KeyValuePair<string, bool>[] loads = pendingLevels.ToArray();
+				pendingLevels.Clear();
+				foreach (KeyValuePair<string, bool> load in loads) LoadLevel(load.Key, load.Value, true);
+				// What the new scene's scripts destroyed as it woke goes before its first frame.
+				DestroyDue();
+			}
+			PlayerPrefs.Flush();
 		}
 
 		internal static void DestroyDue() {
