@@ -4,10 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 	public enum RuntimePlatform {
-		OSXPlayer,
 		WindowsPlayer,
-		IPhonePlayer,
-		Android,
 		LinuxPlayer
 	}
 
@@ -15,7 +12,6 @@ namespace UnityEngine {
 		public static string loadedLevelName { get; internal set; }
 		public static int loadedLevel { get; internal set; }
 		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
-		internal static bool quit;
 
 		public static bool isPlaying {
 			get { return true; }
@@ -25,16 +21,8 @@ namespace UnityEngine {
 			World.pendingLevels.Add(new KeyValuePair<string, bool>(name, false));
 		}
 
-		public static void LoadLevel(int index) {
-			LoadLevel(index >= 0 && index < World.sceneOrder.Count ? World.sceneOrder[index] : "#" + index);
-		}
-
 		public static void LoadLevelAdditive(string name) {
 			World.pendingLevels.Add(new KeyValuePair<string, bool>(name, true));
-		}
-
-		public static void Quit() {
-			quit = true;
 		}
 	}
 }

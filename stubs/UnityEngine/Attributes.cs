@@ -22,15 +22,10 @@ namespace UnityEngine {
 	// AddComponent adds the required components first, as the engine does.
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute {
-		public Type m_Type0, m_Type1;
+		public Type m_Type0;
 
 		public RequireComponent(Type requiredComponent) {
 			m_Type0 = requiredComponent;
-		}
-
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) {
-			m_Type0 = requiredComponent;
-			m_Type1 = requiredComponent2;
 		}
 	}
 }

@@ -47,10 +47,6 @@ namespace UnityEngine {
 			get { return gameObject.particleEmitter; }
 		}
 
-		public bool CompareTag(string tag) {
-			return gameObject.CompareTag(tag);
-		}
-
 		public T GetComponent<T>() where T : class {
 			return gameObject.GetComponent<T>();
 		}
@@ -85,10 +81,6 @@ namespace UnityEngine {
 
 		public void SendMessage(string methodName, object value, SendMessageOptions options) {
 			gameObject.SendMessage(methodName, value, options);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) {
-			gameObject.BroadcastMessage(methodName, parameter, options);
 		}
 	}
 

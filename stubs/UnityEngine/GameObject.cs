@@ -87,10 +87,6 @@ namespace UnityEngine {
 			_activeSelf = value;
 		}
 
-		public bool CompareTag(string tag) {
-			return this.tag == tag;
-		}
-
 		public T AddComponent<T>() where T : Component {
 			return (T)AddComponent(typeof(T));
 		}
@@ -101,8 +97,7 @@ namespace UnityEngine {
 
 		internal Component AddComponentInternal(Type componentType, bool wake) {
 			foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type needed in new[] { req.m_Type0, req.m_Type1 })
-					if (needed != null && !needed.IsAbstract && GetComponent(needed) == null) AddComponent(needed);
+				if (!req.m_Type0.IsAbstract && GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
 			Component c = (Component)Activator.CreateInstance(componentType, true);
 			c.gameObject = this;
 			components.Add(c);
@@ -155,10 +150,6 @@ namespace UnityEngine {
 				return null;
 			}
 			return World.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-		}
-
-		public static GameObject FindWithTag(string tag) {
-			return FindGameObjectWithTag(tag);
 		}
 
 		public static GameObject FindGameObjectWithTag(string tag) {
@@ -215,23 +206,6 @@ namespace UnityEngine {
 				if (c is MonoBehaviour && !c.destroyed) received |= Messages.Send((MonoBehaviour)c, methodName, value, false);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-
-		public void BroadcastMessage(string methodName) {
-			BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter) {
-			BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) {
-			bool received = false;
-			foreach (GameObject go in Hierarchy().Where(g => g.activeInHierarchy).ToList())
-				foreach (Component c in go.components.ToArray())
-					if (c is MonoBehaviour && !c.destroyed) received |= Messages.Send((MonoBehaviour)c, methodName, parameter, false);
-			if (!received && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
 		}
 	}
 

@@ -24,7 +24,6 @@ namespace UnityEngine {
 			Debug.errors.Clear();
 			Application.loadedLevelName = "";
 			Application.loadedLevel = -1;
-			Application.quit = false;
 			PlayerPrefs.Open(null);
 			SetScreen(1024, 768, 132f);
 		}
@@ -63,7 +62,7 @@ namespace UnityEngine {
 		}
 
 		public static void Run(float seconds, float frameTime = FrameTime) {
-			for (float t = 0f; t < seconds - 1e-4f && !Application.quit; t += frameTime) World.Step(frameTime);
+			for (float t = 0f; t < seconds - 1e-4f; t += frameTime) World.Step(frameTime);
 		}
 
 		public static void SetScreen(int width, int height, float dpi) {

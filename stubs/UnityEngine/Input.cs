@@ -37,14 +37,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public static int touchCount {
-			get { return touches.Length; }
-		}
-
-		public static Touch GetTouch(int index) {
-			return touches[index];
-		}
-
 		// The host's touch for finger id, seen from the next frame on.
 		internal static void SetTouch(int id, Vector2 position, TouchPhase phase) {
 			Age();

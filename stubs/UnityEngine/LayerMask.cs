@@ -17,10 +17,5 @@ namespace UnityEngine {
 				if (s_Names[i] != null && s_Names[i] == layerName) return i;
 			return -1;
 		}
-
-		// Name of a layer, "" when the layer has none.
-		public static string LayerToName(int layer) {
-			return layer >= 0 && layer < s_Names.Length && s_Names[layer] != null ? s_Names[layer] : "";
-		}
 	}
 }

@@ -1,7 +1,5 @@
-// Engine stand-in: UnityEngine.Mesh, vertex, uv, triangle and skinning data with the engine's
-// checks on it, and bounds and normals computed from it.
-using System;
-
+// Engine stand-in: UnityEngine.Mesh, vertex, uv, triangle and skinning data, and bounds and
+// normals computed from it.
 namespace UnityEngine {
 	// The arrays are replaced, never changed in place, so copies made by Instantiate share nothing
 	// that changes.
@@ -22,38 +20,14 @@ namespace UnityEngine {
 			return copy;
 		}
 
-		// Setting a different count resizes the other per-vertex data; a count smaller than the
-		// triangles need is refused.
 		public Vector3[] vertices {
 			get { return (Vector3[])_vertices.Clone(); }
-			set {
-				if (value == null) value = new Vector3[0];
-				foreach (int index in _triangles)
-					if (index >= value.Length) {
-						Debug.LogError("Mesh.vertices is too small. An index buffer is referencing vertex " + index + " while the supplied array has " + value.Length + " vertices.");
-						return;
-					}
-				if (value.Length != _vertices.Length) {
-					_uv = Resized(_uv, value.Length);
-					_normals = Resized(_normals, value.Length);
-					_boneWeights = Resized(_boneWeights, value.Length);
-				}
-				_vertices = (Vector3[])value.Clone();
-			}
-		}
-
-		static T[] Resized<T>(T[] data, int length) {
-			if (data.Length == 0) return data;
-			T[] result = new T[length];
-			Array.Copy(data, result, Math.Min(length, data.Length));
-			return result;
+			set { _vertices = (Vector3[])value.Clone(); }
 		}
 
 		public Vector2[] uv {
 			get { return (Vector2[])_uv.Clone(); }
-			set {
-				if (PerVertex(value, "uv")) _uv = value == null ? new Vector2[0] : (Vector2[])value.Clone();
-			}
+			set { _uv = (Vector2[])value.Clone(); }
 		}
 
 		public Vector3[] normals {
@@ -62,36 +36,18 @@ namespace UnityEngine {
 
 		public BoneWeight[] boneWeights {
 			get { return (BoneWeight[])_boneWeights.Clone(); }
-			set {
-				if (PerVertex(value, "boneWeights")) _boneWeights = value == null ? new BoneWeight[0] : (BoneWeight[])value.Clone();
-			}
+			set { _boneWeights = (BoneWeight[])value.Clone(); }
 		}
 
 		public Matrix4x4[] bindposes {
 			get { return (Matrix4x4[])_bindposes.Clone(); }
-			set { _bindposes = value == null ? new Matrix4x4[0] : (Matrix4x4[])value.Clone(); }
+			set { _bindposes = (Matrix4x4[])value.Clone(); }
 		}
 
-		bool PerVertex(Array value, string channel) {
-			if (value == null || value.Length == 0 || value.Length == _vertices.Length) return true;
-			Debug.LogError("Mesh." + channel + " is out of bounds. The supplied array needs to be the same size as the Mesh.vertices array.");
-			return false;
-		}
-
-		// Indices must come in threes and name existing vertices; setting them recomputes the bounds.
+		// Setting them recomputes the bounds.
 		public int[] triangles {
 			get { return (int[])_triangles.Clone(); }
 			set {
-				if (value == null) value = new int[0];
-				if (value.Length % 3 != 0) {
-					Debug.LogError("Failed setting triangles. The number of supplied triangle indices must be a multiple of 3.");
-					return;
-				}
-				foreach (int index in value)
-					if (index < 0 || index >= _vertices.Length) {
-						Debug.LogError("Failed setting triangles. Some indices are referencing out of bounds vertices. IndexCount: " + value.Length + ", VertexCount: " + _vertices.Length);
-						return;
-					}
 				_triangles = (int[])value.Clone();
 				RecalculateBounds();
 			}

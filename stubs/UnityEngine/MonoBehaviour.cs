@@ -9,11 +9,7 @@ namespace UnityEngine {
 		internal bool awoken, started, onEnabled;
 
 		public void Invoke(string methodName, float time) {
-			World.invokes.Add(new World.PendingInvoke { target = this, method = methodName, due = Time.time + time, repeat = -1f });
-		}
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate) {
-			World.invokes.Add(new World.PendingInvoke { target = this, method = methodName, due = Time.time + time, repeat = repeatRate });
+			World.invokes.Add(new World.PendingInvoke { target = this, method = methodName, due = Time.time + time });
 		}
 
 		public void CancelInvoke() {
@@ -22,10 +18,6 @@ namespace UnityEngine {
 
 		public void CancelInvoke(string methodName) {
 			World.invokes.RemoveAll(i => i.target == this && i.method == methodName);
-		}
-
-		public bool IsInvoking(string methodName) {
-			return World.invokes.Exists(i => i.target == this && i.method == methodName);
 		}
 
 		public Coroutine StartCoroutine(IEnumerator routine) {
@@ -60,15 +52,6 @@ namespace UnityEngine {
 
 		public void StopCoroutine(Coroutine routine) {
 			if (routine != null) routine.Stop();
-		}
-
-		public void StopAllCoroutines() {
-			foreach (Coroutine co in World.coroutines.ToArray())
-				if (co.owner == this) co.Stop();
-		}
-
-		public static void print(object message) {
-			Debug.Log(message);
 		}
 	}
 

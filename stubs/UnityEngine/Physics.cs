@@ -70,7 +70,7 @@ namespace UnityEngine {
 			Dispatch();
 		}
 
-		// Moves the bodies: a pending MovePosition, then velocity with gravity and force.
+		// Moves the bodies: a pending MovePosition, then velocity with gravity.
 		static void Integrate(float dt) {
 			awake.Clear();
 			foreach (Rigidbody rb in bodies) {
@@ -82,10 +82,9 @@ namespace UnityEngine {
 					rb.transform.position = rb.moveTarget;
 				}
 				if (!rb.isKinematic) {
-					rb.velocity += ((rb.useGravity ? gravity : Vector3.zero) + rb.force) * dt;
+					rb.velocity += (rb.useGravity ? gravity : Vector3.zero) * dt;
 					if (rb.velocity.sqrMagnitude > 0f) rb.transform.position += rb.velocity * dt;
 				}
-				rb.force = Vector3.zero;
 			}
 		}
 

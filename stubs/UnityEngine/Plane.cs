@@ -17,9 +17,6 @@ namespace UnityEngine {
 		public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
 		public float distance { get { return m_Distance; } set { m_Distance = value; } }
 
-		// Signed: positive on the side the normal points to.
-		public float GetDistanceToPoint(Vector3 point) { return Vector3.Dot(m_Normal, point) + m_Distance; }
-
 		// enter is the distance along the ray; false when parallel or the plane is behind the ray
 		// (then enter is negative, as in the engine).
 		public bool Raycast(Ray ray, out float enter) {

@@ -23,7 +23,6 @@ namespace UnityEngine {
 				string key = parts[0].Replace("\\t", "\t").Replace("\\n", "\n").Replace("\\\\", "\\");
 				string text = parts[2].Replace("\\t", "\t").Replace("\\n", "\n").Replace("\\\\", "\\");
 				if (parts[1] == "i") values[key] = int.Parse(text, CultureInfo.InvariantCulture);
-				else if (parts[1] == "f") values[key] = float.Parse(text, CultureInfo.InvariantCulture);
 				else values[key] = text;
 			}
 		}
@@ -40,7 +39,7 @@ namespace UnityEngine {
 		public static void Save() {
 			changed = false;
 			if (file == null) return;
-			File.WriteAllLines(file, values.Select(kv => Escape(kv.Key) + "\t" + (kv.Value is int ? "i" : kv.Value is float ? "f" : "s") + "\t"
+			File.WriteAllLines(file, values.Select(kv => Escape(kv.Key) + "\t" + (kv.Value is int ? "i" : "s") + "\t"
 				+ Escape(string.Format(CultureInfo.InvariantCulture, "{0}", kv.Value))));
 		}
 
@@ -53,10 +52,6 @@ namespace UnityEngine {
 			Set(key, value);
 		}
 
-		public static void SetFloat(string key, float value) {
-			Set(key, value);
-		}
-
 		public static void SetString(string key, string value) {
 			Set(key, value);
 		}
@@ -64,11 +59,6 @@ namespace UnityEngine {
 		public static int GetInt(string key, int defaultValue = 0) {
 			object v;
 			return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
-		}
-
-		public static float GetFloat(string key, float defaultValue = 0f) {
-			object v;
-			return values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
 		}
 
 		public static string GetString(string key, string defaultValue = "") {
@@ -82,11 +72,6 @@ namespace UnityEngine {
 
 		public static void DeleteKey(string key) {
 			changed |= values.Remove(key);
-		}
-
-		public static void DeleteAll() {
-			values.Clear();
-			changed = true;
 		}
 	}
 }

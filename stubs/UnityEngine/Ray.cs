@@ -10,7 +10,5 @@ namespace UnityEngine {
 
 		// Always stored normalized.
 		public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
-
-		public Vector3 GetPoint(float distance) { return m_Origin + m_Direction * distance; }
 	}
 }

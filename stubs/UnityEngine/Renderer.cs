@@ -21,10 +21,6 @@ namespace UnityEngine {
 			set { _enabled = value; }
 		}
 
-		public bool isVisible {
-			get { return _visible; }
-		}
-
 		public bool castShadows {
 			get { return _castShadows; }
 			set { _castShadows = value; }

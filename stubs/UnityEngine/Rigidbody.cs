@@ -7,8 +7,7 @@ namespace UnityEngine {
 		public Vector3 velocity;
 		public bool isKinematic;
 		public bool useGravity = true;
-		// Force gathered for the next step (mass 1), a MovePosition target, and the step's colliders.
-		internal Vector3 force;
+		// A MovePosition target, and the step's colliders.
 		internal bool moving;
 		internal Vector3 moveTarget;
 		internal readonly List<Collider> parts = new List<Collider>();
@@ -20,10 +19,6 @@ namespace UnityEngine {
 		public Vector3 position {
 			get { return transform.position; }
 			set { transform.position = value; }
-		}
-
-		public void AddForce(Vector3 force) {
-			this.force += force;
 		}
 
 		// Moves the body to the position at the next physics step.

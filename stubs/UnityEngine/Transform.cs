@@ -95,10 +95,6 @@ namespace UnityEngine {
 			set { SetParent(value, true); }
 		}
 
-		public void SetParent(Transform newParent) {
-			SetParent(newParent, true);
-		}
-
 		// Keeps the world pose when worldPositionStays; a parent inside the own hierarchy is refused.
 		public void SetParent(Transform newParent, bool worldPositionStays) {
 			for (Transform p = newParent; p != null; p = p._parent)
@@ -135,10 +131,6 @@ namespace UnityEngine {
 				while (t._parent != null) t = t._parent;
 				return t;
 			}
-		}
-
-		public int childCount {
-			get { return children.Count; }
 		}
 
 		public Transform GetChild(int index) {
@@ -185,10 +177,6 @@ namespace UnityEngine {
 
 		public Vector3 TransformDirection(Vector3 direction) {
 			return rotation * direction;
-		}
-
-		public Vector3 InverseTransformDirection(Vector3 direction) {
-			return Quaternion.Inverse(rotation) * direction;
 		}
 
 		public void Translate(Vector3 translation) {

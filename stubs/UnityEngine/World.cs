@@ -9,7 +9,7 @@ namespace UnityEngine {
 		internal sealed class PendingInvoke {
 			internal MonoBehaviour target;
 			internal string method;
-			internal float due, repeat;
+			internal float due;
 		}
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
@@ -217,8 +217,7 @@ namespace UnityEngine {
 		static void RunInvokes() {
 			foreach (PendingInvoke i in invokes.ToArray()) {
 				if (i.due > Time.time || !invokes.Contains(i) || i.target.destroyed) continue;
-				if (i.repeat >= 0f) i.due += Mathf.Max(i.repeat, 0.0001f);
-				else invokes.Remove(i);
+				invokes.Remove(i);
 				Messages.Call(i.target, i.method, null, true);
 			}
 		}
