@@ -10,7 +10,6 @@ namespace UnityEngine {
 		// Physics.Simulate's per-step state: the world box and the attached body.
 		internal Vector3 wmin, wmax;
 		internal Rigidbody body;
-		internal int step;
 
 		protected Collider() {
 			Physics.colliders.Add(this);

@@ -12,8 +12,6 @@ namespace UnityEngine {
 		const float ContactOffset = 0.01f;
 		// Most push-outs per body and step.
 		const int MaxPushes = 8;
-		// Steps between choices of the sweep axis.
-		const int ProbeSteps = 50;
 
 		struct Pair {
 			internal Collider a, b;
@@ -21,10 +19,8 @@ namespace UnityEngine {
 		}
 
 		internal static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
-		// Every collider and body made since the reset; the destroyed ones are dropped each step, and
-		// the colliders are kept in the last sweep's order so that the next sort has little to do.
-		internal static List<Collider> colliders = new List<Collider>();
-		static List<Collider> spare = new List<Collider>();
+		// Every collider and body made since the reset; the destroyed ones are dropped each step.
+		internal static readonly List<Collider> colliders = new List<Collider>();
 		internal static readonly List<Rigidbody> bodies = new List<Rigidbody>();
 		// The step's working sets: colliders and bodies taking part, solid pairs near a movable body.
 		static readonly List<Collider> live = new List<Collider>();
@@ -33,20 +29,16 @@ namespace UnityEngine {
 		// Touching pairs of this step and the one before, for Enter, Stay and Exit.
 		static Dictionary<(int, int, bool), Pair> touching = new Dictionary<(int, int, bool), Pair>();
 		static Dictionary<(int, int, bool), Pair> touchingBefore = new Dictionary<(int, int, bool), Pair>();
-		static int sweepAxis, probeIn, stepCount;
-		static readonly Comparison<Collider> byMin = (a, b) => Collider.Axis(a.wmin, sweepAxis).CompareTo(Collider.Axis(b.wmin, sweepAxis));
 
 		internal static void Reset() {
 			gravity = new Vector3(0f, -9.81f, 0f);
 			colliders.Clear();
-			spare.Clear();
 			bodies.Clear();
 			live.Clear();
 			awake.Clear();
 			solid.Clear();
 			touching.Clear();
 			touchingBefore.Clear();
-			probeIn = 0;
 		}
 
 		// One fixed step of dt seconds, after FixedUpdate.
@@ -61,11 +53,9 @@ namespace UnityEngine {
 			Integrate(dt);
 			Gather();
 			if (awake.Count > 0) {
-				ChooseAxis();
-				Sweep(false);
+				Pairs(false);
 				Resolve();
-				Sweep(true);
-				KeepOrder();
+				Pairs(true);
 			}
 			Dispatch();
 		}
@@ -91,58 +81,12 @@ namespace UnityEngine {
 		// The colliders that take part, each with its world box and body.
 		static void Gather() {
 			live.Clear();
-			stepCount++;
 			foreach (Collider c in colliders) {
 				if (!c.Locate(true, out c.body)) continue;
-				c.step = stepCount;
 				c.WorldBox(out c.wmin, out c.wmax);
 				if (c.body != null) c.body.parts.Add(c);
 				live.Add(c);
 			}
-		}
-
-		// Every ProbeSteps steps the sweep axis becomes the one along which the fewest boxes overlap.
-		static void ChooseAxis() {
-			if (--probeIn > 0) return;
-			probeIn = ProbeSteps;
-			long fewest = long.MaxValue;
-			int best = 0;
-			for (int k = 0; k < 3; k++) {
-				sweepAxis = k;
-				live.Sort(byMin);
-				long overlaps = 0;
-				for (int i = 0; i < live.Count; i++) {
-					float end = Collider.Axis(live[i].wmax, k) + ContactOffset;
-					for (int j = i + 1; j < live.Count && Collider.Axis(live[j].wmin, k) <= end; j++) overlaps++;
-				}
-				if (overlaps < fewest) {
-					fewest = overlaps;
-					best = k;
-				}
-			}
-			sweepAxis = best;
-		}
-
-		// Insertion sort on the sweep axis: the colliders come nearly in order from the last step.
-		static void SortLive() {
-			for (int i = 1; i < live.Count; i++) {
-				Collider c = live[i];
-				float key = Collider.Axis(c.wmin, sweepAxis);
-				int j = i - 1;
-				for (; j >= 0 && Collider.Axis(live[j].wmin, sweepAxis) > key; j--) live[j + 1] = live[j];
-				live[j + 1] = c;
-			}
-		}
-
-		// The registry in the sweep order: the colliders of this step first, then the others.
-		static void KeepOrder() {
-			spare.Clear();
-			spare.AddRange(live);
-			foreach (Collider c in colliders)
-				if (c.step != stepCount) spare.Add(c);
-			List<Collider> swap = colliders;
-			colliders = spare;
-			spare = swap;
 		}
 
 		static bool Movable(Collider c) {
@@ -161,22 +105,17 @@ namespace UnityEngine {
 				&& a.wmin.z < b.wmax.z + margin && b.wmin.z < a.wmax.z + margin;
 		}
 
-		// Sort and sweep along the sweep axis over pairs with a body that are not one body's own:
-		// solid pairs near a movable body, or overlapping pairs with a trigger.
-		static void Sweep(bool triggers) {
-			SortLive();
+		// Every pair with a body that is not one body's own, in the colliders' order: solid pairs near
+		// a movable body, or overlapping pairs with a trigger.
+		static void Pairs(bool triggers) {
 			float margin = triggers ? 0f : ContactOffset;
-			for (int i = 0; i < live.Count; i++) {
-				Collider a = live[i];
-				float end = Collider.Axis(a.wmax, sweepAxis) + margin;
+			for (int i = 0; i < live.Count; i++)
 				for (int j = i + 1; j < live.Count; j++) {
-					Collider b = live[j];
-					if (Collider.Axis(b.wmin, sweepAxis) > end) break;
+					Collider a = live[i], b = live[j];
 					if (a.body == b.body || (a.isTrigger || b.isTrigger) != triggers || !Overlap(a, b, margin)) continue;
 					if (triggers) Touch(a, b, true);
 					else if ((Movable(a) || Movable(b)) && !Related(a, b)) solid.Add(new Pair { a = a, b = b });
 				}
-			}
 		}
 
 		// Pushes each movable body out of the solid colliders it overlaps, deepest overlap first, then
