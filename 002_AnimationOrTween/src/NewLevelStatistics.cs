@@ -21,8 +21,8 @@ public class NewLevelStatistics : MonoBehaviour {
 	public int ScoreCollected;
 
 	// Indexed by PickUpObject.PickUpType: the pickups in the level and those the player took.
-	private int[] _inLevel = new int[5];
-	private int[] _collected = new int[5];
+	private int[] _inLevel = new int[System.Enum.GetValues(typeof(PickUpObject.PickUpType)).Length];
+	private int[] _collected = new int[System.Enum.GetValues(typeof(PickUpObject.PickUpType)).Length];
 
 	public int OrbsTotal { get { return _inLevel[(int)PickUpObject.PickUpType.Orb]; } }
 	public int CoinsTotal { get { return _inLevel[(int)PickUpObject.PickUpType.Coin]; } }
