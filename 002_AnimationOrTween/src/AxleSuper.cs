@@ -40,7 +40,7 @@ public class AxleSuper : BasicSuper {
             // Squared distances avoid a square root; with range 3 the test is sqrMagnitude < 9.
             if ((characterValuese.CharacterTransform.position - _transform.position).sqrMagnitude < EarthQuakeRange * EarthQuakeRange)
             {
-                MailBox.Instance.InvokeCharacterBuffedOrDebuffed(characterValuese.CharacterName, SlowsCharactersForAmmount, DebuffLastsForTime);
+                MailBox.Instance.InvokeCharacterBuffedOrDebuffed(characterValuese.CharacterName, -SlowsCharactersForAmmount, DebuffLastsForTime);
 
                 MailBox.Instance.InvokePlayerSmashed(ImmunityToCharacter, characterValuese.CharacterCollider);
                 Debug.Log(ImmunityToCharacter.ToString() + " axle super " + characterValuese.CharacterCollider.ToString());

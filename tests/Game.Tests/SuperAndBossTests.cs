@@ -121,6 +121,28 @@ namespace Game.Tests {
 		}
 
 		[Fact]
+		public void AxelsSuperSlowsTheRivalItSmashes() {
+			Host.Reset();
+			CharacterBaseMovement user = null, rival = null;
+			AxleSuper super = null;
+			Race(() => {
+				user = Racer("1axel", Vector3.zero);
+				rival = Racer("2colton", Vector3.forward * 2f);
+				super = new GameObject("super").AddComponent<AxleSuper>();
+				super.transform.parent = user.transform;
+				super.ImmunityToCharacter = user.collider;
+			});
+			List<float> amounts = new List<float>();
+			MailBox.Instance.CharacterBuffedOrDebuffed += (name, amount, time) => amounts.Add(amount);
+			Host.Run(.2f);
+			super.enabled = true;
+			Host.Run(1.2f);
+			Assert.Equal(CharacterAction.Dead, rival.CurrentAction);
+			Assert.Equal(new[] { -super.SlowsCharactersForAmmount }, amounts);
+			Assert.Empty(Host.Errors);
+		}
+
+		[Fact]
 		public void DemonSlicesAtEachWallItReachesAndShakesTheScreenOnEverySlice() {
 			Host.Reset();
 			DemonBaseMovement demon = Demon(0f, 100f, Zone.DemonSwordZone, 10f, 20f);
