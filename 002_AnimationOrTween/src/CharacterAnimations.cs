@@ -130,6 +130,7 @@ public class CharacterAnimations : MonoBehaviour
     /// <param name="superPreperationLength">the length of the animation for transitioning between forms</param>
     private void SetSuperPowerAnimation(string charName, float attackAnimationLength, float superPreperationLength)
     {
+        if (charName != _name) return;
         //set the attack animation to lenght/actual
         _normalModel[SuperAttack].speed = _normalModel[SuperAttack].length / attackAnimationLength;
         _superModel[SuperAttack].speed = _superModel[SuperAttack].length / attackAnimationLength;

@@ -143,6 +143,24 @@ namespace Game.Tests {
 		}
 
 		[Fact]
+		public void SuperAnimationLengthsSetOnlyTheirOwnRacersClips() {
+			Program.SetUp(null);
+			Host.LoadScene("_1sky_0");
+			Host.RunFrame();
+			CharacterPowerEffects[] supers = UnityEngine.Object.FindObjectsOfType<CharacterPowerEffects>();
+			Assert.Equal(3, supers.Length);
+			// Read when each racer's super comes online, a tenth of a second in.
+			supers[0].SuperAttackAnimationLength = 2f;
+			Host.Run(.2f);
+			// The clip is half a second long: played over 2 s for that racer, over the default 1 s
+			// for the others.
+			foreach (CharacterPowerEffects super in supers)
+				foreach (Animation model in super.transform.parent.GetComponentsInChildren<Animation>())
+					Assert.Equal(super == supers[0] ? .25f : .5f, model["super_attack"].speed);
+			Assert.Empty(Host.Errors);
+		}
+
+		[Fact]
 		public void DemonSlicesAtEachWallItReachesAndShakesTheScreenOnEverySlice() {
 			Host.Reset();
 			DemonBaseMovement demon = Demon(0f, 100f, Zone.DemonSwordZone, 10f, 20f);
