@@ -62,7 +62,7 @@ public class TrixieSuper : BasicSuper {
             Clocks[i].enabled = true;
             MailBox.Instance.InvokeCharacterBuffedOrDebuffed(_targets[i], SlowToAmmount, SlowForTime);
             // Slows the whole game to a fifth of normal speed until SetTimeToDefault puts it back
-            // to 1 after SlowTimeScaleForLength.
+            // to 1 after SlowTimeScaleForLength, unless the game was paused meanwhile.
             Time.timeScale = 0.2f;
             RunMethodMaster.Instance.RunFunctionAfterDelay(SlowTimeScaleForLength, SetTimeToDefault, true);
         }
@@ -70,6 +70,7 @@ public class TrixieSuper : BasicSuper {
     }
 
     private static void SetTimeToDefault() {
-        Time.timeScale = 1f;
+        if (Time.timeScale > 0f)
+            Time.timeScale = 1f;
     }
 }

@@ -161,6 +161,34 @@ namespace Game.Tests {
 		}
 
 		[Fact]
+		public void PauseDuringTrixiesSlowDownHoldsWhenTheSlowDownEnds() {
+			Host.Reset();
+			TrixieSuper super = null;
+			Race(() => {
+				CharacterBaseMovement user = Racer("3trixie", Vector3.zero);
+				Racer("2colton", Vector3.forward * 2f);
+				super = new GameObject("super").AddComponent<TrixieSuper>();
+				super.transform.parent = user.transform;
+				super.ImmunityToCharacter = user.collider;
+				GameObject clock = Host.Prefab(new GameObject("clock"));
+				TrixieSingleClock single = clock.AddComponent<TrixieSingleClock>();
+				single.OnAppearParticles = new OneShotObjects[0];
+				single.StaticParticles = new OneShotObjects[0];
+				super.ClockTimeObject = clock;
+			});
+			// The clocks are made a second in; the slow-down starts ActivationDelay after the switch on.
+			Host.Run(1.2f);
+			super.enabled = true;
+			Host.Run(1.1f);
+			Assert.Equal(.2f, Time.timeScale);
+			// Paused as the pause button does, before SlowTimeScaleForLength is over.
+			Time.timeScale = 0f;
+			Host.Run(1f);
+			Assert.Equal(0f, Time.timeScale);
+			Assert.Empty(Host.Errors);
+		}
+
+		[Fact]
 		public void DemonSlicesAtEachWallItReachesAndShakesTheScreenOnEverySlice() {
 			Host.Reset();
 			DemonBaseMovement demon = Demon(0f, 100f, Zone.DemonSwordZone, 10f, 20f);
