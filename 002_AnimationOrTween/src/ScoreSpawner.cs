@@ -9,7 +9,7 @@ public class ScoreSpawner : MonoBehaviour {
 
     private void Start() {
         _number = GetComponent<DynamicNumberVisualizer>();
-        // Commas appear once the score passes 999 and 999999 and are never hidden again.
+        // Commas show while the score is above 999 and 999999.
         CommaThousand.active = false;
         CommaMillion.active = false;
         MailBox.Instance.AssignPlayerControls += AssignPointSystem;
@@ -25,10 +25,8 @@ public class ScoreSpawner : MonoBehaviour {
     private void ChangeScore(string charname, int ammount) {
         if (charname != _playerName )
             return;
-        if (ammount > 999)
-            CommaThousand.active = true;
-        if (ammount > 999999)
-            CommaMillion.active = true;
+        CommaThousand.active = ammount > 999;
+        CommaMillion.active = ammount > 999999;
         _number.VisualNumber = ammount;
         // Also stores the score in the level statistics.
         NewLevelStatistics.Instance.ScoreCollected = ammount;

@@ -108,5 +108,30 @@ namespace Game.Tests {
 			Assert.Equal("999", Shown(counter.gameObject));
 			Assert.Empty(Host.Errors);
 		}
+
+		[Fact]
+		public void ScoreCommaShowsOnlyWhileTheScoreNeedsIt() {
+			Host.Reset();
+			ScoreSpawner score = null;
+			PathTests.Race(() => {
+				Digits();
+				new GameObject("stats").AddComponent<NewLevelStatistics>();
+				DynamicNumberVisualizer number = new GameObject("score").AddComponent<DynamicNumberVisualizer>();
+				number.ZeroNumbers = Zeros(number.gameObject, 7);
+				score = number.gameObject.AddComponent<ScoreSpawner>();
+				score.CommaThousand = Child(number.gameObject, ",", -2.5f);
+				score.CommaMillion = Child(number.gameObject, ",", -5.5f);
+			});
+			Host.RunFrame();
+			MailBox.Instance.InvokeAssignPlayerControls(new GameObject("player").transform);
+			MailBox.Instance.InvokeAnnounceScore("player", 1000050);
+			Assert.True(score.CommaThousand.activeSelf);
+			Assert.True(score.CommaMillion.activeSelf);
+			// A crash takes the score back under a thousand.
+			MailBox.Instance.InvokeAnnounceScore("player", 950);
+			Assert.False(score.CommaThousand.activeSelf);
+			Assert.False(score.CommaMillion.activeSelf);
+			Assert.Empty(Host.Errors);
+		}
 	}
 }
