@@ -235,9 +235,7 @@ public class RunPathAnimations : MonoBehaviour
             else
             {
                 _pathNodes = _currentPath.Nodes.ToArray();
-                // Later tweens run on the moving object, not on this one, so the Start cleanup
-                // here does not remove them.
-                iTween.ValueTo(_currentGameObject,
+                iTween.ValueTo(_gameObject,
                     iTween.Hash("from", 0, "to", 1, "time", _currentPath.TraversePathAtSpeed,
                         "easetype", UsingEaseType, "onupdate", "MoveAlongPath", "oncomplete", "PathComplete","ignoretimescale",IgnoreTimeScale));
 

@@ -166,6 +166,24 @@ namespace Game.Tests {
 		}
 
 		[Fact]
+		public void PathSpriteRunsEachTweenOfItsEntryInTurn() {
+			Host.Reset();
+			Sprite sprite = null;
+			Host.Build(() => {
+				sprite = new GameObject("sprite").AddComponent<Sprite>();
+				RunPathAnimations run = new GameObject("paths").AddComponent<RunPathAnimations>();
+				run.PlayAutomatically = true;
+				run.RunSequentialPaths = new[] { new RunPathAnimations.PathStates { PathSpriteObject = sprite, TweensInOrderOfAction = new[] {
+					Path(new GameObject("first"), Lane.Center, 1f, Vector3.zero, Vector3.forward),
+					Path(new GameObject("second"), Lane.Center, 1f, Vector3.forward, Vector3.up) } } };
+			});
+			// A second each: the first path ends where the second starts, and the second ends up.
+			Host.Run(2.2f);
+			Assert.True(Vector3.Distance(Vector3.up, sprite.transform.position) < .001f);
+			Assert.Empty(Host.Errors);
+		}
+
+		[Fact]
 		public void PlayerReachingASplitGetsAHintArrowForEachPathItOffers() {
 			Host.Reset();
 			CharacterBaseMovement player = null;
