@@ -133,8 +133,7 @@ public class TutorialManager : MonoBehaviour
             SwitchOffCameras.Add(activeCamera);
         }
 
-        // Stores which cameras were enabled; TutorialCameraSwitch(true) sets all of them back on,
-        // not only the ones it recorded.
+        // Stores which cameras were enabled, for TutorialCameraSwitch(true) to set them back.
         _switchCameraState = new bool[SwitchOffCameras.Count];
 
         DisabledComponents[0] = GameObject.FindGameObjectWithTag("StartCamera").GetComponent<BasicCameraInput>();
@@ -170,7 +169,7 @@ public class TutorialManager : MonoBehaviour
             for (int i = 0; i < SwitchOffCameras.Count; i++)
             {
                 Debug.Log("Enter Tut Switch" + i);
-                SwitchOffCameras[i].enabled = true;
+                SwitchOffCameras[i].enabled = _switchCameraState[i];
             }
 
             TutorialCamera.enabled = false;

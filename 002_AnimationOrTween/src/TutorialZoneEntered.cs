@@ -22,11 +22,12 @@ public class TutorialZoneEntered : MonoBehaviour
     }
 
     /// <summary>
-    /// Any collider entering the zone announces the stage; AtTutorialStage becomes TutorialState in
+    /// The player entering the zone announces the stage; AtTutorialStage becomes TutorialState in
     /// the manager.
     /// </summary>
     void OnTriggerEnter(Collider other)
     {
+        if (other.transform != _comparison) return;
         MailBox.Instance.InvokeNewTutuorialEntered(AtTutorialStage);
     }
 }
