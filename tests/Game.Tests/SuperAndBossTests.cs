@@ -121,6 +121,74 @@ namespace Game.Tests {
 		}
 
 		[Fact]
+		public void AxelsSuperSlowsTheRivalItSmashes() {
+			Host.Reset();
+			CharacterBaseMovement user = null, rival = null;
+			AxleSuper super = null;
+			Race(() => {
+				user = Racer("1axel", Vector3.zero);
+				rival = Racer("2colton", Vector3.forward * 2f);
+				super = new GameObject("super").AddComponent<AxleSuper>();
+				super.transform.parent = user.transform;
+				super.ImmunityToCharacter = user.collider;
+			});
+			List<float> amounts = new List<float>();
+			MailBox.Instance.CharacterBuffedOrDebuffed += (name, amount, time) => amounts.Add(amount);
+			Host.Run(.2f);
+			super.enabled = true;
+			Host.Run(1.2f);
+			Assert.Equal(CharacterAction.Dead, rival.CurrentAction);
+			Assert.Equal(new[] { -super.SlowsCharactersForAmmount }, amounts);
+			Assert.Empty(Host.Errors);
+		}
+
+		[Fact]
+		public void SuperAnimationLengthsSetOnlyTheirOwnRacersClips() {
+			Program.SetUp(null);
+			Host.LoadScene("_1sky_0");
+			Host.RunFrame();
+			CharacterPowerEffects[] supers = UnityEngine.Object.FindObjectsOfType<CharacterPowerEffects>();
+			Assert.Equal(3, supers.Length);
+			// Read when each racer's super comes online, a tenth of a second in.
+			supers[0].SuperAttackAnimationLength = 2f;
+			Host.Run(.2f);
+			// The clip is half a second long: played over 2 s for that racer, over the default 1 s
+			// for the others.
+			foreach (CharacterPowerEffects super in supers)
+				foreach (Animation model in super.transform.parent.GetComponentsInChildren<Animation>())
+					Assert.Equal(super == supers[0] ? .25f : .5f, model["super_attack"].speed);
+			Assert.Empty(Host.Errors);
+		}
+
+		[Fact]
+		public void PauseDuringTrixiesSlowDownHoldsWhenTheSlowDownEnds() {
+			Host.Reset();
+			TrixieSuper super = null;
+			Race(() => {
+				CharacterBaseMovement user = Racer("3trixie", Vector3.zero);
+				Racer("2colton", Vector3.forward * 2f);
+				super = new GameObject("super").AddComponent<TrixieSuper>();
+				super.transform.parent = user.transform;
+				super.ImmunityToCharacter = user.collider;
+				GameObject clock = Host.Prefab(new GameObject("clock"));
+				TrixieSingleClock single = clock.AddComponent<TrixieSingleClock>();
+				single.OnAppearParticles = new OneShotObjects[0];
+				single.StaticParticles = new OneShotObjects[0];
+				super.ClockTimeObject = clock;
+			});
+			// The clocks are made a second in; the slow-down starts ActivationDelay after the switch on.
+			Host.Run(1.2f);
+			super.enabled = true;
+			Host.Run(1.1f);
+			Assert.Equal(.2f, Time.timeScale);
+			// Paused as the pause button does, before SlowTimeScaleForLength is over.
+			Time.timeScale = 0f;
+			Host.Run(1f);
+			Assert.Equal(0f, Time.timeScale);
+			Assert.Empty(Host.Errors);
+		}
+
+		[Fact]
 		public void DemonSlicesAtEachWallItReachesAndShakesTheScreenOnEverySlice() {
 			Host.Reset();
 			DemonBaseMovement demon = Demon(0f, 100f, Zone.DemonSwordZone, 10f, 20f);
