@@ -26,8 +26,6 @@ public static class Characters {
 		CharacterBaseMovement movement = go.AddComponent<CharacterBaseMovement>();
 		movement.RayCastIncludesLayers = 1 << LayerMask.NameToLayer("Default");
 		movement.RayCastDistance = 1f;
-		// The levels' speed: CharacterPowerEffects keeps the spawn-time speed as its baseline.
-		movement.CharacterMaxMovementSpeed = 2.5f;
 		// A trick must last no longer than a double jump is in the air.
 		movement.TimeTakenAllTricks = 0.6f;
 		CharacterAnimations animations = go.AddComponent<CharacterAnimations>();

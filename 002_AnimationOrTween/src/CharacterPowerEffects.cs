@@ -71,9 +71,10 @@ public class CharacterPowerEffects : MonoBehaviour
 		_deBuffedEmitters = BaseClasses.AquireParticleEmitters(DeBuffedStaticParticles);
 		BaseClasses.ChangeEmittingState(_deBuffedEmitters, false); //particles are off initally
 
-		// The speed at this moment is the baseline that super mode restores before adding its
-		// bonus.
+		// The baseline that super mode restores before adding its bonus: the speed now, then the
+		// level's speed, which the controls the race adds as it begins have set by this handler.
 		_baseMovement = _parentControls.CharacterMaxMovementSpeed;
+		MailBox.Instance.GameRaceBegins += () => _baseMovement = _parentControls.CharacterMaxMovementSpeed;
 		MailBox.Instance.AssignPlayerControls += GetPlayerName;
 		MailBox.Instance.AnnouncePowerBarFull += PowerBarResponse;
 		MailBox.Instance.AnnounceSuperPressed += SuperButtonPressed;

@@ -32,6 +32,16 @@ namespace Game.Tests {
 				MailBox.Instance.InvokeTrickCrashed(racer);
 		}
 
+		// The racer's super as the spawner gives it: CharacterPowerEffects and a BasicSuper, no effects.
+		static void Powers(Transform racer) {
+			GameObject powers = new GameObject("powers");
+			powers.transform.parent = racer;
+			CharacterPowerEffects effects = powers.AddComponent<CharacterPowerEffects>();
+			effects.SwitchingToSuperOneShot = effects.CharacterOneShotSuperActivation = effects.SuperStaticParticles =
+				effects.BuffedStaticParticles = effects.DeBuffedStaticParticles = new OneShotObjects[0];
+			powers.AddComponent<BasicSuper>();
+		}
+
 		[Fact]
 		public void CrashAfterSevenTricksLosesTheSixTrickBarAndScoreStep() {
 			Host.Reset();
@@ -51,12 +61,7 @@ namespace Game.Tests {
 			CharacterBaseMovement rival = null;
 			Begin(0f, ai => {
 				rival = ai;
-				GameObject powers = new GameObject("powers");
-				powers.transform.parent = ai.transform;
-				CharacterPowerEffects effects = powers.AddComponent<CharacterPowerEffects>();
-				effects.SwitchingToSuperOneShot = effects.CharacterOneShotSuperActivation = effects.SuperStaticParticles =
-					effects.BuffedStaticParticles = effects.DeBuffedStaticParticles = new OneShotObjects[0];
-				powers.AddComponent<BasicSuper>();
+				Powers(ai.transform);
 			});
 			List<string> attacks = new List<string>();
 			MailBox.Instance.SuperHasBeenActivated += attacks.Add;
@@ -67,6 +72,22 @@ namespace Game.Tests {
 			Host.Run(.5f);
 			Assert.Equal(new[] { "ai" }, attacks);
 			Assert.Equal(CharacterMetaPurpose.DoingSuperAttack, rival.CurrentMeta);
+			Assert.Empty(Host.Errors);
+		}
+
+		// The player keeps the script's speed (20) until the race begins and gives it the level's (2.5);
+		// a super adds to the level's speed and leaves the player at it.
+		[Fact]
+		public void SuperAddsToTheLevelsSpeedAndLeavesThePlayerAtIt() {
+			Host.Reset();
+			CharacterBaseMovement player = Begin(0f, ai => Powers(GameObject.Find("player").transform));
+			TrickScorePowerTracker.Instance.MaxBarLength = 60;
+			Tricks("player", 6, true);
+			MailBox.Instance.InvokeAnnounceSuperPressed("player");
+			Host.Run(1.2f);
+			Assert.Equal(2.5f + 3f, player.CharacterMaxMovementSpeed);
+			Host.Run(4f);
+			Assert.Equal(2.5f, player.CharacterMaxMovementSpeed);
 			Assert.Empty(Host.Errors);
 		}
 
