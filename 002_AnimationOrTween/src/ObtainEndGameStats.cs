@@ -65,8 +65,8 @@ public class ObtainEndGameStats : MonoBehaviour {
 		} else {
 			ScoreStatementsFailureSuccess[0].active = false;
 		}
-		// Time passes when it is at least TimeRemaining.
-		GoalCheck(time, NewLevelStatistics.Instance.TimeRemaining, timeTick, timeCross);
+		// time is the seconds left: met with time above 0 left, as the saved record judges it.
+		GoalCheck(time, 1, timeTick, timeCross);
 		var timeSpan = TimeSpan.FromSeconds(time);
 		// Shown as minutes and seconds digits. Example: 125 s gives 2 min 5 s, displayed as 205.
 		// TimeSpan.Minutes drops whole hours.

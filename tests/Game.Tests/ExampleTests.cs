@@ -32,5 +32,32 @@ namespace Game.Tests {
 				Assert.True(racers[i].transform.position.z > start[i] + 5f, racers[i].name + " at " + racers[i].transform.position);
 			Assert.Empty(Host.Errors);
 		}
+
+		// The example's stage level from its start button to the race, the player at its start.
+		static CharacterBaseMovement Race() {
+			Host.Reset();
+			Program.SetUp(null);
+			Host.LoadScene("_1sky_0");
+			Host.RunFrame();
+			Host.SetTouch(0, StageScene.StartButton, TouchPhase.Began);
+			Host.RunFrame();
+			Host.SetTouch(0, StageScene.StartButton, TouchPhase.Ended);
+			Host.Run(3f);
+			return Object.FindObjectsOfType<CharacterBaseMovement>().Single(r => r.name.EndsWith("-Player"));
+		}
+
+		// Finished after the clock ran out: the results cross the time goal, as the saved record has it.
+		[Fact]
+		public void ResultsCrossTheTimeGoalOnceTheClockRanOut() {
+			Race();
+			NewLevelStatistics.Instance.TimeRemaining = -9;
+			MailBox.Instance.InvokePlayerRaceEnds(PlayerControls.PlayerName);
+			ObtainEndGameStats results = (ObtainEndGameStats)Object.FindObjectOfType(typeof(ObtainEndGameStats));
+			Assert.False(results.timeTick.activeSelf);
+			Assert.True(results.timeCross.activeSelf);
+			Assert.Equal(0, SpeedBlazersSettings.ObtainKeyInformation(SpeedBlazersSettings.ChosenChampion + "_1sky_0").LevelTime);
+			Assert.Empty(Host.Errors);
+		}
+
 	}
 }
