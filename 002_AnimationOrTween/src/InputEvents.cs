@@ -159,8 +159,8 @@ public class InputEvents : MonoBehaviour
     //****************************************
     private static void EmptyElements()
     {
-        // Always 12 slots, one per touch index. A thirteenth simultaneous touch would index past
-        // the end in the handlers.
+        // Always 12 slots, one per finger id. A finger id of 12 or more would index past the end
+        // in the handlers.
         _touchElements = new Vector2Additive[12];
 
         // Fill
@@ -208,9 +208,7 @@ public class InputEvents : MonoBehaviour
                     //finger is placed on screen
                 case TouchPhase.Began:
                 {
-                    // The touch's position in Input.touches is used as the finger id, not
-                    // Touch.fingerId, so ids can shift when an earlier finger lifts.
-                    FingerPress(i, Input.touches[i].position);
+                    FingerPress(Input.touches[i].fingerId, Input.touches[i].position);
                     break;
                 }
                 case TouchPhase.Moved:
@@ -218,13 +216,13 @@ public class InputEvents : MonoBehaviour
                 // every frame.
                 case TouchPhase.Stationary:
                 {
-                    FingerHold(i, Input.touches[i].position);
+                    FingerHold(Input.touches[i].fingerId, Input.touches[i].position);
                     break;
                 }
                 // Ended and Canceled both end up here as a release.
                 default:
                 {
-                    FingerRelease(i, Input.touches[i].position);
+                    FingerRelease(Input.touches[i].fingerId, Input.touches[i].position);
                     break;
                 }
             }

@@ -91,6 +91,24 @@ namespace Game.Tests {
 			Assert.Empty(Host.Errors);
 		}
 
+		// A finger resting on the right half, put down after the stick's finger, stays put when that
+		// finger lifts and the resting one moves up in Input.touches.
+		[Fact]
+		public void RestingFingerMakesNoSwipeWhenAnEarlierFingerLifts() {
+			Host.Reset();
+			Host.Build(() => new GameObject("input").AddComponent<InputEvents>());
+			List<Vector2> swipes = new List<Vector2>();
+			InputEvents.Instance.OnScreenGesture += (finger, direction) => swipes.Add(direction);
+			Host.SetTouch(0, new Vector2(200f, 120f), TouchPhase.Began);
+			Host.RunFrame();
+			Host.SetTouch(1, new Vector2(650f, 450f), TouchPhase.Began);
+			Host.Run(.1f);
+			Host.SetTouch(0, new Vector2(200f, 120f), TouchPhase.Ended);
+			Host.Run(.1f);
+			Assert.Empty(swipes);
+			Assert.Empty(Host.Errors);
+		}
+
 		[Fact]
 		public void PositionTagLightsForThePlayersPlace() {
 			Host.Reset();
