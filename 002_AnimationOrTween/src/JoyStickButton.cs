@@ -142,6 +142,8 @@ public class JoyStickButton : MonoBehaviour
 
         // Set to Joy Stick
         _screenPosition = atScreen;
+        // The press sets the axis from its own point, so a release with no hold sends that axis.
+        JoyStickHeld(objectA, whohit, atScreen);
     }
 
     // When Joy Stick Is Pressed Down

@@ -109,6 +109,34 @@ namespace Game.Tests {
 			Assert.Empty(Host.Errors);
 		}
 
+		// The trick stick under the GUI camera, 200 pixels to the unit, at (780, 320) and 40 pixels
+		// (BoundaryScale) to its edge: a gesture to its right edge, then a one-frame tap at its centre.
+		[Fact]
+		public void TapOnTheTrickStickSendsTheAxisOfItsOwnPress() {
+			Host.Reset();
+			Host.SetScreen(960, 640, 326f);
+			Host.Build(() => {
+				Camera camera = Prefabs.GuiCamera("GuiCamera", Prefabs.GuiCameraPosition, 1.6f);
+				GameObject stick = new GameObject("TrickStick");
+				stick.transform.position = Prefabs.GuiCameraPosition + new Vector3(1.5f, 0f, 10f);
+				stick.AddComponent<BoxCollider>().size = new Vector3(.5f, .5f, .1f);
+				stick.AddComponent<JoyStickButton>().ActiveCamera = camera;
+			});
+			List<Vector2> released = new List<Vector2>();
+			MailBox.Instance.JoyButtonReleased += released.Add;
+			Host.RunFrame();
+			Host.SetTouch(0, new Vector2(820f, 320f), TouchPhase.Began);
+			Host.Run(.1f);
+			Host.SetTouch(0, new Vector2(820f, 320f), TouchPhase.Ended);
+			Host.RunFrame();
+			Host.SetTouch(0, new Vector2(780f, 320f), TouchPhase.Began);
+			Host.RunFrame();
+			Host.SetTouch(0, new Vector2(780f, 320f), TouchPhase.Ended);
+			Host.RunFrame();
+			Assert.Equal(new[] { Vector2.right, Vector2.zero }, released);
+			Assert.Empty(Host.Errors);
+		}
+
 		[Fact]
 		public void PositionTagLightsForThePlayersPlace() {
 			Host.Reset();
