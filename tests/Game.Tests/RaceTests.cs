@@ -91,6 +91,34 @@ namespace Game.Tests {
 			Assert.Empty(Host.Errors);
 		}
 
+		// Screen tags over the racers, seen by a camera behind them; the first racer created leads.
+		[Fact]
+		public void ScreenTagsFollowTheRacersInTheirPlaces() {
+			Host.Reset();
+			List<GameObject> tags = null;
+			Camera game = null;
+			PathTests.Race(() => {
+				TagMasterScreen master = new GameObject("tags").AddComponent<TagMasterScreen>();
+				master.MyCamera = new GameObject("tagcamera").AddComponent<Camera>();
+				master.MyCamera.orthographic = true;
+				master.MyCamera.transform.position = new Vector3(0f, 100f, -10f);
+				tags = SettingsTests.Objects(2);
+				tags.ForEach(t => t.transform.position = new Vector3(0f, 100f, 0f));
+				master.Tags = tags.ConvertAll(t => t.transform);
+				game = new GameObject("game").AddComponent<Camera>();
+				game.transform.position = new Vector3(0f, 1f, -2f);
+				PathTests.Racer("leader", 0f, 2f);
+				PathTests.Racer("second", .35f, 1f);
+			});
+			Host.RunFrame();
+			MailBox.Instance.InvokeAnnounceMainCamera(game);
+			Host.Run(2f);
+			// The leader in the centre lane below the camera, the second to the right.
+			Assert.True(tags[0].transform.position.y < 99.9f, "leader's tag at " + tags[0].transform.position);
+			Assert.True(tags[1].transform.position.x > tags[0].transform.position.x + .1f, "second's tag at " + tags[1].transform.position);
+			Assert.Empty(Host.Errors);
+		}
+
 		// A finger resting on the right half, put down after the stick's finger, stays put when that
 		// finger lifts and the resting one moves up in Input.touches.
 		[Fact]
