@@ -743,6 +743,9 @@ public class CharacterBaseMovement : MonoBehaviour
 		}
 	}
 
+	// The top speed a running slow-down took off, given back when it ends.
+	private float _slowedBy;
+
 	private void SlowedDown( Collider player, float time )
 	{
 		// Matches by object name, not by collider like the other handlers.
@@ -755,11 +758,14 @@ public class CharacterBaseMovement : MonoBehaviour
 
 	private IEnumerator SlowDownDelay( float time )
 	{
-		// Slowdown halves the default top speed to 10 and then sets 20, not the prior value;
-		// restarting clears a pending restore.
-		CharacterMaxMovementSpeed = 10;
+		// Slowdown halves the racer's top speed and gives the half back after the time; a restart
+		// gives back the pending half first, so it halves the racer's own speed again.
+		CharacterMaxMovementSpeed += _slowedBy;
+		_slowedBy = CharacterMaxMovementSpeed / 2;
+		CharacterMaxMovementSpeed -= _slowedBy;
 		yield return new WaitForSeconds( time );
-		CharacterMaxMovementSpeed = 20;
+		CharacterMaxMovementSpeed += _slowedBy;
+		_slowedBy = 0;
 	}
 
 	public void FixedUpdate()

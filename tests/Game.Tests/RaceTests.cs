@@ -91,6 +91,26 @@ namespace Game.Tests {
 			Assert.Empty(Host.Errors);
 		}
 
+		// A slow-down halves the racer's own top speed for its time; another one meanwhile starts the
+		// time again from that speed.
+		[Fact]
+		public void SlowDownHalvesTheRacersSpeedForItsTime() {
+			Host.Reset();
+			CharacterBaseMovement racer = null;
+			PathTests.Race(() => racer = PathTests.Racer("racer", 0f, 0f));
+			racer.CharacterMaxMovementSpeed = 2.5f;
+			Host.Run(.2f);
+			MailBox.Instance.InvokeSlowDown(racer.collider, 1f);
+			Assert.Equal(1.25f, racer.CharacterMaxMovementSpeed);
+			Host.Run(.5f);
+			MailBox.Instance.InvokeSlowDown(racer.collider, 1f);
+			Host.Run(.8f);
+			Assert.Equal(1.25f, racer.CharacterMaxMovementSpeed);
+			Host.Run(.3f);
+			Assert.Equal(2.5f, racer.CharacterMaxMovementSpeed);
+			Assert.Empty(Host.Errors);
+		}
+
 		// Screen tags over the racers, seen by a camera behind them; the first racer created leads.
 		[Fact]
 		public void ScreenTagsFollowTheRacersInTheirPlaces() {
