@@ -33,8 +33,9 @@ public static class StageScene {
 		foreach (string name in new[] { level, "tutorial" })
 			information.PerLevelCharacterSpeeds.Add(new CharacterInformation.CharacterSpeeds(name) { TargetScore = 200, TargetTime = 60 });
 		new GameObject("NewLevelStatistics").AddComponent<NewLevelStatistics>();
-		// Counts every racer's tricks and points from the moment the racers are created.
-		new GameObject("TrickScorePowerTracker").AddComponent<TrickScorePowerTracker>();
+		// Counts every racer's tricks and points from the moment the racers are created. A trick
+		// landed gives 10 to the bar, so six fill it: a level of about 40 s gives at most about 150.
+		new GameObject("TrickScorePowerTracker").AddComponent<TrickScorePowerTracker>().MaxBarLength = 60;
 
 		GameObject main = new GameObject("MainCamera");
 		main.tag = "MainCamera";
@@ -125,6 +126,9 @@ public static class StageScene {
 		stick.AddComponent<EasyTouchJoystickController>();
 		InGameButton("JumpButton", hud, new Rect(790f, 20f, 150f, 150f), EasyTouchInGameButton.ButtonActionsType.JumpButton);
 		InGameButton("SuperButton", hud, new Rect(790f, 190f, 150f, 150f), EasyTouchInGameButton.ButtonActionsType.SuperButton);
+		// Along the top, clear of the results screen's buttons: pause stops the race, unpause goes on.
+		Prefabs.Button("PauseButton", hud, new Vector3(-0.6f, 1.4f, 0f), Action.PauseGame);
+		Prefabs.Button("UnpauseButton", hud, new Vector3(0.6f, 1.4f, 0f), Action.UnpauseGame);
 	}
 
 	static void InGameButton(string name, Transform hud, Rect rect, EasyTouchInGameButton.ButtonActionsType action) {

@@ -59,5 +59,34 @@ namespace Game.Tests {
 			Assert.Empty(Host.Errors);
 		}
 
+		// Six tricks landed, well under what a level's jumps give, fill the bar; the super button then
+		// turns the player super at the level's speed plus the super's.
+		[Fact]
+		public void TricksFillTheBarAndTheSuperButtonSetsOffTheSuper() {
+			CharacterBaseMovement player = Race();
+			for (int i = 0; i < 6; i++)
+				MailBox.Instance.InvokeTrickComplete(player.name);
+			MailBox.Instance.InvokeTrickLanded(player.name);
+			Host.SetTouch(1, new Vector2(865f, 265f), TouchPhase.Began);
+			Host.RunFrame();
+			Host.SetTouch(1, new Vector2(865f, 265f), TouchPhase.Ended);
+			Host.Run(1.2f);
+			Assert.Equal(2.5f + 3f, player.CharacterMaxMovementSpeed);
+			Assert.Empty(Host.Errors);
+		}
+
+		// The HUD's pause button stops the race and its unpause button lets it go on.
+		[Fact]
+		public void PauseButtonStopsTheRaceAndUnpauseLetsItGoOn() {
+			Race();
+			foreach (Vector2 button in new[] { new Vector2(360f, 600f), new Vector2(600f, 600f) }) {
+				Host.SetTouch(1, button, TouchPhase.Began);
+				Host.RunFrame();
+				Host.SetTouch(1, button, TouchPhase.Ended);
+				Host.Run(.5f);
+				Assert.Equal(button.x < 480f ? 0f : 1f, Time.timeScale);
+			}
+			Assert.Empty(Host.Errors);
+		}
 	}
 }
