@@ -32,5 +32,61 @@ namespace Game.Tests {
 				Assert.True(racers[i].transform.position.z > start[i] + 5f, racers[i].name + " at " + racers[i].transform.position);
 			Assert.Empty(Host.Errors);
 		}
+
+		// The example's stage level from its start button to the race, the player at its start.
+		static CharacterBaseMovement Race() {
+			Host.Reset();
+			Program.SetUp(null);
+			Host.LoadScene("_1sky_0");
+			Host.RunFrame();
+			Host.SetTouch(0, StageScene.StartButton, TouchPhase.Began);
+			Host.RunFrame();
+			Host.SetTouch(0, StageScene.StartButton, TouchPhase.Ended);
+			Host.Run(3f);
+			return Object.FindObjectsOfType<CharacterBaseMovement>().Single(r => r.name.EndsWith("-Player"));
+		}
+
+		// Finished after the clock ran out: the results cross the time goal, as the saved record has it.
+		[Fact]
+		public void ResultsCrossTheTimeGoalOnceTheClockRanOut() {
+			Race();
+			NewLevelStatistics.Instance.TimeRemaining = -9;
+			MailBox.Instance.InvokePlayerRaceEnds(PlayerControls.PlayerName);
+			ObtainEndGameStats results = (ObtainEndGameStats)Object.FindObjectOfType(typeof(ObtainEndGameStats));
+			Assert.False(results.timeTick.activeSelf);
+			Assert.True(results.timeCross.activeSelf);
+			Assert.Equal(0, SpeedBlazersSettings.ObtainKeyInformation(SpeedBlazersSettings.ChosenChampion + "_1sky_0").LevelTime);
+			Assert.Empty(Host.Errors);
+		}
+
+		// Six tricks landed, well under what a level's jumps give, fill the bar; the super button then
+		// turns the player super at the level's speed plus the super's.
+		[Fact]
+		public void TricksFillTheBarAndTheSuperButtonSetsOffTheSuper() {
+			CharacterBaseMovement player = Race();
+			for (int i = 0; i < 6; i++)
+				MailBox.Instance.InvokeTrickComplete(player.name);
+			MailBox.Instance.InvokeTrickLanded(player.name);
+			Host.SetTouch(1, new Vector2(865f, 265f), TouchPhase.Began);
+			Host.RunFrame();
+			Host.SetTouch(1, new Vector2(865f, 265f), TouchPhase.Ended);
+			Host.Run(1.2f);
+			Assert.Equal(2.5f + 3f, player.CharacterMaxMovementSpeed);
+			Assert.Empty(Host.Errors);
+		}
+
+		// The HUD's pause button stops the race and its unpause button lets it go on.
+		[Fact]
+		public void PauseButtonStopsTheRaceAndUnpauseLetsItGoOn() {
+			Race();
+			foreach (Vector2 button in new[] { new Vector2(360f, 600f), new Vector2(600f, 600f) }) {
+				Host.SetTouch(1, button, TouchPhase.Began);
+				Host.RunFrame();
+				Host.SetTouch(1, button, TouchPhase.Ended);
+				Host.Run(.5f);
+				Assert.Equal(button.x < 480f ? 0f : 1f, Time.timeScale);
+			}
+			Assert.Empty(Host.Errors);
+		}
 	}
 }

@@ -32,6 +32,16 @@ namespace Game.Tests {
 				MailBox.Instance.InvokeTrickCrashed(racer);
 		}
 
+		// The racer's super as the spawner gives it: CharacterPowerEffects and a BasicSuper, no effects.
+		static void Powers(Transform racer) {
+			GameObject powers = new GameObject("powers");
+			powers.transform.parent = racer;
+			CharacterPowerEffects effects = powers.AddComponent<CharacterPowerEffects>();
+			effects.SwitchingToSuperOneShot = effects.CharacterOneShotSuperActivation = effects.SuperStaticParticles =
+				effects.BuffedStaticParticles = effects.DeBuffedStaticParticles = new OneShotObjects[0];
+			powers.AddComponent<BasicSuper>();
+		}
+
 		[Fact]
 		public void CrashAfterSevenTricksLosesTheSixTrickBarAndScoreStep() {
 			Host.Reset();
@@ -51,12 +61,7 @@ namespace Game.Tests {
 			CharacterBaseMovement rival = null;
 			Begin(0f, ai => {
 				rival = ai;
-				GameObject powers = new GameObject("powers");
-				powers.transform.parent = ai.transform;
-				CharacterPowerEffects effects = powers.AddComponent<CharacterPowerEffects>();
-				effects.SwitchingToSuperOneShot = effects.CharacterOneShotSuperActivation = effects.SuperStaticParticles =
-					effects.BuffedStaticParticles = effects.DeBuffedStaticParticles = new OneShotObjects[0];
-				powers.AddComponent<BasicSuper>();
+				Powers(ai.transform);
 			});
 			List<string> attacks = new List<string>();
 			MailBox.Instance.SuperHasBeenActivated += attacks.Add;
@@ -67,6 +72,116 @@ namespace Game.Tests {
 			Host.Run(.5f);
 			Assert.Equal(new[] { "ai" }, attacks);
 			Assert.Equal(CharacterMetaPurpose.DoingSuperAttack, rival.CurrentMeta);
+			Assert.Empty(Host.Errors);
+		}
+
+		// The player keeps the script's speed (20) until the race begins and gives it the level's (2.5);
+		// a super adds to the level's speed and leaves the player at it.
+		[Fact]
+		public void SuperAddsToTheLevelsSpeedAndLeavesThePlayerAtIt() {
+			Host.Reset();
+			CharacterBaseMovement player = Begin(0f, ai => Powers(GameObject.Find("player").transform));
+			TrickScorePowerTracker.Instance.MaxBarLength = 60;
+			Tricks("player", 6, true);
+			MailBox.Instance.InvokeAnnounceSuperPressed("player");
+			Host.Run(1.2f);
+			Assert.Equal(2.5f + 3f, player.CharacterMaxMovementSpeed);
+			Host.Run(4f);
+			Assert.Equal(2.5f, player.CharacterMaxMovementSpeed);
+			Assert.Empty(Host.Errors);
+		}
+
+		// A slow-down halves the racer's own top speed for its time; another one meanwhile starts the
+		// time again from that speed.
+		[Fact]
+		public void SlowDownHalvesTheRacersSpeedForItsTime() {
+			Host.Reset();
+			CharacterBaseMovement racer = null;
+			PathTests.Race(() => racer = PathTests.Racer("racer", 0f, 0f));
+			racer.CharacterMaxMovementSpeed = 2.5f;
+			Host.Run(.2f);
+			MailBox.Instance.InvokeSlowDown(racer.collider, 1f);
+			Assert.Equal(1.25f, racer.CharacterMaxMovementSpeed);
+			Host.Run(.5f);
+			MailBox.Instance.InvokeSlowDown(racer.collider, 1f);
+			Host.Run(.8f);
+			Assert.Equal(1.25f, racer.CharacterMaxMovementSpeed);
+			Host.Run(.3f);
+			Assert.Equal(2.5f, racer.CharacterMaxMovementSpeed);
+			Assert.Empty(Host.Errors);
+		}
+
+		// Screen tags over the racers, seen by a camera behind them; the first racer created leads.
+		[Fact]
+		public void ScreenTagsFollowTheRacersInTheirPlaces() {
+			Host.Reset();
+			List<GameObject> tags = null;
+			Camera game = null;
+			PathTests.Race(() => {
+				TagMasterScreen master = new GameObject("tags").AddComponent<TagMasterScreen>();
+				master.MyCamera = new GameObject("tagcamera").AddComponent<Camera>();
+				master.MyCamera.orthographic = true;
+				master.MyCamera.transform.position = new Vector3(0f, 100f, -10f);
+				tags = SettingsTests.Objects(2);
+				tags.ForEach(t => t.transform.position = new Vector3(0f, 100f, 0f));
+				master.Tags = tags.ConvertAll(t => t.transform);
+				game = new GameObject("game").AddComponent<Camera>();
+				game.transform.position = new Vector3(0f, 1f, -2f);
+				PathTests.Racer("leader", 0f, 2f);
+				PathTests.Racer("second", .35f, 1f);
+			});
+			Host.RunFrame();
+			MailBox.Instance.InvokeAnnounceMainCamera(game);
+			Host.Run(2f);
+			// The leader in the centre lane below the camera, the second to the right.
+			Assert.True(tags[0].transform.position.y < 99.9f, "leader's tag at " + tags[0].transform.position);
+			Assert.True(tags[1].transform.position.x > tags[0].transform.position.x + .1f, "second's tag at " + tags[1].transform.position);
+			Assert.Empty(Host.Errors);
+		}
+
+		// A finger resting on the right half, put down after the stick's finger, stays put when that
+		// finger lifts and the resting one moves up in Input.touches.
+		[Fact]
+		public void RestingFingerMakesNoSwipeWhenAnEarlierFingerLifts() {
+			Host.Reset();
+			Host.Build(() => new GameObject("input").AddComponent<InputEvents>());
+			List<Vector2> swipes = new List<Vector2>();
+			InputEvents.Instance.OnScreenGesture += (finger, direction) => swipes.Add(direction);
+			Host.SetTouch(0, new Vector2(200f, 120f), TouchPhase.Began);
+			Host.RunFrame();
+			Host.SetTouch(1, new Vector2(650f, 450f), TouchPhase.Began);
+			Host.Run(.1f);
+			Host.SetTouch(0, new Vector2(200f, 120f), TouchPhase.Ended);
+			Host.Run(.1f);
+			Assert.Empty(swipes);
+			Assert.Empty(Host.Errors);
+		}
+
+		// The trick stick under the GUI camera, 200 pixels to the unit, at (780, 320) and 40 pixels
+		// (BoundaryScale) to its edge: a gesture to its right edge, then a one-frame tap at its centre.
+		[Fact]
+		public void TapOnTheTrickStickSendsTheAxisOfItsOwnPress() {
+			Host.Reset();
+			Host.SetScreen(960, 640, 326f);
+			Host.Build(() => {
+				Camera camera = Prefabs.GuiCamera("GuiCamera", Prefabs.GuiCameraPosition, 1.6f);
+				GameObject stick = new GameObject("TrickStick");
+				stick.transform.position = Prefabs.GuiCameraPosition + new Vector3(1.5f, 0f, 10f);
+				stick.AddComponent<BoxCollider>().size = new Vector3(.5f, .5f, .1f);
+				stick.AddComponent<JoyStickButton>().ActiveCamera = camera;
+			});
+			List<Vector2> released = new List<Vector2>();
+			MailBox.Instance.JoyButtonReleased += released.Add;
+			Host.RunFrame();
+			Host.SetTouch(0, new Vector2(820f, 320f), TouchPhase.Began);
+			Host.Run(.1f);
+			Host.SetTouch(0, new Vector2(820f, 320f), TouchPhase.Ended);
+			Host.RunFrame();
+			Host.SetTouch(0, new Vector2(780f, 320f), TouchPhase.Began);
+			Host.RunFrame();
+			Host.SetTouch(0, new Vector2(780f, 320f), TouchPhase.Ended);
+			Host.RunFrame();
+			Assert.Equal(new[] { Vector2.right, Vector2.zero }, released);
 			Assert.Empty(Host.Errors);
 		}
 
