@@ -80,12 +80,12 @@ public class TagMasterScreen : MonoBehaviour
 						// and tag i marks the i-th leader.
 						MyPlayers.Sort ();
 						for (int i = 0; i < Count; i++) {						
-								// Projects the player through the game camera to screen
-								// space, then back out through the tag camera, pushed 4
-								// units forward.
-								Vector3 newPosition = MyCamera.ScreenToWorldPoint (GameCamera.WorldToScreenPoint (MyPlayers [MyPlayers.Count - 1 - i].Location.position + AtOffSet)) + ForwardPosition;							
-								// Eases toward the target rather than snapping.
-								Tags [i].position = Vector3.Lerp (Tags [i].position, newPosition, Time.deltaTime * 5f);							
+										// Projects the player through the game camera to screen
+										// space, then back out through the tag camera, pushed 4
+										// units forward.
+										Vector3 newPosition = MyCamera.ScreenToWorldPoint (GameCamera.WorldToScreenPoint (MyPlayers [MyPlayers.Count - 1 - i].Location.position + AtOffSet)) + ForwardPosition;							
+										// Eases toward the target rather than snapping.
+										Tags [i].position = Vector3.Lerp (Tags [i].position, newPosition, Time.deltaTime * 5f);							
 						}
 				}				
 		}
