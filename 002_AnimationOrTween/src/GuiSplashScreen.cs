@@ -28,12 +28,14 @@ public class GuiSplashScreen : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A bare level name, as a level button holds, is that level of the chosen stage. The scene is
-	/// loaded at the end of the frame.
+	/// A bare level name, as a level button holds, is that level of the chosen stage. A stage level
+	/// locked for the chosen champion is not loaded. The scene is loaded at the end of the frame.
 	/// </summary>
 	public void StartNewLevelLoad(string levelName) {
 		if (SpeedBlazersSettings.GlobalLevelNames.Contains(levelName))
 			levelName = SpeedBlazersSettings.ChosenStage + levelName;
+		if (SpeedBlazersSettings.GlobalStageNames.Any(e => levelName.StartsWith(e)) && SpeedBlazersSettings.ObtainKeyInformation(SpeedBlazersSettings.ChosenChampion + levelName).Unlocked == 0)
+			return;
 		MailBox.Instance.InvokeLoadingBegun();
 		Application.LoadLevel(levelName);
 	}

@@ -31,6 +31,8 @@ public static class SpeedBlazersSettings {
 	public static string ChosenChampion {
 		get { return _chosenChampion; }
 		set {
+			if (!StageChampionAvailability[GlobalCharacterNames.ToList().IndexOf(value)])
+				return;
 			_chosenChampion = value;
 			MailBox.Instance.InvokeNewCharacterSelected(value);
 		}
@@ -39,6 +41,8 @@ public static class SpeedBlazersSettings {
 	public static string ChosenStage {
 		get { return _chosenStage; }
 		set {
+			if (!StageChampionAvailability[GlobalStageNames.ToList().IndexOf(value)])
+				return;
 			_chosenStage = value;
 			MailBox.Instance.InvokeNewStageSelected(value);
 		}

@@ -45,6 +45,8 @@ public class LevelLoadingTests
 	{
 		Host.Reset();
 		SpeedBlazersSettings.GenerateInstance();
+		// Every stage and level open: locked ones are not chosen or loaded.
+		SpeedBlazersSettings.CheatUnlockAll();
 		SpeedBlazersSettings.ChosenStage = "_2texas_";
 		List<string> loading = new List<string>();
 		ButtonStateControls button = null;
@@ -70,6 +72,8 @@ public class LevelLoadingTests
 	public void NextLevelFollowsTheLevelOrderIntoTheNextStage()
 	{
 		Host.Reset();
+		SpeedBlazersSettings.GenerateInstance();
+		SpeedBlazersSettings.CheatUnlockAll();
 		foreach (string scene in new[] { "_1sky_3", "_1sky_4", "_1sky_9", "_2texas_0" })
 			Host.RegisterScene(scene, () => SettingsTests.Button("next", Action.NextLevel));
 		Host.LoadScene("_1sky_3");

@@ -74,5 +74,40 @@ namespace Game.Tests {
 			Assert.Equal(0f, super.transform.position.y, 3);
 			Assert.Empty(Host.Errors);
 		}
+
+		// The example's menu on a new save, on its main screen, with no unlock to announce.
+		static void Menu() {
+			Host.Reset();
+			Program.SetUp(null);
+			MainMenuStateSwitcher.LoadLevelState = false;
+			SpeedBlazersSettings.ShowUnlockScreen = new bool[3];
+			Host.LoadScene("Main_Menu_Android");
+			SpeedBlazersSettings.ChosenChampion = "1axel";
+			SpeedBlazersSettings.ChosenStage = "_1sky_";
+		}
+
+		// A touch at the screen's pixel, then a second for the menu to move on.
+		static void Tap(float x, float y) {
+			Host.SetTouch(0, new Vector2(x, y), TouchPhase.Began);
+			Host.RunFrame();
+			Host.SetTouch(0, new Vector2(x, y), TouchPhase.Ended);
+			Host.Run(1f);
+		}
+
+		[Fact]
+		public void LockedChampionsStagesAndLevelsCannotBeChosenOrPlayed() {
+			Menu();
+			Tap(480f, 400f);
+			// The grey 2colton, then the grey _2texas_.
+			Tap(380f, 420f);
+			Tap(380f, 420f);
+			Assert.Equal("1axel _1sky_", SpeedBlazersSettings.ChosenChampion + " " + SpeedBlazersSettings.ChosenStage);
+			// Level 5, locked, then level 0.
+			Tap(160f, 220f);
+			Assert.Equal("Main_Menu_Android", Application.loadedLevelName);
+			Tap(160f, 420f);
+			Assert.Equal("_1sky_0", Application.loadedLevelName);
+			Assert.Empty(Host.Errors);
+		}
 	}
 }

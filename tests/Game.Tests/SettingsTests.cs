@@ -104,6 +104,8 @@ public class SettingsTests
 	{
 		Host.Reset();
 		SpeedBlazersSettings.GenerateInstance();
+		// Trixie available: a champion not yet available is not chosen.
+		SpeedBlazersSettings.CheatUnlockAll();
 		SpeedBlazersSettings.ChosenChampion = "1axel";
 		CharacterSelectSwitcher models = null;
 		GameObject[] panels = null;
