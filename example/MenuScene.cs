@@ -67,6 +67,40 @@ public static class MenuScene {
 		change.AnimationStatesToRun = new IdleMenuState[0];
 		for (int i = 0; i < SpeedBlazersSettings.GlobalLevelNames.Length; i++)
 			LevelButton(panel, SpeedBlazersSettings.GlobalLevelNames[i], Grid(i, 5, 0.8f));
+
+		Unlocks();
+	}
+
+	// The unlock announcement on its own camera, off until it shows: the panels of the flags in
+	// SpeedBlazersSettings.ShowUnlockScreen (the new stage on the left, the new champion on the
+	// right, the third in the middle), each with its person and a text its material animator fades,
+	// and the title and touch hint the panels share, which the third hides.
+	static void Unlocks() {
+		FadeInAchievement unlocks = new GameObject("FadeInAchievement").AddComponent<FadeInAchievement>();
+		unlocks.ThisCamera = new GameObject("UnlockCamera").AddComponent<Camera>();
+		unlocks.ThisCamera.transform.position = new Vector3(140f, 0f, -10f);
+		unlocks.ThisCamera.orthographic = true;
+		unlocks.ThisCamera.orthographicSize = 1.6f;
+		unlocks.ThisCamera.enabled = false;
+		Transform panel = new GameObject("UnlockPanel").transform;
+		panel.position = unlocks.ThisCamera.transform.position + Vector3.forward * 10f;
+		string[] names = { "NewStage", "NewChampion", "Third" };
+		Vector3[] at = { Vector3.left * 1.1f, Vector3.right * 1.1f, Vector3.zero };
+		for (int i = 0; i < names.Length; i++) {
+			GameObject shown = Prefabs.Art(names[i] + "Panel", panel, at[i]);
+			unlocks.AnimatePanels[i] = shown.GetComponent<MeshRenderer>();
+			unlocks.AnimatePeople[i] = Prefabs.Art(names[i] + "Person", shown.transform, Vector3.zero).GetComponent<MeshRenderer>();
+			MaterialAnimator text = Prefabs.Art(names[i] + "Text", shown.transform, Vector3.up * 0.6f).AddComponent<MaterialAnimator>();
+			text.ChosenMaterial = text.GetComponent<MeshRenderer>().sharedMaterial;
+			text.MaterialAnimation = new FadeAnimation();
+			text.InitialColor = Color.white;
+			text.FinalColor = new Color(1f, 1f, 1f, 0f);
+			unlocks.AnimateMaterials[i] = text;
+		}
+		unlocks.AnimateGeneric = new[] {
+			Prefabs.Art("UnlockedTitle", panel, Vector3.up * 1.3f).GetComponent<MeshRenderer>(),
+			Prefabs.Art("TouchToGoOn", panel, Vector3.down * 1.3f).GetComponent<MeshRenderer>()
+		};
 	}
 
 	// The camera of screen i, ten units apart along x; only the switcher's current one is enabled.

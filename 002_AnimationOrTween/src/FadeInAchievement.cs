@@ -80,10 +80,10 @@ public class FadeInAchievement : MonoBehaviour
 	private void DoCheck(bool[] onBools)
 	{
 		//if there is already an achievement being displayed we should not call the display code
-		if (_isRunning)
+		if (_isRunning || onBools == null)
 		{
 			// Only one announcement runs at a time; this flag is cleared only when the player taps
-			// to continue.
+			// to continue. Null flags: one has been shown this run.
 			return;
 		}
 		// Several true flags each schedule a panel after 3 seconds; a true last flag also sets

@@ -22,7 +22,9 @@ public static class SpeedBlazersSettings {
 	public static AspectRatioMode aspectRatioMode = AspectRatioMode._4to3;
 	// Index i is both the champion and the stage at index i.
 	public static bool[] StageChampionAvailability;
-	// The unlock announcements FadeInAchievement has yet to show; it clears them once shown.
+	// The unlock announcements FadeInAchievement has yet to show: the next stage, the next champion
+	// (both set by a win on a stage's last level) and a third, whose panel goes without the items
+	// the others share, for nothing a race opens. Null once it has shown one: it shows once per run.
 	public static bool[] ShowUnlockScreen = new bool[3];
 
 	private static string _chosenChampion = GlobalCharacterNames[0];
@@ -86,7 +88,7 @@ public static class SpeedBlazersSettings {
 
 	/// <summary>
 	/// Keeps the best of the saved and the new results. A win opens the next level; a win on the last
-	/// level of a stage makes the next stage and champion available.
+	/// level of a stage makes the next stage and champion available and flags their announcements.
 	/// </summary>
 	public static void SaveLevelRecord(string champion, string level, int[] record, bool won) {
 		int[] saved = PlayerPrefsX.GetIntArray(champion + level, 0, RecordLength);
@@ -103,6 +105,8 @@ public static class SpeedBlazersSettings {
 			StageChampionAvailability[stage + 1] = true;
 			PlayerPrefsX.SetBoolArray(SettingsKey, StageChampionAvailability);
 			OpenFirstLevels();
+			if (ShowUnlockScreen != null)
+				ShowUnlockScreen[0] = ShowUnlockScreen[1] = true;
 		}
 	}
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -107,6 +108,31 @@ namespace Game.Tests {
 			Assert.Equal("Main_Menu_Android", Application.loadedLevelName);
 			Tap(160f, 420f);
 			Assert.Equal("_1sky_0", Application.loadedLevelName);
+			Assert.Empty(Host.Errors);
+		}
+
+		[Fact]
+		public void AWinOnAStagesLastLevelIsAnnouncedInTheMenuOnceARun() {
+			Menu();
+			// A won race on the stage's last level, ended as the race ends it.
+			Host.LoadScene("_1sky_9");
+			Host.Run(1.5f);
+			Object.FindObjectOfType<TagMaster>().PlayerPosition = 0;
+			MailBox.Instance.InvokePlayerRaceEnds("1axel-Player");
+			Host.LoadScene("Main_Menu_Android");
+			FadeInAchievement unlocks = Object.FindObjectOfType<FadeInAchievement>();
+			Host.Run(4.5f);
+			Assert.True(unlocks.ThisCamera.enabled);
+			// The new stage and champion, with the items they share.
+			Assert.Equal(new[] { true, true, false }, unlocks.AnimatePanels.Select(p => p.gameObject.activeSelf));
+			Assert.Equal(1f, unlocks.AnimateGeneric[0].material.color.a);
+			// A touch once the wait is over closes it; the next menu shows none.
+			Host.Run(2f);
+			Tap(480f, 520f);
+			Assert.False(unlocks.ThisCamera.enabled);
+			Host.LoadScene("Main_Menu_Android");
+			Host.Run(4.5f);
+			Assert.False(Object.FindObjectOfType<FadeInAchievement>().ThisCamera.enabled);
 			Assert.Empty(Host.Errors);
 		}
 	}
