@@ -37,6 +37,13 @@ public class LanguageTextureController : MonoBehaviour
 
 	private Dictionary<Material, MaterialType> _spriteMaterials = new Dictionary<Material, MaterialType>();
 
+	// A scene starts in the chosen language.
+	void Start()
+	{
+		AssignMaterialTypesSpriteManager();
+		ChangeSpriteManagerTextures(SpeedBlazersSettings.Language);
+	}
+
 	/// <summary>
 	/// Finds the materials the sprite managers in the scene draw with, each with the type whose
 	/// sheet it shows in any language. A fade gives a manager its own copy of its material, so

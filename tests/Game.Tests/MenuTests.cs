@@ -135,5 +135,18 @@ namespace Game.Tests {
 			Assert.False(Object.FindObjectOfType<FadeInAchievement>().ThisCamera.enabled);
 			Assert.Empty(Host.Errors);
 		}
+
+		[Fact]
+		public void TheChosenLanguageStaysWhenTheMenuLoadsAgain() {
+			SpeedBlazersSettings.Language = 0;
+			Menu();
+			Tap(720f, 80f);
+			// A race, then back to the menu.
+			Host.LoadScene("_1sky_0");
+			Host.LoadScene("Main_Menu_Android");
+			Host.RunFrame();
+			Assert.Equal("menu_japanese", GameObject.Find("Logo").GetComponent<MeshRenderer>().sharedMaterial.mainTexture.name);
+			Assert.Empty(Host.Errors);
+		}
 	}
 }
