@@ -53,7 +53,7 @@ public class CustomMenuRotating : MonoBehaviour {
 	    if (!this.enabled || !Activated)
 	        return;
         
-        this.CurrentAcceleration = Mathf.Lerp(this.CurrentAcceleration, 0, Time.time * this.AccelerationDegredation);
+        this.CurrentAcceleration = Mathf.Lerp(this.CurrentAcceleration, 0, Time.deltaTime * this.AccelerationDegredation);
 	    // The axis is world up tilted 345 degrees about X. The speed is in degrees per second.
 	    this._transform.RotateAround(Quaternion.Euler(345f, 0, 0) * Vector3.up, Time.deltaTime * this.CurrentAcceleration);
 

@@ -148,5 +148,27 @@ namespace Game.Tests {
 			Assert.Equal("menu_japanese", GameObject.Find("Logo").GetComponent<MeshRenderer>().sharedMaterial.mainTexture.name);
 			Assert.Empty(Host.Errors);
 		}
+
+		[Fact]
+		public void ASwipeStillTurnsTheChampionModelAfterLongPlay() {
+			Menu();
+			CustomMenuRotating model = null;
+			Host.Build(() => {
+				model = new GameObject("1axelModel").AddComponent<CustomMenuRotating>();
+				model.ActiveCamera = GameObject.Find("ChampionCamera").GetComponent<Camera>();
+			});
+			// Past 1 / AccelerationDegredation seconds of play.
+			Host.RunFrame(1000f);
+			Tap(480f, 400f);
+			Quaternion before = model.transform.rotation;
+			Host.SetTouch(0, new Vector2(400f, 320f), TouchPhase.Began);
+			Host.RunFrame();
+			Host.SetTouch(0, new Vector2(500f, 320f), TouchPhase.Moved);
+			Host.RunFrame();
+			Host.SetTouch(0, new Vector2(600f, 320f), TouchPhase.Ended);
+			Host.Run(1f);
+			Assert.True(Quaternion.Angle(before, model.transform.rotation) > 5f);
+			Assert.Empty(Host.Errors);
+		}
 	}
 }
