@@ -10,11 +10,8 @@ public class GuiSplashScreen : MonoBehaviour {
 
 	public static GuiSplashScreen Instance {
 		get {
-			if (_instance == null) {
+			if (_instance == null)
 				_instance = FindObjectOfType(typeof(GuiSplashScreen)) as GuiSplashScreen;
-				if (_instance == null)
-					_instance = new GameObject("--GUI SPLASH SCREEN--").AddComponent<GuiSplashScreen>();
-			}
 			return _instance;
 		}
 	}

@@ -8,13 +8,6 @@ using PickUp = PickUpObject.PickUpType;
 
 public class LevelLoadingTests
 {
-	static void Digits()
-	{
-		BasicNumbersNine numbers = new GameObject("numbers").AddComponent<BasicNumbersNine>();
-		for (int d = 0; d < 9; d++)
-			numbers.GameGuiNumbers[d] = numbers.StatsNumbers[d] = Host.Prefab(new GameObject((d + 1).ToString()));
-	}
-
 	static StaticNumberVisualizer Number(int places)
 	{
 		StaticNumberVisualizer number = new GameObject("number").AddComponent<StaticNumberVisualizer>();
@@ -27,7 +20,7 @@ public class LevelLoadingTests
 	static void Level(string level, params PickUp[] pickUps)
 	{
 		Host.RegisterScene(level, () => {
-			Digits();
+			Prefabs.Digits();
 			CharacterInformation info = new GameObject("info").AddComponent<CharacterInformation>();
 			info.PerLevelCharacterSpeeds.Add(new CharacterInformation.CharacterSpeeds(level) { TargetScore = 500, TargetTime = 90 });
 			new GameObject("statistics").AddComponent<NewLevelStatistics>();
@@ -44,6 +37,7 @@ public class LevelLoadingTests
 	public void LoadButtonsLoadTheirScenesBetweenLoadingEventsAndCurrentLevelNameFollows()
 	{
 		Host.Reset();
+		Host.Build(() => new GameObject("splash").AddComponent<GuiSplashScreen>());
 		SpeedBlazersSettings.GenerateInstance();
 		// Every stage and level open: locked ones are not chosen or loaded.
 		SpeedBlazersSettings.CheatUnlockAll();
@@ -64,7 +58,6 @@ public class LevelLoadingTests
 		button.ButtonActivation();
 		Host.Run(0.1f);
 		Assert.Equal(new[] { "begun Main_Menu_Android", "ended _2texas_3", "begun _2texas_3", "ended Main_Menu_Android" }, loading);
-		Assert.Single(Object.FindObjectsOfType<GuiSplashScreen>());
 		Assert.Empty(Host.Errors);
 	}
 
@@ -72,6 +65,7 @@ public class LevelLoadingTests
 	public void NextLevelFollowsTheLevelOrderIntoTheNextStage()
 	{
 		Host.Reset();
+		Host.Build(() => new GameObject("splash").AddComponent<GuiSplashScreen>());
 		SpeedBlazersSettings.GenerateInstance();
 		SpeedBlazersSettings.CheatUnlockAll();
 		foreach (string scene in new[] { "_1sky_3", "_1sky_4", "_1sky_9", "_2texas_0" })
@@ -106,8 +100,8 @@ public class LevelLoadingTests
 			TrackerFlipIn tracker = new GameObject("bombs").AddComponent<TrackerFlipIn>();
 			tracker.ChoosePickUpType = PickUp.Bomb;
 			IdleMenuState state = tracker.gameObject.AddComponent<IdleMenuState>();
-			state.EnterAnimate = SettingsTests.Still();
-			state.LeaveAnimate = SettingsTests.Still();
+			state.EnterAnimate = Prefabs.Still();
+			state.LeaveAnimate = Prefabs.Still();
 			bombs = Number(2);
 			bombs.transform.parent = tracker.transform;
 			DynamicNumberVisualizer collected = new GameObject("collected").AddComponent<DynamicNumberVisualizer>();
