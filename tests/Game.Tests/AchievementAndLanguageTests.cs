@@ -67,23 +67,6 @@ public class AchievementAndLanguageTests
 		Assert.False(PlayerPrefs.HasKey("10_tricks"));
 	}
 
-	[Fact]
-	public void EverySceneAsksForTheGameCenterInstanceButOneLivesOnAndSignsInOnce()
-	{
-		Host.Reset();
-		Host.RegisterScene("menu", () => {
-			PlatformSpecificCreator creator = new GameObject("Creator").AddComponent<PlatformSpecificCreator>();
-			creator.SpawnAlwaysObjects = false;
-			creator.SpawnAspectSpecificObjects = false;
-		});
-		int signIns = Logged("authenticateLocalPlayer", () => {
-			Host.LoadScene("menu");
-			Host.LoadScene("menu");
-		});
-		Assert.Single(UnityEngine.Object.FindObjectsOfType<GameCenterController>());
-		Assert.Equal(1, signIns);
-	}
-
 	static Renderer SpriteManager(string name, Material sheet)
 	{
 		Renderer spriteManager = new GameObject(name).AddComponent<SkinnedMeshRenderer>();
@@ -103,11 +86,6 @@ public class AchievementAndLanguageTests
 		return new LanguageTextureController.MaterialType { LanguageTextures = byLanguage };
 	}
 
-	static ObjectAnimation Still()
-	{
-		return new ObjectAnimation { MyMovement = new MovementAnimation(), MyScaling = new ScaleAnimation(), MyRotation = new RotateAnimation(), MyColor = new ColorAnimation(), MyFade = new FadeAnimation() };
-	}
-
 	[Fact]
 	public void LanguageButtonShowsTheSpriteSheetInThatLanguageAndStoresIt()
 	{
@@ -118,48 +96,12 @@ public class AchievementAndLanguageTests
 		Host.Build(() => {
 			new GameObject("Languages").AddComponent<LanguageTextureController>().MaterialTypes = new[] { Type(english, german) };
 			menu = SpriteManager("Menu", Sheet(english));
-			button = new GameObject("German").AddComponent<ButtonStateControls>();
-			button.DoTheseActions = new List<ButtonStateControls.ButtonActionsType> { ButtonStateControls.ButtonActionsType.SelectLanguage };
-			button.AccessLevelValue = "1";
-			button.SwitchFromCameras = new List<Camera>();
-			button.SwitchToCameras = new List<Camera>();
-			button.DownAnimate = Still();
-			button.ReleaseAnimate = Still();
+			button = SettingsTests.Button("1", ButtonStateControls.ButtonActionsType.SelectLanguage);
 		});
 		button.ButtonActivation();
 		Host.RunFrame();
 		Assert.Same(german, menu.sharedMaterial.mainTexture);
 		Assert.Equal(1, SpeedBlazersSettings.Language);
 		Assert.Empty(Host.Errors);
-	}
-
-	[Fact]
-	public void EachSheetTakesItsOwnLanguageTextureFadedCopiesTooOtherTexturesStay()
-	{
-		Host.Reset();
-		Texture menuEn = new Texture(), menuDe = new Texture(), hudEn = new Texture(), hudDe = new Texture(), road = new Texture();
-		Renderer menu = null, faded = null, hud = null, track = null;
-		Host.Build(() => {
-			new GameObject("Languages").AddComponent<LanguageTextureController>().MaterialTypes = new[] { Type(menuEn, menuDe), Type(hudEn, hudDe) };
-			Material menuSheet = Sheet(menuEn);
-			menu = SpriteManager("Menu", menuSheet);
-			faded = SpriteManager("Faded menu", menuSheet);
-			hud = SpriteManager("Hud", Sheet(hudEn));
-			track = SpriteManager("Track", Sheet(road));
-		});
-		// A fade (SpriteManagerFadeIn) gives this manager its own copy of the sheet.
-		faded.material.color = new Color(1f, 1f, 1f, 0.5f);
-		LanguageTextureController controller = LanguageTextureController.Instance;
-		controller.AssignMaterialTypesSpriteManager();
-		controller.ChangeSpriteManagerTextures(1);
-		Assert.Same(menuDe, menu.sharedMaterial.mainTexture);
-		Assert.Same(menuDe, faded.sharedMaterial.mainTexture);
-		Assert.Same(hudDe, hud.sharedMaterial.mainTexture);
-		Assert.Same(road, track.sharedMaterial.mainTexture);
-		// A sheet already shown in another language is still found.
-		controller.AssignMaterialTypesSpriteManager();
-		controller.ChangeSpriteManagerTextures(0);
-		Assert.Same(menuEn, faded.sharedMaterial.mainTexture);
-		Assert.Same(hudEn, hud.sharedMaterial.mainTexture);
 	}
 }

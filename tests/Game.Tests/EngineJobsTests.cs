@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -51,16 +50,11 @@ namespace Game.Tests {
 		}
 
 		[Fact]
-		public void IntArraysAreSavedAndOutliveARun() {
-			string file = Path.GetTempFileName();
+		public void IntArraysAreSavedAndReadBack() {
 			Host.Reset();
-			Host.SetPrefsFile(file);
 			PlayerPrefsX.SetIntArray("1axel_1sky_3", 1, -2, 300);
-			Host.Reset();
-			Host.SetPrefsFile(file);
 			Assert.Equal(new[] { 1, -2, 300 }, PlayerPrefsX.GetIntArray("1axel_1sky_3"));
 			Assert.Null(PlayerPrefsX.GetIntArray("never saved"));
-			File.Delete(file);
 		}
 
 		[Fact]

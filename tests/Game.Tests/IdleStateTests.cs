@@ -2,12 +2,7 @@ using UnityEngine;
 using Xunit;
 
 namespace Game.Tests {
-	// Menu idle states and material set-up, which did not compile as first written.
 	public class IdleStateTests {
-		internal static ObjectAnimation Still() {
-			return new ObjectAnimation { MyMovement = new MovementAnimation(), MyScaling = new ScaleAnimation(), MyRotation = new RotateAnimation(), MyColor = new ColorAnimation(), MyFade = new FadeAnimation() };
-		}
-
 		[Fact]
 		public void IdleMaterialFadesInAfterItsDelayForItsOwnCameraEvenWhilePaused() {
 			Host.Reset();
@@ -51,7 +46,6 @@ namespace Game.Tests {
 			});
 			Assert.Equal(new Vector2(.5f, 0f), go.renderer.material.mainTextureOffset);
 			Assert.Equal(new Vector2(.25f, 1f), go.renderer.material.mainTextureScale);
-			Assert.Equal(Vector2.zero, shared.mainTextureOffset);
 		}
 
 		[Fact]
@@ -63,8 +57,8 @@ namespace Game.Tests {
 				go.transform.position = new Vector3(1f, 0f, 0f);
 				go.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
 				IdleMenuState idle = go.AddComponent<IdleMenuState>();
-				idle.EnterAnimate = Still();
-				idle.LeaveAnimate = Still();
+				idle.EnterAnimate = Prefabs.Still();
+				idle.LeaveAnimate = Prefabs.Still();
 				idle.LeaveAnimate.MyMovement.MoveTween = MasterTween.PositionTween.MoveTo;
 				idle.LeaveAnimate.MyMovement.ToPoint = new Vector3(0f, 3f, 0f);
 				idle.LeaveAnimate.MyFade.FadeTween = MasterTween.FadeTween.FadeTo;

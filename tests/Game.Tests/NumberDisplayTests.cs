@@ -5,15 +5,6 @@ using Xunit;
 
 namespace Game.Tests {
 	public class NumberDisplayTests {
-		// The digit prefabs: race digits named 1-9, stats digits S1-S9.
-		static void Digits() {
-			BasicNumbersNine numbers = new GameObject("numbers").AddComponent<BasicNumbersNine>();
-			for (int d = 1; d <= 9; d++) {
-				numbers.GameGuiNumbers[d - 1] = Host.Prefab(new GameObject(d.ToString()));
-				numbers.StatsNumbers[d - 1] = Host.Prefab(new GameObject("S" + d));
-			}
-		}
-
 		// Zero placeholders under the display; place i (0 = ones) sits at x = -i.
 		static List<GameObject> Zeros(GameObject display, int places) {
 			List<GameObject> zeros = new List<GameObject>();
@@ -46,7 +37,7 @@ namespace Game.Tests {
 			Host.Reset();
 			DynamicNumberVisualizer number = null;
 			Host.Build(() => {
-				Digits();
+				Prefabs.Digits();
 				number = new GameObject("score").AddComponent<DynamicNumberVisualizer>();
 				number.ZeroNumbers = Zeros(number.gameObject, 3);
 				number.IncludeOutOfRangeZeros = true;
@@ -66,7 +57,9 @@ namespace Game.Tests {
 			Host.Reset();
 			StaticNumberVisualizer number = null;
 			Host.Build(() => {
-				Digits();
+				Prefabs.Digits();
+				// Stats digits read S1-S9.
+				foreach (GameObject digit in BasicNumbersNine.Instance.StatsNumbers) digit.name = "S" + digit.name;
 				number = new GameObject("goal").AddComponent<StaticNumberVisualizer>();
 				number.ZeroNumbers = Zeros(number.gameObject, 4);
 				number.GetNumberType = BasicNumbersNine.NumberType.Stats;
@@ -84,7 +77,7 @@ namespace Game.Tests {
 			Host.Reset();
 			CommaNumberWrapper centered = null, counter = null;
 			Host.Build(() => {
-				Digits();
+				Prefabs.Digits();
 				StaticNumberVisualizer still = new GameObject("total").AddComponent<StaticNumberVisualizer>();
 				still.ZeroNumbers = Zeros(still.gameObject, 7);
 				still.DestroyMaxNumbers = true;
@@ -114,7 +107,7 @@ namespace Game.Tests {
 			Host.Reset();
 			ScoreSpawner score = null;
 			PathTests.Race(() => {
-				Digits();
+				Prefabs.Digits();
 				new GameObject("stats").AddComponent<NewLevelStatistics>();
 				DynamicNumberVisualizer number = new GameObject("score").AddComponent<DynamicNumberVisualizer>();
 				number.ZeroNumbers = Zeros(number.gameObject, 7);

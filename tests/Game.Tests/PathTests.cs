@@ -74,18 +74,13 @@ namespace Game.Tests {
 		static void Arrow() {
 			GameObject arrow = Host.Prefab(new GameObject("worldhintarrow"));
 			IdleMenuState idle = arrow.AddComponent<IdleMenuState>();
-			idle.EnterAnimate = Still();
-			idle.LeaveAnimate = Still();
+			idle.EnterAnimate = Prefabs.Still();
+			idle.LeaveAnimate = Prefabs.Still();
 			GrindingHintArrowGraphics graphics = arrow.AddComponent<GrindingHintArrowGraphics>();
 			graphics.SpawnOnEnter = new OneShotObjects[0];
 			graphics.SpawnOnDecision = new OneShotObjects[0];
 			arrow.AddComponent<MovePingPong>();
 			Host.RegisterResource("worldhintarrow", arrow);
-		}
-
-		static ObjectAnimation Still() {
-			return new ObjectAnimation { MyMovement = new MovementAnimation(), MyScaling = new ScaleAnimation(),
-				MyRotation = new RotateAnimation(), MyColor = new ColorAnimation(), MyFade = new FadeAnimation() };
 		}
 
 		[Fact]

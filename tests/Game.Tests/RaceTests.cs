@@ -274,7 +274,7 @@ namespace Game.Tests {
 		}
 
 		static ObjectAnimation MoveTo(float y, float time) {
-			ObjectAnimation move = SettingsTests.Still();
+			ObjectAnimation move = Prefabs.Still();
 			move.MyMovement = new MovementAnimation { MoveTween = MasterTween.PositionTween.MoveTo, ToPoint = Vector3.up * y, OverTime = time };
 			return move;
 		}

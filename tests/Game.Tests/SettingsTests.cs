@@ -11,11 +11,6 @@ public class SettingsTests
 		return Enumerable.Range(0, count).Select(i => new GameObject(i.ToString())).ToList();
 	}
 
-	internal static ObjectAnimation Still()
-	{
-		return new ObjectAnimation { MyMovement = new MovementAnimation(), MyScaling = new ScaleAnimation(), MyRotation = new RotateAnimation(), MyColor = new ColorAnimation(), MyFade = new FadeAnimation() };
-	}
-
 	internal static ButtonStateControls Button(string value, params Action[] actions)
 	{
 		ButtonStateControls button = new GameObject(value).AddComponent<ButtonStateControls>();
@@ -23,8 +18,8 @@ public class SettingsTests
 		button.DoTheseActions = actions.ToList();
 		button.SwitchFromCameras = new List<Camera>();
 		button.SwitchToCameras = new List<Camera>();
-		button.DownAnimate = Still();
-		button.ReleaseAnimate = Still();
+		button.DownAnimate = Prefabs.Still();
+		button.ReleaseAnimate = Prefabs.Still();
 		return button;
 	}
 
@@ -62,8 +57,8 @@ public class SettingsTests
 			cheat.DoTheseActions = new List<CheatToStage9.WorldToCheat> { CheatToStage9.WorldToCheat.One_HeavensRoad };
 			cheat.SwitchFromCameras = new List<Camera>();
 			cheat.SwitchToCameras = new List<Camera>();
-			cheat.DownAnimate = Still();
-			cheat.ReleaseAnimate = Still();
+			cheat.DownAnimate = Prefabs.Still();
+			cheat.ReleaseAnimate = Prefabs.Still();
 		});
 		cheat.ButtonActivation();
 		Host.Run(0.1f);
@@ -113,8 +108,8 @@ public class SettingsTests
 		Host.Build(() => {
 			models = new GameObject("models").AddComponent<CharacterSelectSwitcher>();
 			IdleMenuState state = models.gameObject.AddComponent<IdleMenuState>();
-			state.EnterAnimate = Still();
-			state.LeaveAnimate = Still();
+			state.EnterAnimate = Prefabs.Still();
+			state.LeaveAnimate = Prefabs.Still();
 			models.CharacterObjects = Objects(8);
 			CharacterStatsSwitcher stats = new GameObject("stats").AddComponent<CharacterStatsSwitcher>();
 			stats.CharacterStatsByUnlock = panels = Objects(8).ToArray();
