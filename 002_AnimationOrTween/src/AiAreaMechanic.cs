@@ -133,7 +133,6 @@ public class AiAreaMechanic : MonoBehaviour {
 				if(gameObject.GetComponents<TriggerState>().Length ==1 && !gameObject.GetComponent<TriggerState>().isTriggered){
 					gameObject.GetComponent<TriggerState>().isTriggered = true;
 						Debug.Log("AFTER");
-					DemonPlatform _plat = gameObject.GetComponent<DemonPlatform>();
 					DemonBaseMovement temp = other.gameObject.GetComponent<DemonBaseMovement>();
 					temp.PrepareSliceAttack(other, gameObject, gameObject.transform.position.z);
 				}

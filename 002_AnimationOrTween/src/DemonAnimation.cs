@@ -49,6 +49,8 @@ public class DemonAnimation : RobotAnimation
 			if( !hasAnimStarted )
 			{
 				BaseClasses.SetOneShotState(SwordWallBreakOneShot,true);	
+				// The zone's platform, if it has one, falls half a second on, as the sword comes down.
+				swordPlatform.SendMessage("SetTargetPlatform", SendMessageOptions.DontRequireReceiver);
 				// Invoke by name, so a method named ShakeScreen must exist on this object.
 				Invoke("ShakeScreen", 1f);
 				hasAnimStarted = true;

@@ -58,6 +58,7 @@ public class DemonMeteor : MonoBehaviour
 	Vector3 _offsetVec = new Vector3(180.0f,30.0f,0.0f);	
 	
 	private GameObject parentContainer;
+	private Collider _immunity;
 	
 	// Use this for initialization
 	void Start ()
@@ -70,11 +71,10 @@ public class DemonMeteor : MonoBehaviour
 		parentContainer = new GameObject();
 		parentContainer.name = _transform.name + " (parent)";
 		
-		// Zeroing the local position before reparenting keeps the meteor at the container's
-		// origin.
-		_transform.localPosition = Vector3.zero;
+		// Zeroing the local position after reparenting puts the meteor at the container's origin.
 		_transform.localEulerAngles += _offsetVec;
 		_transform.parent = parentContainer.transform;
+		_transform.localPosition = Vector3.zero;
 		// The container starts at height 20 until a launch moves it.
 		parentContainer.transform.position = new Vector3(0.0f, 20.0f, 0.0f);
 		
@@ -101,6 +101,7 @@ public class DemonMeteor : MonoBehaviour
 	
 	public void LaunchMeteorFromPyrhon(Transform _info, Collider ImmunityToCharacter)
 	{
+		_immunity = ImmunityToCharacter;
 		StartCoroutine(LaunchMeteorPyrhon(_info, ImmunityToCharacter));		
 	}
 	
@@ -304,7 +305,7 @@ public class DemonMeteor : MonoBehaviour
 		// radius.
 		foreach(CharacterInformation.CharacterValues values in CharacterInformation.Instance.CharacterStatistics)
 		{
-			if((values.CharacterTransform.position - _transform.position).sqrMagnitude < ExplosionRadius * ExplosionRadius)
+			if(values.CharacterCollider != _immunity && (values.CharacterTransform.position - _transform.position).sqrMagnitude < ExplosionRadius * ExplosionRadius)
 			{
 				MailBox.Instance.InvokePlayerSmashed(null, values.CharacterCollider);
 			}	

@@ -185,7 +185,8 @@ public class RobotAnimation : MonoBehaviour
 				// The shake and the break sound are delayed by 1 second to line up with the slice.
 				Invoke("ShakeScreen", 1f);
 				
-				wall.GetComponent<TriggerState>()._otherRenderer.enabled = false;
+				if(wall.GetComponent<TriggerState>()._otherRenderer)
+					wall.GetComponent<TriggerState>()._otherRenderer.enabled = false;
 			}
 			
 			

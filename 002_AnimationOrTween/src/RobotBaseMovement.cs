@@ -230,15 +230,10 @@ public class RobotBaseMovement : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Sword hits always respawn after one second, whatever state the robot is in.
+	/// Sword hits respawn as spike hits do: mid-attack, only once the robot is Ready again.
 	/// </summary>
 	public void PlayerDied(Collider sword, Collider other){
-		if(other.name == _playerRef.name)
-		{
-			// player died
-			Invoke("SpawnBackOnNormalCrash", 1f);
-
-		}
+		PlayerDiedSpike(other);
 	}
 	public void PlayerDiedSpike(Collider other){
 		if(other.name == _playerRef.name)

@@ -33,26 +33,28 @@ namespace Game.Tests {
 			return meteor;
 		}
 
-		// The boss with its clips (the default clip is the slice) on the ground at z, chasing the
-		// player at playerZ, with a zone of the type at each of zones.
-		static DemonBaseMovement Demon(float z, float playerZ, Zone type, params float[] zones) {
-			DemonBaseMovement demon = null;
-			GameObject player = null;
+		// The boss of the zones (the demon for demon zones, else the robot) with its clips (the
+		// default clip is the slice) on the ground at z, chasing the player at playerZ beside its
+		// lane, with a zone of the type at each of zones; a zone has the animation a wall shatters by.
+		static RobotBaseMovement Boss(float z, float playerZ, Zone type, params float[] zones) {
+			RobotBaseMovement boss = null;
+			CharacterBaseMovement player = null;
 			Race(() => {
-				GameObject boss = new GameObject("demon");
-				boss.transform.position = Vector3.forward * z;
-				boss.AddComponent<BoxCollider>().size = Vector3.one * .5f;
-				boss.AddComponent<Rigidbody>().useGravity = false;
-				Animation anim = boss.AddComponent<Animation>();
+				GameObject go = new GameObject("boss");
+				go.transform.position = Vector3.forward * z;
+				go.AddComponent<BoxCollider>().size = Vector3.one * .5f;
+				go.AddComponent<Rigidbody>().useGravity = false;
+				Animation anim = go.AddComponent<Animation>();
 				anim.playAutomatically = false;
 				foreach (string clip in new[] { "forward", "back", "missile", "slice" })
 					anim.clip = new AnimationClip { name = clip, length = 2f, wrapMode = clip == "forward" || clip == "back" ? WrapMode.Loop : WrapMode.Once };
-				demon = boss.AddComponent<DemonBaseMovement>();
-				DemonAnimation look = boss.AddComponent<DemonAnimation>();
-				look.MeteorPrefab = Meteor();
+				bool demon = type == Zone.DemonSwordZone || type == Zone.DemonMeteorZone;
+				boss = demon ? go.AddComponent<DemonBaseMovement>() : go.AddComponent<RobotBaseMovement>();
+				RobotAnimation look = demon ? go.AddComponent<DemonAnimation>() : go.AddComponent<RobotAnimation>();
+				if (demon) ((DemonAnimation)look).MeteorPrefab = Meteor();
+				look.MissileCount = 0;
 				look.SwordWallBreakSound = new AudioClip { name = "wallbreak" };
-				player = new GameObject("1axel");
-				player.transform.position = Vector3.forward * playerZ;
+				player = Racer("1axel", new Vector3(.7f, 0f, playerZ));
 				foreach (float at in zones) {
 					GameObject zone = new GameObject(type.ToString());
 					zone.transform.position = Vector3.forward * at;
@@ -60,11 +62,12 @@ namespace Game.Tests {
 					box.isTrigger = true;
 					box.size = new Vector3(2f, 2f, 1f);
 					zone.AddComponent<AiAreaMechanic>().MyZoneType = type;
+					zone.AddComponent<Animation>();
 				}
 			});
 			Host.RunFrame();
 			MailBox.Instance.InvokeAssignPlayerControls(player.transform);
-			return demon;
+			return boss;
 		}
 
 		// Runs the frames; gives the largest angle, over every frame a meteor flew through the air,
@@ -98,7 +101,8 @@ namespace Game.Tests {
 				racer = Racer("2axel", Vector3.forward * .8f);
 				super = new GameObject("super").AddComponent<PyrhonSuper>();
 				super.transform.parent = user.transform;
-				super.transform.localPosition = Vector3.zero;
+				// Off the racer's origin: the meteors are pooled under the super.
+				super.transform.localPosition = Vector3.up * .36f;
 				super.FireballPrefab = Meteor();
 				super.ImmunityToCharacter = user.collider;
 			});
@@ -115,15 +119,22 @@ namespace Game.Tests {
 			Assert.True(FlightFacing(2f, out flown) < 1f);
 			Assert.Equal(super.MeteorCount, flown);
 			Assert.Equal(CharacterAction.Dead, racer.CurrentAction);
+			// Each meteor sits on its container, and its blast spares its user.
+			foreach (DemonMeteor meteor in UnityEngine.Object.FindObjectsOfType<DemonMeteor>())
+				Assert.True(meteor.transform.localPosition.magnitude < 1e-4f);
+			Assert.NotEqual(CharacterAction.Dead, user.CurrentAction);
 			// Switched off after its rain, so the next activation fires it again.
 			Assert.False(super.enabled);
 			Assert.Empty(Host.Errors);
 		}
 
-		[Fact]
-		public void DemonSlicesAtEachWallItReachesAndShakesTheScreenOnEverySlice() {
+		// A robot's wall zone without a TriggerState of its own has no wall mesh to hide.
+		[Theory]
+		[InlineData(Zone.DemonSwordZone)]
+		[InlineData(Zone.RobotWallZone)]
+		public void BossSlicesAtEachWallItReachesAndShakesTheScreenOnEverySlice(Zone type) {
 			Host.Reset();
-			DemonBaseMovement demon = Demon(0f, 100f, Zone.DemonSwordZone, 10f, 20f);
+			RobotBaseMovement demon = Boss(0f, 100f, type, 10f, 20f);
 			TextWriter console = Console.Out;
 			StringWriter log = new StringWriter();
 			Console.SetOut(log);
@@ -148,11 +159,48 @@ namespace Game.Tests {
 		public void DemonsMeteorFacesThePointAheadOfThePlayerItFallsOn() {
 			Host.Reset();
 			// In its meteor zone the demon runs 4 ahead of the player and launches one meteor back.
-			Demon(46f, 50f, Zone.DemonMeteorZone, 46.5f);
+			Boss(46f, 50f, Zone.DemonMeteorZone, 46.5f);
 			int flown;
 			Assert.True(FlightFacing(5f, out flown) < 1f);
 			Assert.Equal(1, flown);
 			Assert.Empty(Host.Errors);
 		}
+
+		[Fact]
+		public void DemonsSliceDropsItsZonesPlatformAsTheSwordComesDown() {
+			Host.Reset();
+			RobotBaseMovement demon = Boss(0f, 100f, Zone.DemonSwordZone, 10f);
+			GameObject bridge = new GameObject("bridge");
+			bridge.transform.position = new Vector3(0f, -.1f, 10f);
+			GameObject.Find("DemonSwordZone").AddComponent<DemonPlatform>().platform = bridge;
+			for (int i = 0; i < 150 && demon.CurrentAction != RobotAction.SwordAttack; i++) Host.RunFrame();
+			Host.Run(.4f);
+			Assert.Equal(-.1f, bridge.transform.position.y);
+			Host.Run(1f);
+			Assert.True(bridge.transform.position.y < -3f);
+			Assert.Empty(Host.Errors);
+		}
+
+		[Fact]
+		public void DemonBroughtBackAfterASwordKillInItsSliceComesBehindTheRespawnedPlayer() {
+			Host.Reset();
+			RobotBaseMovement demon = Boss(0f, 12f, Zone.DemonSwordZone, 10f);
+			CharacterBaseMovement player = demon._playerControls;
+			// The last checkpoint is 10 behind the wall; the player respawns there a second after dying.
+			player.RespawnPoint = new Vector3(.7f, 0f, 0f);
+			player.DeathTime = 1f;
+			for (int i = 0; i < 150 && demon.CurrentAction != RobotAction.SwordAttack; i++) Host.RunFrame();
+			// The sword kills the player as the slice starts.
+			MailBox.Instance.InvokePlayerSmashed(null, player.collider);
+			while (demon.CurrentAction == RobotAction.SwordAttack) Host.RunFrame();
+			float nearest = float.MaxValue;
+			for (int i = 0; i < 60; i++) {
+				Host.RunFrame();
+				nearest = Mathf.Min(nearest, demon.transform.position.z - player.transform.position.z);
+			}
+			Assert.InRange(nearest, -1.1f, -.5f);
+			Assert.Empty(Host.Errors);
+		}
+
 	}
 }
