@@ -47,7 +47,7 @@ public class TechLazer : MonoBehaviour {
 			// The platform is taken from the zone's transform; without TechPlatform the hit logs
 			// an error and nothing falls.
 			_techPlatform = obj.gameObject.GetComponent<TechPlatform>();
-			StartCoroutine(LazerUpdate());
+			StartCoroutine(LazerUpdate(obj));
 		
 		}
 	}
@@ -56,7 +56,7 @@ public class TechLazer : MonoBehaviour {
 	/// Timeline in seconds: grow and reach out to 0.6, sweep to the other side until about
 	/// 1.45-1.55, fade width to 1.8, then shut off.
 	/// </summary>
-	IEnumerator LazerUpdate() {
+	IEnumerator LazerUpdate(Transform platform) {
 		float time = Time.time;
 
 		float SpurtDuration = 0.6f;
@@ -66,14 +66,14 @@ public class TechLazer : MonoBehaviour {
 
 		float width = 0f;
         // Aims slightly past the platform Z, between -0.1 and +0.3.
-        float lazerTargetZ = _techPlatform.transform.position.z + Random.Range(-0.1f, 0.3f);
+        float lazerTargetZ = platform.position.z + Random.Range(-0.1f, 0.3f);
 		Vector3 destination = Vector3.zero;
 
 		float randomDelay = 0f;
 
 		//Use this delay for offsetting the tech lazer to make it more random + test wibble effect
 		yield return new WaitForSeconds(Mathf.Clamp(randomDelay, 0f, 0.25f));
-		Vector3 leftDestination = new Vector3(-0.7f, _techPlatform.transform.position.y, lazerTargetZ);
+		Vector3 leftDestination = new Vector3(-0.7f, platform.position.y, lazerTargetZ);
 		Vector3 rightDestination = leftDestination;
 		float maxWidth = 0.1f;
 

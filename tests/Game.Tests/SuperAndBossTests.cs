@@ -202,5 +202,31 @@ namespace Game.Tests {
 			Assert.Empty(Host.Errors);
 		}
 
+		[Fact]
+		public void LaserZoneWithoutAPlatformLeavesTheNextZonesLaserFiring() {
+			Host.Reset();
+			CharacterBaseMovement player = null;
+			GameObject track = null, platform = null;
+			Race(() => {
+				player = Racer("1axel", Vector3.zero);
+				GameObject laser = new GameObject("laser");
+				laser.AddComponent<LineRenderer>();
+				laser.AddComponent<TechLazer>().laser_hitbox = new GameObject("hitbox");
+				track = new GameObject("track");
+				platform = new GameObject("platform");
+				platform.transform.position = Vector3.forward * 5f;
+				platform.AddComponent<TechPlatform>();
+			});
+			Host.RunFrame();
+			MailBox.Instance.InvokeAssignPlayerControls(player.transform);
+			// Entering a laser zone, as its AiAreaMechanic reports it with the zone's parent.
+			MailBox.Instance.InvokeEnterLaserZone(player.collider, track.transform);
+			Host.Run(2.5f);
+			MailBox.Instance.InvokeEnterLaserZone(player.collider, platform.transform);
+			Host.Run(2f);
+			Assert.True(platform.transform.position.y < -3f);
+			// The one error is TechLazer.Start parenting its own transform to itself.
+			Assert.DoesNotContain(Host.Errors, e => e.Contains("Exception"));
+		}
 	}
 }
