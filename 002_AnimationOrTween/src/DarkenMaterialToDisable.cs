@@ -13,7 +13,7 @@ public class DarkenMaterialToDisable : MonoBehaviour
 		private GameObject _gameobject;
 		private float _colorDeduction;
 
-		void Start ()
+		void Awake ()
 		{
 				// Step interval in seconds at 60 frames per second. The default of 4 gives about
 				// 0.067 s, and with FadeOverTime 1 the fade takes about 15 steps.

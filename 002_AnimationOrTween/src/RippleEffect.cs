@@ -46,9 +46,8 @@ public class RippleEffect : MonoBehaviour
 
 	private void Start()
 	{
-		// Null entries mean a previous scene's objects were destroyed, so the stale list is
-		// emptied.
-		if( _ripples.Contains(null))
+		// Entries whose transform is gone were a previous scene's, so the stale list is emptied.
+		if( _ripples.Exists(r => r.TargetTransform == null))
 			_ripples.Clear();
 		_transform = transform;
 		_position = _transform.position;

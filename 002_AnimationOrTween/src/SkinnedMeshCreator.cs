@@ -134,6 +134,7 @@ public class SkinnedMeshCreator : MonoBehaviour
         if (toFilter.gameObject.isStatic)
         {
             Debug.LogError("Is Static: Don't make a skinned mesh.", toFilter);
+            return forStats;
         }
         else
         {
@@ -164,7 +165,7 @@ public class SkinnedMeshCreator : MonoBehaviour
         int vertCount = 0;
 
         // Each child mesh becomes bone i, so ChildMeshes, ChildTransforms and BindPoses must stay
-        // index-aligned; a static filter adds a transform but no mesh and shifts that alignment.
+        // index-aligned.
         for (var i = 0; i < stats.ChildMeshes.Count; i++)
         {
             if (stats.ChildMeshes[i] == null || stats.ChildTransforms[i]==null)
