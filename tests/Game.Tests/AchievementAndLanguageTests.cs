@@ -7,7 +7,7 @@ using Xunit;
 public class AchievementAndLanguageTests
 {
 	// The number of times the game logs the text while the action runs.
-	static int Logged(string text, Action action)
+	internal static int Logged(string text, Action action)
 	{
 		TextWriter console = Console.Out;
 		StringWriter log = new StringWriter();

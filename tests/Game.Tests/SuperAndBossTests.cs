@@ -1,24 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 using Zone = AiAreaMechanic.NewAiState;
 
 namespace Game.Tests {
 	public class SuperAndBossTests {
-		const string Level = "_8inferno_1";
-
-		// Loads a stage level with the race's shared objects and what build adds.
-		static void Race(Action build) {
-			Host.RegisterScene(Level, () => {
-				new GameObject("info").AddComponent<CharacterInformation>();
-				new GameObject("audio").AddComponent<AudioGameMaster>().NormalLevelMusicSkyToEnd = new AudioClip[8];
-				build();
-			});
-			Host.LoadScene(Level);
-		}
-
 		// A racer standing at the point: no gravity, no velocity lerp, staying dead once smashed.
 		static CharacterBaseMovement Racer(string name, Vector3 at) {
 			CharacterBaseMovement move = PathTests.Racer(name, 0f, 0f);
@@ -39,7 +26,7 @@ namespace Game.Tests {
 		static RobotBaseMovement Boss(float z, float playerZ, Zone type, params float[] zones) {
 			RobotBaseMovement boss = null;
 			CharacterBaseMovement player = null;
-			Race(() => {
+			PathTests.Race(() => {
 				GameObject go = new GameObject("boss");
 				go.transform.position = Vector3.forward * z;
 				go.AddComponent<BoxCollider>().size = Vector3.one * .5f;
@@ -96,7 +83,7 @@ namespace Game.Tests {
 			Host.Reset();
 			CharacterBaseMovement user = null, racer = null;
 			PyrhonSuper super = null;
-			Race(() => {
+			PathTests.Race(() => {
 				user = Racer("1pyrhon", Vector3.zero);
 				racer = Racer("2axel", Vector3.forward * .8f);
 				super = new GameObject("super").AddComponent<PyrhonSuper>();
@@ -133,7 +120,7 @@ namespace Game.Tests {
 			Host.Reset();
 			CharacterBaseMovement user = null, rival = null;
 			AxleSuper super = null;
-			Race(() => {
+			PathTests.Race(() => {
 				user = Racer("1axel", Vector3.zero);
 				rival = Racer("2colton", Vector3.forward * 2f);
 				super = new GameObject("super").AddComponent<AxleSuper>();
@@ -172,7 +159,7 @@ namespace Game.Tests {
 		public void PauseDuringTrixiesSlowDownHoldsWhenTheSlowDownEnds() {
 			Host.Reset();
 			TrixieSuper super = null;
-			Race(() => {
+			PathTests.Race(() => {
 				CharacterBaseMovement user = Racer("3trixie", Vector3.zero);
 				Racer("2colton", Vector3.forward * 2f);
 				super = new GameObject("super").AddComponent<TrixieSuper>();
@@ -203,23 +190,20 @@ namespace Game.Tests {
 		public void BossSlicesAtEachWallItReachesAndShakesTheScreenOnEverySlice(Zone type) {
 			Host.Reset();
 			RobotBaseMovement demon = Boss(0f, 100f, type, 10f, 20f);
-			TextWriter console = Console.Out;
-			StringWriter log = new StringWriter();
-			Console.SetOut(log);
 			List<float> slices = new List<float>();
-			try {
+			int breaks = AchievementAndLanguageTests.Logged("[audio] wallbreak", () => {
 				for (int i = 0; i < 300; i++) {
 					bool slicing = demon.CurrentAction == RobotAction.SwordAttack;
 					Host.RunFrame();
 					if (!slicing && demon.CurrentAction == RobotAction.SwordAttack) slices.Add(demon.transform.position.z);
 				}
-			} finally { Console.SetOut(console); }
+			});
 			// Each wall is sliced once the demon is half a unit past it, not on entering its zone.
 			Assert.Equal(2, slices.Count);
 			Assert.InRange(slices[0], 10.5f, 11f);
 			Assert.InRange(slices[1], 20.5f, 21f);
 			// Each slice breaks its wall: ShakeScreen shakes the camera and plays the break sound.
-			Assert.Equal(2, log.ToString().Split("[audio] wallbreak").Length - 1);
+			Assert.Equal(2, breaks);
 			Assert.Empty(Host.Errors);
 		}
 
@@ -275,7 +259,7 @@ namespace Game.Tests {
 			Host.Reset();
 			CharacterBaseMovement player = null;
 			GameObject track = null, platform = null;
-			Race(() => {
+			PathTests.Race(() => {
 				player = Racer("1axel", Vector3.zero);
 				GameObject laser = new GameObject("laser");
 				laser.AddComponent<LineRenderer>();
