@@ -20,9 +20,7 @@ namespace Game.Tests {
 			float[] start = racers.Select(r => r.transform.position.z).ToArray();
 			Assert.False(began);
 
-			Host.SetTouch(0, StageScene.StartButton, TouchPhase.Began);
-			Host.RunFrame();
-			Host.SetTouch(0, StageScene.StartButton, TouchPhase.Ended);
+			Tap(0, StageScene.StartButton);
 			Host.Run(3f);
 			Assert.True(began);
 			// The stick at the lower left, pushed forwards and held.
@@ -33,15 +31,20 @@ namespace Game.Tests {
 			Assert.Empty(Host.Errors);
 		}
 
+		// A finger on the screen's pixel for one frame, then lifted.
+		internal static void Tap(int finger, Vector2 at) {
+			Host.SetTouch(finger, at, TouchPhase.Began);
+			Host.RunFrame();
+			Host.SetTouch(finger, at, TouchPhase.Ended);
+		}
+
 		// The example's stage level from its start button to the race, the player at its start.
 		static CharacterBaseMovement Race() {
 			Host.Reset();
 			Program.SetUp(null);
 			Host.LoadScene("_1sky_0");
 			Host.RunFrame();
-			Host.SetTouch(0, StageScene.StartButton, TouchPhase.Began);
-			Host.RunFrame();
-			Host.SetTouch(0, StageScene.StartButton, TouchPhase.Ended);
+			Tap(0, StageScene.StartButton);
 			Host.Run(3f);
 			return Object.FindObjectsOfType<CharacterBaseMovement>().Single(r => r.name.EndsWith("-Player"));
 		}
@@ -67,9 +70,7 @@ namespace Game.Tests {
 			for (int i = 0; i < 6; i++)
 				MailBox.Instance.InvokeTrickComplete(player.name);
 			MailBox.Instance.InvokeTrickLanded(player.name);
-			Host.SetTouch(1, new Vector2(865f, 265f), TouchPhase.Began);
-			Host.RunFrame();
-			Host.SetTouch(1, new Vector2(865f, 265f), TouchPhase.Ended);
+			Tap(1, new Vector2(865f, 265f));
 			Host.Run(1.2f);
 			Assert.Equal(2.5f + 3f, player.CharacterMaxMovementSpeed);
 			Assert.Empty(Host.Errors);
@@ -80,9 +81,7 @@ namespace Game.Tests {
 		public void PauseButtonStopsTheRaceAndUnpauseLetsItGoOn() {
 			Race();
 			foreach (Vector2 button in new[] { new Vector2(360f, 600f), new Vector2(600f, 600f) }) {
-				Host.SetTouch(1, button, TouchPhase.Began);
-				Host.RunFrame();
-				Host.SetTouch(1, button, TouchPhase.Ended);
+				Tap(1, button);
 				Host.Run(.5f);
 				Assert.Equal(button.x < 480f ? 0f : 1f, Time.timeScale);
 			}

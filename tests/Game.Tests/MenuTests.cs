@@ -89,9 +89,7 @@ namespace Game.Tests {
 
 		// A touch at the screen's pixel, then a second for the menu to move on.
 		static void Tap(float x, float y) {
-			Host.SetTouch(0, new Vector2(x, y), TouchPhase.Began);
-			Host.RunFrame();
-			Host.SetTouch(0, new Vector2(x, y), TouchPhase.Ended);
+			ExampleTests.Tap(0, new Vector2(x, y));
 			Host.Run(1f);
 		}
 

@@ -177,9 +177,7 @@ namespace Game.Tests {
 			Host.Run(.1f);
 			Host.SetTouch(0, new Vector2(820f, 320f), TouchPhase.Ended);
 			Host.RunFrame();
-			Host.SetTouch(0, new Vector2(780f, 320f), TouchPhase.Began);
-			Host.RunFrame();
-			Host.SetTouch(0, new Vector2(780f, 320f), TouchPhase.Ended);
+			ExampleTests.Tap(0, new Vector2(780f, 320f));
 			Host.RunFrame();
 			Assert.Equal(new[] { Vector2.right, Vector2.zero }, released);
 			Assert.Empty(Host.Errors);

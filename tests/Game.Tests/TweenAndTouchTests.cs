@@ -81,9 +81,7 @@ namespace Game.Tests {
 			});
 			MailBox.Instance.JumpButtonDown += () => jumps++;
 			Host.RunFrame();
-			Host.SetTouch(0, new Vector2(950f, 50f), TouchPhase.Began);
-			Host.RunFrame();
-			Host.SetTouch(0, new Vector2(950f, 50f), TouchPhase.Ended);
+			ExampleTests.Tap(0, new Vector2(950f, 50f));
 			Host.RunFrame();
 			Assert.Equal(0, jumps);
 			MailBox.Instance.InvokeStartButtonPressed();
