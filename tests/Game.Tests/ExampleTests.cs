@@ -8,7 +8,6 @@ namespace Game.Tests {
 		// start button starts the countdown; the AI glide off and the player follows its stick.
 		[Fact]
 		public void StageLevelWaitsForItsStartButtonThenTheRacersRace() {
-			Host.Reset();
 			Program.SetUp(null);
 			Host.LoadScene("_1sky_0");
 			bool began = false;
@@ -40,7 +39,6 @@ namespace Game.Tests {
 
 		// The example's stage level from its start button to the race, the player at its start.
 		static CharacterBaseMovement Race() {
-			Host.Reset();
 			Program.SetUp(null);
 			Host.LoadScene("_1sky_0");
 			Host.RunFrame();

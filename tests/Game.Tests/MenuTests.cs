@@ -78,7 +78,6 @@ namespace Game.Tests {
 
 		// The example's menu on a new save, on its main screen, with no unlock to announce.
 		static void Menu() {
-			Host.Reset();
 			Program.SetUp(null);
 			MainMenuStateSwitcher.LoadLevelState = false;
 			SpeedBlazersSettings.ShowUnlockScreen = new bool[3];
