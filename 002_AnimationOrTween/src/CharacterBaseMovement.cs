@@ -472,6 +472,10 @@ public class CharacterBaseMovement : MonoBehaviour
 
 	private void EnteredQuickSplitPathArea( Collider whoHit, int pathID )
 	{
+		if ( whoHit != HoverCollider )
+		{
+			return;
+		}
 		var iTweenComponent = GetComponent<iTween>();
 		if ( iTweenComponent != null )
 		{

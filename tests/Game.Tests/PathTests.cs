@@ -200,5 +200,23 @@ namespace Game.Tests {
 			Assert.False(pong.enabled);
 			Assert.Empty(Host.Errors);
 		}
+
+		[Fact]
+		public void LoopingRacerFinishesItsPathWhileAnotherCrossesAQuickSplit() {
+			Host.Reset();
+			CharacterBaseMovement looper = null;
+			Race(() => {
+				Path(Trigger(Zone.PathStart, 1f, .4f), Lane.Center, 5f, new Vector3(0, 0, 1), new Vector3(0, 1, 2),
+					new Vector3(0, 2, 1), new Vector3(0, 1, 0), new Vector3(0, 0, 1), new Vector3(0, 0, 2));
+				Trigger(Zone.QuickSplitStart, 3.6f, .4f);
+				looper = Racer("looper", 0f, 5f);
+				Racer("crosser", .35f, 2f).transform.position = new Vector3(.35f, 0f, 3f);
+			});
+			// The crosser enters the quick split about 0.15 s in, early in the 1 s loop.
+			Host.Run(1.3f);
+			Assert.Equal(CharacterAction.Falling, looper.CurrentAction);
+			Assert.True(looper.transform.position.z > 2f);
+			Assert.Empty(Host.Errors);
+		}
 	}
 }
