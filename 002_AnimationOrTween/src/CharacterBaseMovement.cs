@@ -801,8 +801,11 @@ public class CharacterBaseMovement : MonoBehaviour
 		}
 		transform.LookAt( _lookAt );
 		// Target velocity rebuilds every step; with none added the lerp below slows the racer
-		// toward a stop.
-		_targetVelocity = Vector3.zero;
+		// toward a stop. A floating racer keeps the target its float case set after the last lerp.
+		if ( CurrentAction != CharacterAction.CharacterFloat )
+		{
+			_targetVelocity = Vector3.zero;
+		}
 
 		if ( CurrentAction == CharacterAction.Dead )
 		{
@@ -853,21 +856,21 @@ public class CharacterBaseMovement : MonoBehaviour
 			case CharacterAction.CharacterFloat:
 				if ( CurrentMovement == CharacterMovement.GlideForwards )
 				{
-					_targetVelocity += _transform.rotation *
+					_targetVelocity = _transform.rotation *
 									   new Vector3( 0, 1,
 										   CharacterMaxMovementSpeed *
 										   .2f );
 				}
 				else if ( CurrentMovement == CharacterMovement.GlideBackwards )
 				{
-					_targetVelocity += _transform.rotation *
+					_targetVelocity = _transform.rotation *
 									   new Vector3( 0, 1,
 										   CharacterMaxMovementSpeed *
 										   -.2f );
 				}
 				else
 				{
-					_targetVelocity += _transform.rotation * new Vector3( 0, 1, 0 );
+					_targetVelocity = _transform.rotation * new Vector3( 0, 1, 0 );
 				}
 				break;
 			case CharacterAction.Grinding:

@@ -338,5 +338,18 @@ namespace Game.Tests {
 			Assert.False(bomb.activeSelf);
 			Assert.Empty(Host.Errors);
 		}
+
+		[Fact]
+		public void FloatingRacerRises() {
+			Host.Reset();
+			CharacterBaseMovement racer = null;
+			PathTests.Race(() => racer = PathTests.Racer("racer", 0f, 0f));
+			racer.VelocityLerpSpeed = 1f;
+			racer.CurrentAction = CharacterAction.CharacterFloat;
+			racer.CurrentMovement = CharacterMovement.GlideForwards;
+			Host.Run(1f);
+			Assert.True(racer.transform.position.y > .1f, "at " + racer.transform.position);
+			Assert.Empty(Host.Errors);
+		}
 	}
 }
