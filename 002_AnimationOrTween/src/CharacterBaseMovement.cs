@@ -756,7 +756,7 @@ public class CharacterBaseMovement : MonoBehaviour
 		if ( player.name == _name )
 		{
 			StopCoroutine( "SlowDownDelay" );
-			StartCoroutine( SlowDownDelay( time ) );
+			StartCoroutine( "SlowDownDelay", time );
 		}
 	}
 
