@@ -1266,11 +1266,11 @@ public class CharacterBaseMovement : MonoBehaviour
 	private void Respawn()
 	{
 		BaseClasses.EnableParticleOneShot( OnRespawnOneShot, RespawnPoint );
+		CurrentMeta = CharacterMetaPurpose.None;
 		// Respawn sends this racer a negative buff, which CharacterBuffedOrDebuffed turns into a
 		// fresh meta state with zero velocity, so a respawned racer stays frozen for
 		// RecoveryTimeAfterDebuff.
 		MailBox.Instance.InvokeCharacterBuffedOrDebuffed( _name, -1f, 2f );
-		CurrentMeta = CharacterMetaPurpose.None;
 		// Respawning is also a falling state in FixedUpdate, so touching ground moves it to
 		// Landing and a fall below CharacterYDeathThreshold can trigger death again.
 		CurrentAction = CharacterAction.Respawning;
