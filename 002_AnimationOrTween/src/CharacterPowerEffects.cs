@@ -34,6 +34,9 @@ public class CharacterPowerEffects : MonoBehaviour
 	private BasicSuper _mySuperActive;
 	private CharacterBaseMovement _parentControls;
 	private float _baseMovement;
+	// Counts super mode's resets of the speed to _baseMovement; an effect that outlives one does not
+	// take its amount back.
+	private int _speedResets;
 	private string _parentName;
 	private PlayerPointSystem _myPoints;
 	private int _boostAmmount;
@@ -132,12 +135,14 @@ public class CharacterPowerEffects : MonoBehaviour
 		}
 
 		_parentControls.CharacterMaxMovementSpeed += ammount;
+		int resets = _speedResets;
 
 		yield return new WaitForSeconds(overtime);
 
-		// Subtracts the same clamped amount it added, so the speed returns to where it was unless
-		// something else changed it in between.
-		_parentControls.CharacterMaxMovementSpeed -= ammount;
+		// Subtracts the same clamped amount it added, so the speed returns to where it was, unless
+		// super mode has since reset it to the baseline, which already dropped this amount.
+		if (resets == _speedResets)
+			_parentControls.CharacterMaxMovementSpeed -= ammount;
 
 		if (ammount > 0)
 		{
@@ -193,6 +198,7 @@ public class CharacterPowerEffects : MonoBehaviour
 		// Resets to the baseline first so any active buffs or debuffs are dropped before the super
 		// bonus is added.
 		_parentControls.CharacterMaxMovementSpeed = _baseMovement;
+		_speedResets++;
 		AudioGameMaster.PlaySoundEffect(UniqueSuperSound);
 		StartCoroutine(DoingSuperModeConversion());
 
@@ -234,6 +240,7 @@ public class CharacterPowerEffects : MonoBehaviour
 
 
 		_parentControls.CharacterMaxMovementSpeed = _baseMovement;
+		_speedResets++;
 		AudioGameMaster.PlaySoundEffect(UniqueSuperSound);
 		StartCoroutine(DoingSuperModeConversion());
 

@@ -351,5 +351,20 @@ namespace Game.Tests {
 			Assert.True(racer.transform.position.y > .1f, "at " + racer.transform.position);
 			Assert.Empty(Host.Errors);
 		}
+
+		// The super resets the speed to the level's, which drops the debuff, so the debuff's end gives
+		// nothing back.
+		[Fact]
+		public void DebuffRunningAsTheSuperStartsLeavesThePlayerAtTheLevelsSpeed() {
+			Host.Reset();
+			CharacterBaseMovement player = Begin(0f, ai => Powers(GameObject.Find("player").transform));
+			TrickScorePowerTracker.Instance.MaxBarLength = 60;
+			Tricks("player", 6, true);
+			MailBox.Instance.InvokeCharacterBuffedOrDebuffed("player", -1f, 2f);
+			MailBox.Instance.InvokeAnnounceSuperPressed("player");
+			Host.Run(6f);
+			Assert.Equal(2.5f, player.CharacterMaxMovementSpeed);
+			Assert.Empty(Host.Errors);
+		}
 	}
 }
