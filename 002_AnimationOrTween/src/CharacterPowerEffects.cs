@@ -185,7 +185,7 @@ public class CharacterPowerEffects : MonoBehaviour
 		// Stops any earlier proximity loop before starting a new one, so only one runs for this
 		// character.
 		StopCoroutine("PrepareAISuperAttack");
-		StartCoroutine(PrepareAISuperAttack());
+		StartCoroutine("PrepareAISuperAttack");
 		
 		if (_attackAvailable) 
 			return;
