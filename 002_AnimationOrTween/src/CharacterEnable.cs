@@ -25,4 +25,9 @@ public class CharacterEnable : MonoBehaviour
 		// Removes only this component, so StartGame adds controls at most once for this object.
 		Destroy(this);
 	}
+
+	void OnDestroy()
+	{
+		MailBox.Instance.GameRaceBegins -= StartGame;
+	}
 }

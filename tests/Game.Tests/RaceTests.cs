@@ -366,5 +366,17 @@ namespace Game.Tests {
 			Assert.Equal(2.5f, player.CharacterMaxMovementSpeed);
 			Assert.Empty(Host.Errors);
 		}
+
+		[Fact]
+		public void RaceBeginningTwiceGivesEachRacerItsControlsOnce() {
+			Host.Reset();
+			GameObject rival = null;
+			CharacterBaseMovement player = Begin(0f, ai => (rival = ai.gameObject).AddComponent<CharacterEnable>());
+			MailBox.Instance.InvokeGameRaceBegins();
+			Host.RunFrame();
+			Assert.Single(player.GetComponents<PlayerControls>());
+			Assert.Single(rival.GetComponents<AiControls>());
+			Assert.Empty(Host.Errors);
+		}
 	}
 }
