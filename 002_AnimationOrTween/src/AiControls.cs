@@ -171,6 +171,12 @@ public class AiControls : MonoBehaviour
 		if(whoentered != collider) return;
 		
 		MailBox.Instance.RacerEndGame -= RemoveThis;
+		MailBox.Instance.AiInJump -= AiJumpPress;
+		MailBox.Instance.AiOutJump -= AiJumpRelease;
+		MailBox.Instance.AiInStop -= AiStopActive;
+		MailBox.Instance.AiOutStop -= AiStopInactive;
+		MailBox.Instance.AiEnterSlowArea -= AiSlowActive;
+		MailBox.Instance.AiExitsSlowArea -= AiSlowInactive;
 		_controls.CurrentMovement = CharacterMovement.Idle;
 		// Only this component is removed; the character stays, left in Idle movement.
 		Destroy(this);
