@@ -105,7 +105,7 @@ public class CharacterSpawners : MonoBehaviour
 		}
 		
 		//Player Instantiation
-		GameObject newPlayerController = (GameObject)Instantiate(CharacterInformation.Instance.GenericController, playerVector, new Quaternion(0,0,0,0));
+		GameObject newPlayerController = (GameObject)Instantiate(CharacterInformation.Instance.GenericController, playerVector, Quaternion.identity);
 		
 		// Indices 0 to 3 take the original materials; higher indices take the new ones.
 		if (playerCharacter < 4)
@@ -120,7 +120,7 @@ public class CharacterSpawners : MonoBehaviour
 		{
 			//AIPlayer 1
 			
-			newPlayerController = (GameObject)Instantiate(CharacterInformation.Instance.GenericController, ai1Pos, new Quaternion(0,0,0,0));
+			newPlayerController = (GameObject)Instantiate(CharacterInformation.Instance.GenericController, ai1Pos, Quaternion.identity);
 			
 			if (aiCharacter1 < 4)
 			CreatePlayerObjects(CharacterInformation.Instance.Characters[aiCharacter1], newPlayerController.transform, LayerMask.NameToLayer("Water"), false, true);
@@ -132,7 +132,7 @@ public class CharacterSpawners : MonoBehaviour
 			
 			//AIPlayer 2
 			
-			newPlayerController = (GameObject)Instantiate(CharacterInformation.Instance.GenericController, ai2Pos, new Quaternion(0, 0, 0, 0));
+			newPlayerController = (GameObject)Instantiate(CharacterInformation.Instance.GenericController, ai2Pos, Quaternion.identity);
 			
 			if (aiCharacter2 < 4)
 			CreatePlayerObjects(CharacterInformation.Instance.Characters[aiCharacter2], newPlayerController.transform, LayerMask.NameToLayer("Water"), false, true);
