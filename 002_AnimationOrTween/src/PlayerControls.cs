@@ -158,12 +158,6 @@ public class PlayerControls : MonoBehaviour
     // On Disable
     void OnDisable()
     {
-        // check if enabled
-        if(enabled)
-        {
-            return;
-        }
-
         // Set Idle Movement
         _controls.CurrentMovement = CharacterMovement.Idle;
 
@@ -192,6 +186,9 @@ public class PlayerControls : MonoBehaviour
         MailBox.Instance.CharacterHasDoubleJumped -= PlayDoubleJump;
         MailBox.Instance.CharacterHasJumped -= PlayJump;
         MailBox.Instance.CharacterHasLooped -= PlayLoop;
+
+        // trick sounds
+        MailBox.Instance.PlayerTrickBegan -= PlayTrickSound;
     }
 
     // On Enable

@@ -338,5 +338,23 @@ namespace Game.Tests {
 			Assert.False(bomb.activeSelf);
 			Assert.Empty(Host.Errors);
 		}
+
+		// The player's controls switched off and on, then gone at the race's end: a trick sounds once,
+		// and the stick no longer moves the player.
+		[Fact]
+		public void PlayerControlsLetGoOfTheirEventsWhenSwitchedOffOrGone() {
+			Host.Reset();
+			CharacterBaseMovement player = Begin(0f, ai => new GameObject("tags").AddComponent<TagMaster>());
+			PlayerControls controls = player.GetComponent<PlayerControls>();
+			controls.enabled = false;
+			controls.enabled = true;
+			// A trick begins as the player's movement announces it.
+			Assert.Equal(1, AchievementAndLanguageTests.Logged("[audio] up", () => MailBox.Instance.InvokeTrickBegan("player", CharacterTrick.UpTrick)));
+			MailBox.Instance.InvokeRacerEndGame(player.collider);
+			Host.RunFrame();
+			MailBox.Instance.InvokeJoyStickHorizontal(Vector2.right);
+			Assert.Equal(CharacterMovement.Idle, player.CurrentMovement);
+			Assert.Empty(Host.Errors);
+		}
 	}
 }
