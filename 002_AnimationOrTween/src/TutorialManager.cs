@@ -80,11 +80,6 @@ public class TutorialManager : MonoBehaviour
 
     void OnDisable()
     {
-        // Skips unsubscribing when only the GameObject is being deactivated while the component
-        // stays enabled.
-        if (this.enabled)
-            return;
-
         InputEvents.Instance.FingerRelease -= ContinueGestureDone;
     }
 

@@ -35,5 +35,24 @@ namespace Game.Tests {
 			Assert.Equal("Main_Menu_Android", Application.loadedLevelName);
 			Assert.Empty(Host.Errors);
 		}
+
+		// The tutorial left for the menu while its first hint waits for a release: a release there,
+		// on the input events that outlive the load, moves no hint on (each move logs "DID I GET HERE").
+		[Fact]
+		public void ReleaseAfterTheTutorialIsGoneMovesNoHint() {
+			Program.SetUp(null);
+			Host.LoadScene("tutorial");
+			Host.Run(5f);
+			InputEvents input = InputEvents.Instance;
+			Application.LoadLevel("Main_Menu_Android");
+			Host.RunFrame();
+			Assert.True(input == InputEvents.Instance);
+			int hints = AchievementAndLanguageTests.Logged("DID I GET HERE", () => {
+				ExampleTests.Tap(0, new Vector2(700f, 300f));
+				Host.RunFrame();
+			});
+			Assert.Equal(0, hints);
+			Assert.Empty(Host.Errors);
+		}
 	}
 }
