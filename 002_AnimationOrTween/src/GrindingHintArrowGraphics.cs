@@ -9,10 +9,10 @@ public class GrindingHintArrowGraphics : MonoBehaviour
     public OneShotObjects[] SpawnOnEnter;
     public OneShotObjects[] SpawnOnDecision;
     /// <summary>
-    /// Static, so the last arrow to call SpawnParticles decides which sets every instance triggers.
+    /// This arrow's own sets, as its SpawnParticles spawned them.
     /// </summary>
-    private static OneShotObjects[] _oneShotEnter;
-    private static OneShotObjects[] _oneShotDecide;
+    private OneShotObjects[] _oneShotEnter;
+    private OneShotObjects[] _oneShotDecide;
 
 
     public void SpawnParticles()

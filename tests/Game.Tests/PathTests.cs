@@ -71,7 +71,7 @@ namespace Game.Tests {
 		}
 
 		// The hint arrow prefab the hinters load from Resources.
-		static void Arrow() {
+		static GrindingHintArrowGraphics Arrow() {
 			GameObject arrow = Host.Prefab(new GameObject("worldhintarrow"));
 			IdleMenuState idle = arrow.AddComponent<IdleMenuState>();
 			idle.EnterAnimate = Prefabs.Still();
@@ -81,6 +81,7 @@ namespace Game.Tests {
 			graphics.SpawnOnDecision = new OneShotObjects[0];
 			arrow.AddComponent<MovePingPong>();
 			Host.RegisterResource("worldhintarrow", arrow);
+			return graphics;
 		}
 
 		[Fact]
@@ -198,6 +199,27 @@ namespace Game.Tests {
 			Assert.True(pong.enabled);
 			Host.Run(.6f);
 			Assert.False(pong.enabled);
+			Assert.Empty(Host.Errors);
+		}
+
+		// A split offering both paths: entering it sets off each arrow's own enter sparks.
+		[Fact]
+		public void EnteringASplitSetsOffTheEnterSparksOfBothItsArrows() {
+			Host.Reset();
+			CharacterBaseMovement player = null;
+			Race(() => {
+				GameObject sparks = Host.Prefab(new GameObject("sparks"));
+				sparks.AddComponent<ParticleEmitter>();
+				sparks.AddComponent<OneShotEmitter>();
+				Arrow().SpawnOnEnter = new[] { new OneShotObjects { OneShotObject = sparks } };
+				Split(false, Path(new GameObject("upper"), Lane.Upper, 3f, new Vector3(0, 0, 1.5f), new Vector3(-.35f, 0, 3)),
+					Path(new GameObject("bottom"), Lane.Bottom, 3f, new Vector3(0, 0, 1.5f), new Vector3(.35f, 0, 3)));
+				player = Racer("player", 0f, 3f);
+				player.gameObject.AddComponent<PlayerControls>();
+			});
+			Host.Run(.2f);
+			foreach (string hint in new[] { "--LeftHint", "--RightHint" })
+				Assert.True(player.transform.Find(hint).GetComponentInChildren<ParticleEmitter>().particleCount > 0, hint);
 			Assert.Empty(Host.Errors);
 		}
 	}
