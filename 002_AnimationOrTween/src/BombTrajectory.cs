@@ -200,7 +200,8 @@ public class BombTrajectory : MonoBehaviour
 		
 	private void Explode()
 	{
-		// The bomb is deactivated rather than destroyed, so it can be reused.
+		// The bomb is deactivated rather than destroyed, so it can be reused, unthrown.
+		isTrick = false;
 		gameObject.active = false;	
 	}
 }

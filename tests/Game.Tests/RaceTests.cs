@@ -336,6 +336,14 @@ namespace Game.Tests {
 			Host.Run(.5f);
 			Assert.Equal(1, hits);
 			Assert.False(bomb.activeSelf);
+			// Reused in the player's way, the bomb smashes the player passing it without a trick.
+			List<Collider> smashed = new List<Collider>();
+			MailBox.Instance.PlayerSmashed += (by, hurt) => smashed.Add(hurt);
+			bomb.transform.position = player.transform.position + Vector3.forward;
+			bomb.SetActive(true);
+			Host.Run(.6f);
+			Assert.Equal(new[] { player.collider }, smashed);
+			Assert.Equal(1, hits);
 			Assert.Empty(Host.Errors);
 		}
 
