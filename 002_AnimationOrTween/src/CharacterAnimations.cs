@@ -530,7 +530,11 @@ public class CharacterAnimations : MonoBehaviour
 	/// <param name="tostate">whether to turn it on or off</param>
 	private static void ChangeEmissionState(IEnumerable<ParticleEmitter> particleEmitters, bool tostate)
 	{
-		// Null emitter arrays, as when there is no GrindSpawnObject, cause an error here.
+		// There are no emitter arrays when there is no GrindSpawnObject: nothing to change.
+		if (particleEmitters == null)
+		{
+			return;
+		}
 		foreach (ParticleEmitter emitter in particleEmitters)
 		{
 			emitter.emit = tostate;

@@ -280,5 +280,22 @@ namespace Game.Tests {
 			// The one error is TechLazer.Start parenting its own transform to itself.
 			Assert.DoesNotContain(Host.Errors, e => e.Contains("Exception"));
 		}
+
+		// The example's level with racers that have no grind sparks (no GrindSpawnObject): the
+		// player turns super and back as CharacterPowerEffects announces it.
+		[Fact]
+		public void RacerWithoutGrindSparksTurnsSuperAndBack() {
+			Program.SetUp(null);
+			Host.RegisterScene("_1sky_0", () => {
+				StageScene.Build("_1sky_0");
+				UnityEngine.Object.FindObjectOfType<CharacterInformation>().GenericController.GetComponent<CharacterAnimations>().GrindSpawnObject = null;
+			});
+			Host.LoadScene("_1sky_0");
+			Host.RunFrame();
+			string player = Array.Find(UnityEngine.Object.FindObjectsOfType<CharacterBaseMovement>(), r => r.name.EndsWith("-Player")).name;
+			MailBox.Instance.InvokeAnnounceSuperActive(player);
+			MailBox.Instance.InvokeAnnounceSuperInactive(player);
+			Assert.Empty(Host.Errors);
+		}
 	}
 }
