@@ -187,12 +187,11 @@ public class TrickScorePowerTracker : MonoBehaviour
         if (_i == CharacterPointPowerSystems.Count)
             return false;
 
-        CharacterPointPowerSystems[_i].PowerBar -= ammount;
-        if (CharacterPointPowerSystems[_i].PowerBar > 0)
-            return true;
+        if (CharacterPointPowerSystems[_i].PowerBar < ammount)
+            return false;
 
-        CharacterPointPowerSystems[_i].PowerBar = 0;
-        return false;
+        CharacterPointPowerSystems[_i].PowerBar -= ammount;
+        return true;
       }
 
 

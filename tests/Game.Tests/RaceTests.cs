@@ -364,5 +364,19 @@ namespace Game.Tests {
 			Assert.Equal(CharacterMovement.Idle, player.CurrentMovement);
 			Assert.Empty(Host.Errors);
 		}
+
+		// Power asked for beyond what the bar holds leaves the bar; power it holds is paid from it.
+		[Fact]
+		public void PowerIsPaidFromTheBarOnlyWhenTheBarHoldsIt() {
+			Host.Reset();
+			Begin(0f, ai => { });
+			Tricks("player", 6, true);
+			PlayerPointSystem points = TrickScorePowerTracker.Instance.GetPlayerPointSystem("player");
+			Assert.False(TrickScorePowerTracker.Instance.UsePowerBar("player", 70));
+			Assert.Equal(60, points.PowerBar);
+			Assert.True(TrickScorePowerTracker.Instance.UsePowerBar("player", 60));
+			Assert.Equal(0, points.PowerBar);
+			Assert.Empty(Host.Errors);
+		}
 	}
 }
