@@ -134,5 +134,8 @@ public class JoyStickController : MonoBehaviour
 
         // pass joystick position
         MailBox.Instance.InvokeJoyStickReleased(new Vector2(InputAxisPosition, 0));
+
+        // the stick is back at the center, so the next hold starts untilted
+        InputAxisPosition = 0.0f;
     }
 }
