@@ -10,6 +10,11 @@ public class Monster : MonoBehaviour {
         EasyTouch.On_TouchStart += On_TouchStart;
     }
 	
+	void OnDisable(){
+		// Unsubscribe, so a disabled or destroyed monster takes no more touches
+        EasyTouch.On_TouchStart -= On_TouchStart;
+    }
+	
 	// Event On_TouchStart 
 	void On_TouchStart(Gesture gesture){
 		// If it is a finger on a valid object, destroy the object and create a monstert

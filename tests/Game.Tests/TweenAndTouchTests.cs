@@ -112,5 +112,30 @@ namespace Game.Tests {
 			Assert.Equal(1, released);
 			Assert.Empty(Host.Errors);
 		}
+
+		// A switched-off monster takes no touches: the touched box stays and no monster comes.
+		[Fact]
+		public void DisabledMonsterLeavesTheTouchedObjectAndMakesNoMonster() {
+			Host.Reset();
+			GameObject box = null;
+			Monster monster = null;
+			Host.Build(() => {
+				new GameObject("touch").AddComponent<EasyTouch>();
+				GameObject camera = new GameObject("camera");
+				camera.tag = "MainCamera";
+				camera.AddComponent<Camera>();
+				box = new GameObject("box");
+				box.transform.position = Vector3.forward * 5f;
+				box.AddComponent<BoxCollider>();
+				monster = new GameObject("monster").AddComponent<Monster>();
+				monster.enemy = Host.Prefab(new GameObject("enemy"));
+			});
+			monster.enabled = false;
+			ExampleTests.Tap(0, new Vector2(Screen.width / 2f, Screen.height / 2f));
+			Host.RunFrame();
+			Assert.True(box != null);
+			Assert.Null(GameObject.Find("enemy(Clone)"));
+			Assert.Empty(Host.Errors);
+		}
 	}
 }
