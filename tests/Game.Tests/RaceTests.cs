@@ -336,6 +336,46 @@ namespace Game.Tests {
 			Host.Run(.5f);
 			Assert.Equal(1, hits);
 			Assert.False(bomb.activeSelf);
+			// Reused in the player's way, the bomb smashes the player passing it without a trick.
+			List<Collider> smashed = new List<Collider>();
+			MailBox.Instance.PlayerSmashed += (by, hurt) => smashed.Add(hurt);
+			bomb.transform.position = player.transform.position + Vector3.forward;
+			bomb.SetActive(true);
+			Host.Run(.6f);
+			Assert.Equal(new[] { player.collider }, smashed);
+			Assert.Equal(1, hits);
+			Assert.Empty(Host.Errors);
+		}
+
+		// The player's controls switched off and on, then gone at the race's end: a trick sounds once,
+		// and the stick no longer moves the player.
+		[Fact]
+		public void PlayerControlsLetGoOfTheirEventsWhenSwitchedOffOrGone() {
+			Host.Reset();
+			CharacterBaseMovement player = Begin(0f, ai => new GameObject("tags").AddComponent<TagMaster>());
+			PlayerControls controls = player.GetComponent<PlayerControls>();
+			controls.enabled = false;
+			controls.enabled = true;
+			// A trick begins as the player's movement announces it.
+			Assert.Equal(1, AchievementAndLanguageTests.Logged("[audio] up", () => MailBox.Instance.InvokeTrickBegan("player", CharacterTrick.UpTrick)));
+			MailBox.Instance.InvokeRacerEndGame(player.collider);
+			Host.RunFrame();
+			MailBox.Instance.InvokeJoyStickHorizontal(Vector2.right);
+			Assert.Equal(CharacterMovement.Idle, player.CurrentMovement);
+			Assert.Empty(Host.Errors);
+		}
+
+		// Power asked for beyond what the bar holds leaves the bar; power it holds is paid from it.
+		[Fact]
+		public void PowerIsPaidFromTheBarOnlyWhenTheBarHoldsIt() {
+			Host.Reset();
+			Begin(0f, ai => { });
+			Tricks("player", 6, true);
+			PlayerPointSystem points = TrickScorePowerTracker.Instance.GetPlayerPointSystem("player");
+			Assert.False(TrickScorePowerTracker.Instance.UsePowerBar("player", 70));
+			Assert.Equal(60, points.PowerBar);
+			Assert.True(TrickScorePowerTracker.Instance.UsePowerBar("player", 60));
+			Assert.Equal(0, points.PowerBar);
 			Assert.Empty(Host.Errors);
 		}
 
