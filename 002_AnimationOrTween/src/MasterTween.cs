@@ -68,10 +68,10 @@ public static void DoRotationAnimate(RotateTween myTween, GameObject whoCalled, 
 		case (RotateTween.RotateAdd):
 			// iTween's RotateAdd adds the vector as degrees, while RotateBy treats it as fractions
 			// of a full turn.
-			iTween.RotateAdd(whoCalled, iTween.Hash("easetype", easetype, "rotation", looktarget, "time", time, "ignoretimescale", ignoretimescale, "looptype", looptype));
+			iTween.RotateAdd(whoCalled, iTween.Hash("easetype", easetype, "amount", looktarget, "time", time, "ignoretimescale", ignoretimescale, "looptype", looptype));
 			break;		
 		case (RotateTween.RotateBy):
-			iTween.RotateBy(whoCalled, iTween.Hash("easetype", easetype, "rotation", looktarget, "time", time, "ignoretimescale", ignoretimescale, "looptype", looptype));
+			iTween.RotateBy(whoCalled, iTween.Hash("easetype", easetype, "amount", looktarget, "time", time, "ignoretimescale", ignoretimescale, "looptype", looptype));
 			break;		
 		case (RotateTween.RotateTo):
 			iTween.RotateTo(whoCalled, iTween.Hash("easetype", easetype, "rotation", looktarget, "time", time, "ignoretimescale", ignoretimescale, "looptype", looptype));
@@ -80,7 +80,7 @@ public static void DoRotationAnimate(RotateTween myTween, GameObject whoCalled, 
 			iTween.RotateUpdate(whoCalled, iTween.Hash("easetype", easetype, "rotation",  looktarget, "time", time, "ignoretimescale", ignoretimescale, "looptype", looptype));
 			break;
 			case (RotateTween.PunchRotation):
-				iTween.PunchRotation(whoCalled, iTween.Hash("easetype", easetype, "rotation",  looktarget, "time", time, "ignoretimescale", ignoretimescale, "looptype", looptype));
+				iTween.PunchRotation(whoCalled, iTween.Hash("easetype", easetype, "amount",  looktarget, "time", time, "ignoretimescale", ignoretimescale, "looptype", looptype));
 				break;					
 			case (RotateTween.ShakeRotation):
 				// This overload takes only amount and time, so easetype, looptype and
@@ -95,10 +95,10 @@ public static void DoPositionAnimate(PositionTween myTween, GameObject whoCalled
     
 		switch(myTween) {
 			case (PositionTween.MoveAdd):
-				iTween.MoveAdd(whoCalled, iTween.Hash("easetype", easetype, "position", position, "time", time, "ignoretimescale", ignoretimescale, "looptype", looptype));
+				iTween.MoveAdd(whoCalled, iTween.Hash("easetype", easetype, "amount", position, "time", time, "ignoretimescale", ignoretimescale, "looptype", looptype));
 				break;
 			case (PositionTween.MoveBy):
-				iTween.MoveBy(whoCalled, iTween.Hash("easetype", easetype, "position", position, "time", time, "ignoretimescale", ignoretimescale, "looptype", looptype));
+				iTween.MoveBy(whoCalled, iTween.Hash("easetype", easetype, "amount", position, "time", time, "ignoretimescale", ignoretimescale, "looptype", looptype));
 				break;				
 			case (PositionTween.MoveTo):
 				// islocal is added only when localSpace is true; otherwise the target is a world
@@ -115,14 +115,12 @@ public static void DoPositionAnimate(PositionTween myTween, GameObject whoCalled
 				iTween.MoveUpdate(whoCalled, iTween.Hash("position", position, "time", time, "ignoretimescale", ignoretimescale, "looptype", looptype, "islocal", localSpace));
 				break;
 			case (PositionTween.PunchPosition):
-				// The amount is current world position plus the offset: at (1,0,0) with offset
-				// (0,2,0) it is (1,2,0).
-				iTween.PunchPosition(whoCalled, iTween.Hash("easetype", easetype, "position", whoCalled.transform.position + position, "time", time, "ignoretimescale", ignoretimescale, "looptype", looptype));
+				// The amount is the offset itself, wherever the object stands.
+				iTween.PunchPosition(whoCalled, iTween.Hash("easetype", easetype, "amount", position, "time", time, "ignoretimescale", ignoretimescale, "looptype", looptype));
 				break;
 			case (PositionTween.ShakePosition):
-				// The summed world position is passed through TransformPoint again before being
-				// used as the shake amount.
-				iTween.ShakePosition(whoCalled, whoCalled.transform.TransformPoint(whoCalled.transform.position + position), time);
+				// The offset itself is the shake amount.
+				iTween.ShakePosition(whoCalled, position, time);
 				break;
 		}
 	}
@@ -135,10 +133,10 @@ public static void DoPositionAnimate(PositionTween myTween, GameObject whoCalled
 	{
 		switch(doTween.MoveTween) {
 			case (PositionTween.MoveAdd):
-				iTween.MoveAdd(whoCalled, iTween.Hash("easetype", doTween.EaseType, "position", doTween.ToPoint, "time", doTween.OverTime, "ignoretimescale", ignoreTime, "looptype", doTween.LoopType));
+				iTween.MoveAdd(whoCalled, iTween.Hash("easetype", doTween.EaseType, "amount", doTween.ToPoint, "time", doTween.OverTime, "ignoretimescale", ignoreTime, "looptype", doTween.LoopType));
 				break;
 			case (PositionTween.MoveBy):
-				iTween.MoveBy(whoCalled, iTween.Hash("easetype", doTween.EaseType, "position", doTween.ToPoint, "time", doTween.OverTime, "ignoretimescale", ignoreTime, "looptype", doTween.LoopType));
+				iTween.MoveBy(whoCalled, iTween.Hash("easetype", doTween.EaseType, "amount", doTween.ToPoint, "time", doTween.OverTime, "ignoretimescale", ignoreTime, "looptype", doTween.LoopType));
 				break;				
 			case (PositionTween.MoveTo):
 				iTween.MoveTo(whoCalled, iTween.Hash("easetype", doTween.EaseType, "position", doTween.ToPoint, "time", doTween.OverTime, "ignoretimescale", ignoreTime,"looptype", doTween.LoopType));
@@ -147,10 +145,10 @@ public static void DoPositionAnimate(PositionTween myTween, GameObject whoCalled
 
 				break;
 			case (PositionTween.PunchPosition):
-				iTween.PunchPosition(whoCalled, iTween.Hash("easetype", doTween.EaseType, "time", doTween.OverTime, "ignoretimescale", ignoreTime, "looptype", doTween.LoopType, "position", whoCalled.transform.position + doTween.ToPoint));
+				iTween.PunchPosition(whoCalled, iTween.Hash("easetype", doTween.EaseType, "time", doTween.OverTime, "ignoretimescale", ignoreTime, "looptype", doTween.LoopType, "amount", doTween.ToPoint));
 				break;
 			case (PositionTween.ShakePosition):
-				iTween.ShakePosition(whoCalled, whoCalled.transform.TransformPoint(whoCalled.transform.position + doTween.ToPoint), doTween.OverTime);
+				iTween.ShakePosition(whoCalled, doTween.ToPoint, doTween.OverTime);
 				break;
 		}
 
@@ -168,10 +166,10 @@ public static void DoScaleAnimate(ScaleTween myTween, GameObject whoCalled, iTwe
             case (ScaleTween.ScaleAdd):
                 // ScaleAdd adds to the current scale and ScaleBy multiplies it: from (1,1,1) with
                 // (2,2,2), Add gives (3,3,3) and By gives (2,2,2).
-                iTween.ScaleAdd(whoCalled, iTween.Hash("easetype", easetype, "scale", amount, "time", time, "ignoretimescale", ignoretimescale, "looptype", looptype));
+                iTween.ScaleAdd(whoCalled, iTween.Hash("easetype", easetype, "amount", amount, "time", time, "ignoretimescale", ignoretimescale, "looptype", looptype));
                 break;
             case (ScaleTween.ScaleBy):
-                iTween.ScaleBy(whoCalled, iTween.Hash("easetype", easetype, "scale", amount, "time", time, "ignoretimescale", ignoretimescale, "looptype", looptype));
+                iTween.ScaleBy(whoCalled, iTween.Hash("easetype", easetype, "amount", amount, "time", time, "ignoretimescale", ignoretimescale, "looptype", looptype));
                 break;
             case (ScaleTween.ScaleTo):
                 iTween.ScaleTo(whoCalled, iTween.Hash("easetype", easetype, "scale", amount, "time", time, "ignoretimescale", ignoretimescale, "looptype", looptype));

@@ -186,8 +186,9 @@ public class iTween : MonoBehaviour {
 		target.SendMessage((string)args[key], value ?? args[key + "params"], SendMessageOptions.DontRequireReceiver);
 	}
 
+	// To tweens read the named key; Add/By/Punch/Shake tweens read only "amount", as the library does.
 	Vector3 Vec(string key, Vector3 otherwise) {
-		object v = args.Contains("amount") && kind != Kind.MoveTo && kind != Kind.RotateTo && kind != Kind.ScaleTo ? args["amount"] : args[key];
+		object v = kind == Kind.MoveTo || kind == Kind.RotateTo || kind == Kind.ScaleTo ? args[key] : args["amount"];
 		if (v is Transform) return ((Transform)v).position;
 		return v is Vector3 ? (Vector3)v : otherwise;
 	}

@@ -112,5 +112,40 @@ namespace Game.Tests {
 			Assert.Equal(1, released);
 			Assert.Empty(Host.Errors);
 		}
+
+		[Fact]
+		public void RelativePresetsMoveTurnScalePunchAndShakeByTheirAmountAwayFromTheOrigin() {
+			Host.Reset();
+			GameObject go = null;
+			Host.Build(() => go = new GameObject("panel"));
+			Vector3 start = new Vector3(10f, 0f, 5f);
+			go.transform.position = start;
+			void Animate(MasterTween.PositionTween move, MasterTween.RotateTween turn, MasterTween.ScaleTween scale) {
+				new ObjectAnimation {
+					MyMovement = new MovementAnimation { MoveTween = move, EaseType = iTween.EaseType.linear, ToPoint = Vector3.up, OverTime = 1f },
+					MyRotation = new RotateAnimation { RotateTween = turn, EaseType = iTween.EaseType.linear, ToPoint = new Vector3(0f, 90f, 0f), OverTime = 1f },
+					MyScaling = new ScaleAnimation { ScaleTween = scale, EaseType = iTween.EaseType.linear, ToPoint = Vector3.one, OverTime = 1f },
+					MyColor = new ColorAnimation(), MyFade = new FadeAnimation()
+				}.RunAnimation(go);
+			}
+			Animate(MasterTween.PositionTween.MoveAdd, MasterTween.RotateTween.RotateAdd, MasterTween.ScaleTween.ScaleAdd);
+			Host.Run(1.1f);
+			Assert.True(Vector3.Distance(start + Vector3.up, go.transform.position) < .001f);
+			Assert.True(Vector3.Distance(new Vector3(0f, 90f, 0f), go.transform.eulerAngles) < .01f);
+			Assert.True(Vector3.Distance(new Vector3(2f, 2f, 2f), go.transform.localScale) < .001f);
+			// A punch or a shake by one unit up strays about one unit from where it starts and ends there.
+			start = go.transform.position;
+			foreach (MasterTween.PositionTween kind in new[] { MasterTween.PositionTween.PunchPosition, MasterTween.PositionTween.ShakePosition }) {
+				Animate(kind, MasterTween.RotateTween.None, MasterTween.ScaleTween.None);
+				float farthest = 0f;
+				for (int i = 0; i < 36; i++) {
+					Host.RunFrame();
+					farthest = Mathf.Max(farthest, Vector3.Distance(start, go.transform.position));
+				}
+				Assert.InRange(farthest, .1f, 1.001f);
+				Assert.True(Vector3.Distance(start, go.transform.position) < .001f);
+			}
+			Assert.Empty(Host.Errors);
+		}
 	}
 }
