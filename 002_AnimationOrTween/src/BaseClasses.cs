@@ -163,7 +163,7 @@ public class BaseClasses : MonoBehaviour
                     case "localrotation":
                         // Later keys overwrite earlier ones, so only the last position or rotation
                         // entry in the dictionary counts.
-                        setRot = (parent == null ? Quaternion.Euler(obj.Value) : (Quaternion.Euler(obj.Value) * parent.rotation));
+                        setRot = (parent == null ? Quaternion.Euler(obj.Value) : (parent.rotation * Quaternion.Euler(obj.Value)));
                         break;
                     //Set Scale
                     case "scale":
@@ -230,7 +230,7 @@ public class BaseClasses : MonoBehaviour
                         }
                         else
                         {
-                            for (var index = 0; index < rotations.Length; index++) rotations[index] *= Quaternion.Euler(obj.Value) * parent.rotation;
+                            for (var index = 0; index < rotations.Length; index++) rotations[index] = parent.rotation * rotations[index] * Quaternion.Euler(obj.Value);
                         }//end if
                         break;
 
@@ -349,7 +349,7 @@ public class BaseClasses : MonoBehaviour
     public static GameObject CreateObjectInherited(GameObject prefab)
 	{
 	
-		return (GameObject)Instantiate(prefab, Vector3.zero, new Quaternion(0,0,0,0));
+		return (GameObject)Instantiate(prefab, Vector3.zero, Quaternion.identity);
 		
 	}
 	//Creation of World Based Particle Effects

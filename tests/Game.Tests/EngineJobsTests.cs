@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -80,6 +81,24 @@ namespace Game.Tests {
 			Host.RunFrame();
 			Assert.True(spawned.particleEmitter.particleCount > 0);
 			Assert.False(spawned.GetComponent<OneShotEmitter>().enabled);
+		}
+
+		[Fact]
+		public void LocalRotationKeyGivesTheSpawnedObjectsThatRotationUnderARotatedParent() {
+			Host.Reset();
+			GameObject prefab = Host.Prefab(new GameObject("sparks"));
+			OneShotObjects[] shots = { new OneShotObjects { OneShotObject = prefab } };
+			Transform parent = null;
+			Host.Build(() => {
+				parent = new GameObject("racer").transform;
+				parent.rotation = Quaternion.Euler(90f, 0f, 0f);
+			});
+			Dictionary<string, Vector3> values = new Dictionary<string, Vector3> { { "localrotation", new Vector3(0f, 90f, 0f) } };
+			GameObject spawned = BaseClasses.CreateObjectInherited(prefab, parent, values);
+			BaseClasses.CreateObjectInherited(shots, parent, values);
+			Assert.True(Quaternion.Angle(Quaternion.Euler(0f, 90f, 0f), spawned.transform.localRotation) < .01f);
+			Assert.True(Quaternion.Angle(Quaternion.Euler(0f, 90f, 0f), shots[0].OneShotObject.transform.localRotation) < .01f);
+			Assert.Empty(Host.Errors);
 		}
 	}
 }
