@@ -244,10 +244,11 @@ public class BasicCameraInput : MonoBehaviour
 		if(_hasMeshTrail)
 			_meshTrails[i].MeshTrail.Emit = true;
 
-		// Press effects are not shown while the game is paused with a zero time scale.
+		// Press effects are not shown while the game is paused with a zero time scale. A perspective
+		// camera shows them one unit along the pressed ray, where the trail sits.
 		if(Time.timeScale > 0f)
 			BaseClasses.EnableParticleOneShot(_pressObjects[i], 
-			                                  _camera.ScreenToWorldPoint(position));
+			                                  _isPerspective ? _myRay.origin + _myRay.direction : _camera.ScreenToWorldPoint(position));
 
 	}
 	

@@ -147,5 +147,23 @@ namespace Game.Tests {
 			}
 			Assert.Empty(Host.Errors);
 		}
+
+		[Fact]
+		public void APressOnAPerspectiveCameraShowsItsEffectInFrontOfTheCamera() {
+			Host.Reset();
+			GameObject sparks = Host.Prefab(new GameObject("sparks"));
+			Camera camera = null;
+			Host.Build(() => {
+				camera = new GameObject("camera").AddComponent<Camera>();
+				camera.transform.position = new Vector3(0f, 0f, -10f);
+				camera.gameObject.AddComponent<BasicCameraInput>().PressOneShotSpawn = new[] { new OneShotObjects { OneShotObject = sparks } };
+			});
+			Host.RunFrame();
+			ExampleTests.Tap(0, new Vector2(Screen.width / 2f, Screen.height / 2f));
+			Host.RunFrame();
+			// Finger 0's effect is the first one spawned under the camera.
+			Assert.True(Vector3.Distance(new Vector3(0f, 0f, -9f), camera.transform.GetChild(0).position) < .001f);
+			Assert.Empty(Host.Errors);
+		}
 	}
 }
