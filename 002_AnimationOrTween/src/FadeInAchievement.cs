@@ -40,12 +40,12 @@ public class FadeInAchievement : MonoBehaviour
 	{
 		//assign the press for input events
         InputEvents.Instance.FingerPress += ContinueFromAchievement;
-		// Each animator gets AnimateOverTime as both its duration and its target alpha.
+		// Each animator gets AnimateOverTime as its duration and fades to fully shown.
 		foreach (MaterialAnimator materialAnimator in AnimateMaterials)
 		{
 			//cache the time periods for the animations before we turn them on
 			materialAnimator.MaterialAnimation.OverTime = AnimateOverTime;
-			materialAnimator.MaterialAnimation.ToAlpha = AnimateOverTime;
+			materialAnimator.MaterialAnimation.ToAlpha = 1;
 		}
 		//fade the panels out of view gradually
 		foreach (var mesh in AnimatePanels)
