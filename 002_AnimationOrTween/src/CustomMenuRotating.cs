@@ -16,7 +16,7 @@ public class CustomMenuRotating : MonoBehaviour {
     private Vector2 _mousePosition;
 
     /// <summary>
-    /// Holds the last position for each touch index, so up to twelve touches are tracked at once.
+    /// Holds the last position for each finger id, so finger ids 0 to 11 are tracked.
     /// </summary>
     Vector2[] _touchElements = new Vector2[12];
 
@@ -63,20 +63,20 @@ public class CustomMenuRotating : MonoBehaviour {
                         {
                             case TouchPhase.Began:
                                 {
-                                    this.DoPress(Input.touches[i].position, i);
+                                    this.DoPress(Input.touches[i].position, Input.touches[i].fingerId);
                                     break;
                                 }
                             case TouchPhase.Moved:
                             case TouchPhase.Stationary:
                                 {
-                                    this.DoHold(Input.touches[i].position, i);
+                                    this.DoHold(Input.touches[i].position, Input.touches[i].fingerId);
                                     break;
                                 }
                             default:
                                 {
                                     // Ended and Canceled both land here and set the spin that
                                     // continues after the finger lifts.
-                                    this.DoRelease(Input.touches[i].position, i);
+                                    this.DoRelease(Input.touches[i].position, Input.touches[i].fingerId);
                                     break;
                                 }
                         }
