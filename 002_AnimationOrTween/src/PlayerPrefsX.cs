@@ -49,7 +49,7 @@ public static bool SetBoolArray(string key, params bool[] boolArray)
 public static bool SetBoolArray(string key, int length, bool defaultValue)
 {
     // Length 3 with true stores "True|True|True".
-    if (length < 0)
+    if (length <= 0)
         return false;
 
     System.Text.StringBuilder builder = new System.Text.StringBuilder();
