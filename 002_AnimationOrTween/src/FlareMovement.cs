@@ -148,6 +148,8 @@ public class FlareMovement : MonoBehaviour {
 	}
 
 	private void Update() {
+		// Idle until WaitForCameraThenRun has found the camera, and while that camera is destroyed.
+		if (_cameraTransform == null) return;
 		// Short-circuit order matters here. The inherited check moves the flare before the
 		// raycast, and the raycast runs only when the earlier checks pass.
 		if (_disabled == false && _onScreenState && _checkInheritedActiveState() && _checkRayCast() == true) {

@@ -75,5 +75,28 @@ namespace Game.Tests {
 			Assert.Equal(Color.white, fade.color);
 			Assert.Empty(Host.Errors);
 		}
+
+		[Fact]
+		public void FlareWaitsForTheCameraThenShows() {
+			Host.Reset();
+			Transform flare = null;
+			Host.Build(() => {
+				new GameObject("creator").AddComponent<SkinnedMeshCreator>();
+				GameObject go = new GameObject("flare");
+				go.transform.position = Vector3.forward * 5f;
+				go.transform.localScale = Vector3.zero;
+				go.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
+				go.AddComponent<MeshFilter>();
+				go.AddComponent<FlareMovement>();
+				flare = go.transform;
+			});
+			Host.Run(.5f);
+			Assert.Empty(Host.Errors);
+			// The race camera, as a stage scene makes it.
+			Host.Build(() => new GameObject("MainCamera").AddComponent<Camera>().gameObject.AddComponent<CameraControls>());
+			Host.Run(.5f);
+			Assert.Equal(Vector3.one, flare.localScale);
+			Assert.Empty(Host.Errors);
+		}
 	}
 }
