@@ -7,7 +7,7 @@ public class InherintPosition : MonoBehaviour
 
     void Awake()
     {
-        // The camera arrives through a message; until then FixedUpdate reads an unset transform.
+        // The camera arrives through a message; until then FixedUpdate leaves the object where it is.
         MailBox.Instance.AnnounceMainCamera += SetCamera;
         _transform = transform;
     }
@@ -19,6 +19,7 @@ public class InherintPosition : MonoBehaviour
 
     private void FixedUpdate()
     {
+        if (_followCamera == null) return;
         _transform.position = _followCamera.position;
     }
 }

@@ -98,5 +98,20 @@ namespace Game.Tests {
 			Assert.Equal(Vector3.one, flare.localScale);
 			Assert.Empty(Host.Errors);
 		}
+
+		[Fact]
+		public void InherintPositionIdlesUntilTheCameraIsAnnouncedThenFollowsIt() {
+			Host.Reset();
+			Transform follower = null;
+			Host.Build(() => follower = new GameObject("follower").AddComponent<InherintPosition>().transform);
+			Host.Run(.5f);
+			Assert.Empty(Host.Errors);
+			Camera camera = new GameObject("camera").AddComponent<Camera>();
+			camera.transform.position = new Vector3(1f, 2f, 3f);
+			MailBox.Instance.InvokeAnnounceMainCamera(camera);
+			Host.Run(.1f);
+			Assert.Equal(camera.transform.position, follower.position);
+			Assert.Empty(Host.Errors);
+		}
 	}
 }
