@@ -72,7 +72,7 @@ public class PhyronSingleMissile : MonoBehaviour
         if (!_enabled) return;
         // Restarting drops any earlier seek so only one runs.
         StopCoroutine("SeekTarget");
-        StartCoroutine(SeekTarget());
+        StartCoroutine("SeekTarget");
     }
 
     private IEnumerator SeekTarget()
@@ -80,6 +80,8 @@ public class PhyronSingleMissile : MonoBehaviour
         // Waits one frame so timing starts after the enable.
         yield return null;
         float startTime = Time.time;
+        // The enable's frame, so the first step covers the frame waited above.
+        float stepTime = startTime - Time.deltaTime;
         while (Vector3.Distance(_transform.position, TargetTransform.position) > ExplodeAtDistance && _enabled)
         {
             if (Time.time - startTime > DisableMissileAfterTime)
@@ -89,8 +91,10 @@ public class PhyronSingleMissile : MonoBehaviour
                 enabled = false;
                 break;
             }
-            // Speed 20 over a 0.02 s frame moves 0.4 units per step.
-            _transform.position = Vector3.MoveTowards(_transform.position, TargetTransform.position, Time.deltaTime * LerpTowardsTargetSpeed);
+            // Moves by the time since the previous step, so speed 20 covers 20 units a second at
+            // any frame rate.
+            _transform.position = Vector3.MoveTowards(_transform.position, TargetTransform.position, (Time.time - stepTime) * LerpTowardsTargetSpeed);
+            stepTime = Time.time;
             yield return new WaitForSeconds(0.033333335f);
         }
         // Still enabled only when the target was reached.

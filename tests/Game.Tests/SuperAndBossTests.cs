@@ -280,5 +280,24 @@ namespace Game.Tests {
 			// The one error is TechLazer.Start parenting its own transform to itself.
 			Assert.DoesNotContain(Host.Errors, e => e.Contains("Exception"));
 		}
+
+		[Fact]
+		public void ColtonsMissileFliesAtItsSpeedAtSixtyFramesASecond() {
+			Host.Reset();
+			ColtonSingleMissile missile = null;
+			Host.Build(() => {
+				missile = new GameObject("missile").AddComponent<ColtonSingleMissile>();
+				missile.DestroyExplosionParticles = new OneShotObjects[0];
+				missile.TargetTransform = new GameObject("rival").transform;
+				missile.TargetTransform.position = Vector3.forward * 30f;
+			});
+			Host.RunFrame(1f / 60f);
+			// Switched on at the end of its placement tween, as ColtonSuper's tween does.
+			missile.SendMessage("EnableMissile");
+			Host.Run(1f, 1f / 60f);
+			// LerpTowardsTargetSpeed 20 a second, give or take a step of 1/30 s.
+			Assert.InRange(missile.transform.position.z, 19f, 20.01f);
+			Assert.Empty(Host.Errors);
+		}
 	}
 }
