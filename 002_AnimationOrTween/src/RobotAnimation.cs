@@ -275,7 +275,7 @@ public class RobotAnimation : MonoBehaviour
 			missileCount = missileTypes.Length;		
 			      
 		// Missiles go out in pairs 0.05 seconds apart, with 0.25 seconds between pairs. Both
-		// missiles in a pair share the same zPos.
+		// missiles in a pair share the same zPos; the last of an odd order goes alone.
 		while(i < missileCount)
 		{ 
 			// The volley stops as soon as the robot leaves the missile attack action.
@@ -288,7 +288,8 @@ public class RobotAnimation : MonoBehaviour
 				yield return new WaitForSeconds(0.05f);
 			
 				i++;
-				Missiles[i].GetComponent<RobotMissile>().Initiate(_transform.position, new Vector3(-0.15f, 0.0f, 0.0f), new Vector3(Random.Range(-0.1f, 0.1f), 0, Random.Range(-0.2f, 0.4f)), zPos, missileTypes == null ? 0.0f : missileTypes[i].explosionTime);
+				if(i < missileCount)
+					Missiles[i].GetComponent<RobotMissile>().Initiate(_transform.position, new Vector3(-0.15f, 0.0f, 0.0f), new Vector3(Random.Range(-0.1f, 0.1f), 0, Random.Range(-0.2f, 0.4f)), zPos, missileTypes == null ? 0.0f : missileTypes[i].explosionTime);
 								
 				yield return new WaitForSeconds(0.25f);				
 				i++;				

@@ -40,6 +40,13 @@ namespace Game.Tests {
 				RobotAnimation look = demon ? go.AddComponent<DemonAnimation>() : go.AddComponent<RobotAnimation>();
 				if (demon) ((DemonAnimation)look).MeteorPrefab = Meteor();
 				look.MissileCount = 0;
+				// A robot's missile zone fires from a pool of six missiles.
+				if (type == Zone.RobotMissileZone) {
+					look.MissileCount = 6;
+					look.MissilePrefab = Host.Prefab(new GameObject("missile"));
+					look.MissilePrefab.AddComponent<MeshRenderer>();
+					look.MissilePrefab.AddComponent<RobotMissile>();
+				}
 				look.SwordWallBreakSound = new AudioClip { name = "wallbreak" };
 				player = Racer("1axel", new Vector3(.7f, 0f, playerZ));
 				foreach (float at in zones) {
@@ -297,6 +304,20 @@ namespace Game.Tests {
 			Host.Run(1f, 1f / 60f);
 			// LerpTowardsTargetSpeed 20 a second, give or take a step of 1/30 s.
 			Assert.InRange(missile.transform.position.z, 19f, 20.01f);
+			Assert.Empty(Host.Errors);
+		}
+
+		[Fact]
+		public void RobotLaunchesEveryMissileOfAnOddOrder() {
+			Host.Reset();
+			// Past its missile zone the robot runs 4 ahead of the player and launches the zone's order.
+			Boss(40f, 50f, Zone.RobotMissileZone, 45f);
+			GameObject.Find("RobotMissileZone").AddComponent<MissileOrder>().missileTypes =
+				new[] { new MissileType(), new MissileType(), new MissileType(), new MissileType(), new MissileType() };
+			Host.Run(5f);
+			// The pool waits at the origin; a launched missile falls ahead of the player.
+			RobotMissile[] missiles = UnityEngine.Object.FindObjectsOfType<RobotMissile>();
+			Assert.Equal(5, Array.FindAll(missiles, m => m.transform.position.z > 50f).Length);
 			Assert.Empty(Host.Errors);
 		}
 	}
