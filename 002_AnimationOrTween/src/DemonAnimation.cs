@@ -66,8 +66,9 @@ public class DemonAnimation : RobotAnimation
 			else if( _t > SliceMoveAnchorTime && _t < SliceAttackAnchorTime )
 			{
 
-				// Plays on every frame that falls inside this window, not just once.
-				AudioGameMaster.PlaySoundEffect(SwordAttackSound);
+				// The sword sound starts once, on entering this window.
+				if( _controls.CurrentMetaAction != RobotMetaAction.SwordDownOnLane )
+					AudioGameMaster.PlaySoundEffect(SwordAttackSound);
 				_controls.CurrentMetaAction = RobotMetaAction.SwordDownOnLane;
 			}
 			else if( _t >= SliceAttackAnchorTime )

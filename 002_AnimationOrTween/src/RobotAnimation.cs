@@ -200,7 +200,9 @@ public class RobotAnimation : MonoBehaviour
 			}
 			else if(_t > SliceMoveAnchorTime && _t < SliceAttackAnchorTime)
 			{	
-				AudioGameMaster.PlaySoundEffect(SwordAttackSound);
+				// The sword sound starts once, on entering this phase.
+				if(_controls.CurrentMetaAction != RobotMetaAction.SwordDownOnLane)
+					AudioGameMaster.PlaySoundEffect(SwordAttackSound);
 				_controls.CurrentMetaAction = RobotMetaAction.SwordDownOnLane;
 															
 			}

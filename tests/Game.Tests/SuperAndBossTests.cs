@@ -320,5 +320,18 @@ namespace Game.Tests {
 			Assert.Equal(5, Array.FindAll(missiles, m => m.transform.position.z > 50f).Length);
 			Assert.Empty(Host.Errors);
 		}
+
+		[Theory]
+		[InlineData(Zone.DemonSwordZone)]
+		[InlineData(Zone.RobotWallZone)]
+		public void BossPlaysItsSwordSoundOncePerSlice(Zone type) {
+			Host.Reset();
+			RobotBaseMovement boss = Boss(0f, 100f, type, 10f);
+			boss.GetComponent<RobotAnimation>().SwordAttackSound = new AudioClip { name = "swing" };
+			// The sword comes down while the slice clip is between its two anchors.
+			Assert.Equal(1, AchievementAndLanguageTests.Logged("[audio] swing", () => Host.Run(6f)));
+			Assert.Equal(RobotAction.Ready, boss.CurrentAction);
+			Assert.Empty(Host.Errors);
+		}
 	}
 }
