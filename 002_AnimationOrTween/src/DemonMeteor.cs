@@ -228,7 +228,7 @@ public class DemonMeteor : MonoBehaviour
 			if(parentContainer.transform.position.y < yPos + 0.05f)
 			{
 				AudioGameMaster.StopSfxLoop();
-				parentContainer.transform.position = new Vector3(parentContainer.transform.position.x, 0.028f, parentContainer.transform.position.z);							
+				parentContainer.transform.position = new Vector3(parentContainer.transform.position.x, yPos + 0.028f, parentContainer.transform.position.z);							
 				if(_hasMeshTrail)
 				{
 					_meshTrails[0].MeshTrail.Emit = false;	

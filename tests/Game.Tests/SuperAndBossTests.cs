@@ -65,10 +65,14 @@ namespace Game.Tests {
 		}
 
 		// Runs the frames; gives the largest angle, over every frame a meteor flew through the air,
-		// between where its container faces and where it moved, and how many meteors flew.
+		// between where its container faces and where it moved, and how many meteors flew. A frame
+		// counts once the next one moves the meteor on: the frame it lands in ends with a snap onto
+		// its landing spot (on a racer's head where its ground ray struck one), then it rests and is
+		// parked below the level.
 		static float FlightFacing(float seconds, out int flown) {
 			DemonMeteor[] meteors = UnityEngine.Object.FindObjectsOfType<DemonMeteor>();
 			bool[] flew = new bool[meteors.Length];
+			float[] pending = Array.ConvertAll(meteors, m => -1f);
 			float worst = 0f;
 			for (float t = 0f; t < seconds; t += Host.FrameTime) {
 				Vector3[] before = Array.ConvertAll(meteors, m => m.transform.parent.position);
@@ -76,9 +80,12 @@ namespace Game.Tests {
 				for (int i = 0; i < meteors.Length; i++) {
 					Transform container = meteors[i].transform.parent;
 					Vector3 moved = container.position - before[i];
-					if (before[i].y > 2f || container.position.y < .1f || moved.magnitude < .01f) continue;
-					flew[i] = true;
-					worst = Mathf.Max(worst, Vector3.Angle(container.forward, moved));
+					bool moving = moved.magnitude >= .01f && container.position.y > -5f;
+					if (moving && pending[i] >= 0f) {
+						flew[i] = true;
+						worst = Mathf.Max(worst, pending[i]);
+					}
+					pending[i] = moving && before[i].y <= 2f && container.position.y >= .1f ? Vector3.Angle(container.forward, moved) : -1f;
 				}
 			}
 			flown = Array.FindAll(flew, f => f).Length;
@@ -331,6 +338,36 @@ namespace Game.Tests {
 			// The sword comes down while the slice clip is between its two anchors.
 			Assert.Equal(1, AchievementAndLanguageTests.Logged("[audio] swing", () => Host.Run(6f)));
 			Assert.Equal(RobotAction.Ready, boss.CurrentAction);
+			Assert.Empty(Host.Errors);
+		}
+
+		[Fact]
+		public void PyrhonsMeteorLandsOnRaisedGroundAndSmashesTheRivalThere() {
+			Host.Reset();
+			CharacterBaseMovement rival = null;
+			Transform super = null;
+			DemonMeteor meteor = null;
+			PathTests.Race(() => {
+				GameObject ground = new GameObject("ground");
+				ground.transform.position = Vector3.up * 1.9f;
+				ground.AddComponent<BoxCollider>().size = new Vector3(2f, .2f, 4f);
+				// Where a super sits over its racer on that ground; the racer is left out, as the
+				// meteor's ground ray may strike its body.
+				super = new GameObject("super").transform;
+				super.position = Vector3.up * 2.36f;
+				rival = Racer("2axel", new Vector3(.35f, 2f, .5f));
+				meteor = new GameObject("meteor").AddComponent<DemonMeteor>();
+			});
+			Host.Run(.2f);
+			meteor.LaunchMeteorFromPyrhon(super, null);
+			// The lowest the meteor comes before it is parked at y -10 after its blast.
+			float lowest = float.MaxValue;
+			for (int i = 0; i < 30; i++) {
+				Host.RunFrame();
+				if (meteor.transform.position.y > -5f) lowest = Mathf.Min(lowest, meteor.transform.position.y);
+			}
+			Assert.InRange(lowest, 2f, 2.1f);
+			Assert.Equal(CharacterAction.Dead, rival.CurrentAction);
 			Assert.Empty(Host.Errors);
 		}
 	}
