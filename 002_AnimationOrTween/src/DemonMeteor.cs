@@ -223,7 +223,7 @@ public class DemonMeteor : MonoBehaviour
 		{
 			yield return new WaitForFixedUpdate();
 			
-			parentContainer.transform.Translate(_direction * TrackingMissileSpeed * Time.deltaTime, Space.World);			
+			parentContainer.transform.Translate(_direction * TrackingPyrhonMissileSpeed * Time.deltaTime, Space.World);			
 
 			if(parentContainer.transform.position.y < yPos + 0.05f)
 			{
