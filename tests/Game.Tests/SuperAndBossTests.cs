@@ -40,6 +40,13 @@ namespace Game.Tests {
 				RobotAnimation look = demon ? go.AddComponent<DemonAnimation>() : go.AddComponent<RobotAnimation>();
 				if (demon) ((DemonAnimation)look).MeteorPrefab = Meteor();
 				look.MissileCount = 0;
+				// A robot's missile zone fires from a pool of six missiles.
+				if (type == Zone.RobotMissileZone) {
+					look.MissileCount = 6;
+					look.MissilePrefab = Host.Prefab(new GameObject("missile"));
+					look.MissilePrefab.AddComponent<MeshRenderer>();
+					look.MissilePrefab.AddComponent<RobotMissile>();
+				}
 				look.SwordWallBreakSound = new AudioClip { name = "wallbreak" };
 				player = Racer("1axel", new Vector3(.7f, 0f, playerZ));
 				foreach (float at in zones) {
@@ -58,10 +65,14 @@ namespace Game.Tests {
 		}
 
 		// Runs the frames; gives the largest angle, over every frame a meteor flew through the air,
-		// between where its container faces and where it moved, and how many meteors flew.
+		// between where its container faces and where it moved, and how many meteors flew. A frame
+		// counts once the next one moves the meteor on: the frame it lands in ends with a snap onto
+		// its landing spot (on a racer's head where its ground ray struck one), then it rests and is
+		// parked below the level.
 		static float FlightFacing(float seconds, out int flown) {
 			DemonMeteor[] meteors = UnityEngine.Object.FindObjectsOfType<DemonMeteor>();
 			bool[] flew = new bool[meteors.Length];
+			float[] pending = Array.ConvertAll(meteors, m => -1f);
 			float worst = 0f;
 			for (float t = 0f; t < seconds; t += Host.FrameTime) {
 				Vector3[] before = Array.ConvertAll(meteors, m => m.transform.parent.position);
@@ -69,9 +80,12 @@ namespace Game.Tests {
 				for (int i = 0; i < meteors.Length; i++) {
 					Transform container = meteors[i].transform.parent;
 					Vector3 moved = container.position - before[i];
-					if (before[i].y > 2f || container.position.y < .1f || moved.magnitude < .01f) continue;
-					flew[i] = true;
-					worst = Mathf.Max(worst, Vector3.Angle(container.forward, moved));
+					bool moving = moved.magnitude >= .01f && container.position.y > -5f;
+					if (moving && pending[i] >= 0f) {
+						flew[i] = true;
+						worst = Mathf.Max(worst, pending[i]);
+					}
+					pending[i] = moving && before[i].y <= 2f && container.position.y >= .1f ? Vector3.Angle(container.forward, moved) : -1f;
 				}
 			}
 			flown = Array.FindAll(flew, f => f).Length;
@@ -295,6 +309,82 @@ namespace Game.Tests {
 			string player = Array.Find(UnityEngine.Object.FindObjectsOfType<CharacterBaseMovement>(), r => r.name.EndsWith("-Player")).name;
 			MailBox.Instance.InvokeAnnounceSuperActive(player);
 			MailBox.Instance.InvokeAnnounceSuperInactive(player);
+			Assert.Empty(Host.Errors);
+		}
+
+		[Fact]
+		public void ColtonsMissileFliesAtItsSpeedAtSixtyFramesASecond() {
+			Host.Reset();
+			ColtonSingleMissile missile = null;
+			Host.Build(() => {
+				missile = new GameObject("missile").AddComponent<ColtonSingleMissile>();
+				missile.DestroyExplosionParticles = new OneShotObjects[0];
+				missile.TargetTransform = new GameObject("rival").transform;
+				missile.TargetTransform.position = Vector3.forward * 30f;
+			});
+			Host.RunFrame(1f / 60f);
+			// Switched on at the end of its placement tween, as ColtonSuper's tween does.
+			missile.SendMessage("EnableMissile");
+			Host.Run(1f, 1f / 60f);
+			// LerpTowardsTargetSpeed 20 a second, give or take a step of 1/30 s.
+			Assert.InRange(missile.transform.position.z, 19f, 20.01f);
+			Assert.Empty(Host.Errors);
+		}
+
+		[Fact]
+		public void RobotLaunchesEveryMissileOfAnOddOrder() {
+			Host.Reset();
+			// Past its missile zone the robot runs 4 ahead of the player and launches the zone's order.
+			Boss(40f, 50f, Zone.RobotMissileZone, 45f);
+			GameObject.Find("RobotMissileZone").AddComponent<MissileOrder>().missileTypes =
+				new[] { new MissileType(), new MissileType(), new MissileType(), new MissileType(), new MissileType() };
+			Host.Run(5f);
+			// The pool waits at the origin; a launched missile falls ahead of the player.
+			RobotMissile[] missiles = UnityEngine.Object.FindObjectsOfType<RobotMissile>();
+			Assert.Equal(5, Array.FindAll(missiles, m => m.transform.position.z > 50f).Length);
+			Assert.Empty(Host.Errors);
+		}
+
+		[Theory]
+		[InlineData(Zone.DemonSwordZone)]
+		[InlineData(Zone.RobotWallZone)]
+		public void BossPlaysItsSwordSoundOncePerSlice(Zone type) {
+			Host.Reset();
+			RobotBaseMovement boss = Boss(0f, 100f, type, 10f);
+			boss.GetComponent<RobotAnimation>().SwordAttackSound = new AudioClip { name = "swing" };
+			// The sword comes down while the slice clip is between its two anchors.
+			Assert.Equal(1, AchievementAndLanguageTests.Logged("[audio] swing", () => Host.Run(6f)));
+			Assert.Equal(RobotAction.Ready, boss.CurrentAction);
+			Assert.Empty(Host.Errors);
+		}
+
+		[Fact]
+		public void PyrhonsMeteorLandsOnRaisedGroundAndSmashesTheRivalThere() {
+			Host.Reset();
+			CharacterBaseMovement rival = null;
+			Transform super = null;
+			DemonMeteor meteor = null;
+			PathTests.Race(() => {
+				GameObject ground = new GameObject("ground");
+				ground.transform.position = Vector3.up * 1.9f;
+				ground.AddComponent<BoxCollider>().size = new Vector3(2f, .2f, 4f);
+				// Where a super sits over its racer on that ground; the racer is left out, as the
+				// meteor's ground ray may strike its body.
+				super = new GameObject("super").transform;
+				super.position = Vector3.up * 2.36f;
+				rival = Racer("2axel", new Vector3(.35f, 2f, .5f));
+				meteor = new GameObject("meteor").AddComponent<DemonMeteor>();
+			});
+			Host.Run(.2f);
+			meteor.LaunchMeteorFromPyrhon(super, null);
+			// The lowest the meteor comes before it is parked at y -10 after its blast.
+			float lowest = float.MaxValue;
+			for (int i = 0; i < 30; i++) {
+				Host.RunFrame();
+				if (meteor.transform.position.y > -5f) lowest = Mathf.Min(lowest, meteor.transform.position.y);
+			}
+			Assert.InRange(lowest, 2f, 2.1f);
+			Assert.Equal(CharacterAction.Dead, rival.CurrentAction);
 			Assert.Empty(Host.Errors);
 		}
 	}
