@@ -171,6 +171,7 @@ public class SkinnedMeshCreator : MonoBehaviour
             if (stats.ChildMeshes[i] == null || stats.ChildTransforms[i]==null)
             {
                 Debug.LogError(stats.ChildTransforms[i], stats.ChildTransforms[i]);
+                continue;
             }
 
             vertices.AddRange(stats.ChildMeshes[i].vertices);

@@ -34,15 +34,18 @@ namespace Game.Tests {
 		public void StaticPieceIsLeftOutOfTheSkinnedMeshItsNeighboursMergeInto() {
 			Host.Reset();
 			Material shared = new Material((Shader)null);
-			Transform[] pieces = new Transform[3];
+			Transform[] pieces = new Transform[4];
 			Host.Build(() => {
 				new GameObject("creator").AddComponent<SkinnedMeshCreator>();
-				for (int i = 0; i < 3; i++) {
+				for (int i = 0; i < 4; i++) {
 					GameObject go = new GameObject("piece" + i);
 					go.transform.position = Vector3.right * i;
 					go.isStatic = i == 1;
 					go.AddComponent<MeshRenderer>().sharedMaterial = shared;
-					go.AddComponent<MeshFilter>().sharedMesh = new Mesh { vertices = new[] { Vector3.zero, Vector3.up, Vector3.right }, triangles = new[] { 0, 1, 2 } };
+					MeshFilter filter = go.AddComponent<MeshFilter>();
+					// The last piece's filter has no mesh: it is logged and adds no vertices.
+					if (i < 3)
+						filter.sharedMesh = new Mesh { vertices = new[] { Vector3.zero, Vector3.up, Vector3.right }, triangles = new[] { 0, 1, 2 } };
 					pieces[i] = go.transform;
 				}
 			});
@@ -51,12 +54,12 @@ namespace Game.Tests {
 				SkinnedMeshCreator.Instance.AddNewGlobalMesh(piece.GetComponent<MeshFilter>());
 			Host.Run(3f);
 			SkinnedMeshRenderer skin = SkinnedMeshCreator.Instance.GlobalMaterialSkinLibrary[0].SkinnedRenderer;
-			Assert.Equal(new[] { pieces[0], pieces[2] }, skin.bones);
+			Assert.Equal(new[] { pieces[0], pieces[2], pieces[3] }, skin.bones);
 			Assert.Equal(6, skin.sharedMesh.vertices.Length);
 			Assert.Null(pieces[2].GetComponent<MeshRenderer>());
 			Assert.NotNull(pieces[1].GetComponent<MeshRenderer>());
 			Assert.NotNull(pieces[1].GetComponent<MeshFilter>());
-			Assert.Equal(new[] { "Is Static: Don't make a skinned mesh." }, Host.Errors);
+			Assert.Equal(new[] { "Is Static: Don't make a skinned mesh.", "piece3 (UnityEngine.Transform)" }, Host.Errors);
 		}
 
 		[Fact]
