@@ -86,6 +86,8 @@ public class RunMethodMaster : MonoBehaviour
         if (CameraControls.CurrentVersion == null)
             return;
         _quaternion = CameraControls.CurrentVersion.transform.rotation;
+        // Billboards destroyed without RemoveTransform are dropped, as in AnnounceNewTransform.
+        _onScreenTransforms.RemoveAll(e => e == null);
         for (int i = 0; i < _onScreenTransforms.Count; i++)
         {
             _onScreenTransforms[i].rotation = _quaternion;
