@@ -128,8 +128,8 @@ public class TechLazer : MonoBehaviour {
 
 				foreach(OneShotObjects shot in LazerHitLoopShot) {
 					shot.OneShotObject.transform.position = destination;
-					laser_hitbox.transform.position = destination;
 				}
+				laser_hitbox.transform.position = destination;
 
 				_lineRenderer.SetPosition(1, destination);
 			}
@@ -152,8 +152,8 @@ public class TechLazer : MonoBehaviour {
 					// Each hit object needs an iTween component here.
 					shot.OneShotObject.GetComponent<iTween>().isRunning = false;
 					shot.OneShotObject.active = false;
-					laser_hitbox.active = false;
 				}
+				laser_hitbox.active = false;
 
 				// Clears the busy flag so the next trigger can fire again.
 				inMotion = false;
