@@ -60,7 +60,7 @@ public class ComplexShadowPlane : MonoBehaviour
 						_rayPointHits[m] = new RaycastHit[CastToPoints [m].HeightValues.Length];
 				}
 				_rowLength = CastToPoints.Length;
-				_columnHeight = CastToPoints[0].HeightValues.Length;
+				_columnHeight = CastToPoints.Length == 0 ? 0 : CastToPoints[0].HeightValues.Length;
 				_meshFilter = GetComponent<MeshFilter>();
 				if (_meshFilter == null)
 					_meshFilter = gameObject.AddComponent<MeshFilter>() as MeshFilter;
