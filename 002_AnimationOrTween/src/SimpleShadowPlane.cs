@@ -108,4 +108,9 @@ public class SimpleShadowPlane : MonoBehaviour
 			_transform.localScale = Vector3.zero;
 		}
 	}
+
+	void OnDestroy()
+	{
+		Destroy(_mesh);
+	}
 }
