@@ -66,6 +66,10 @@ public class OptimisedMeshTrail : MonoBehaviour {
 		_trailRenderer.sharedMaterial = ChooseMaterial;
 		_trailRenderer.enabled = true;
 	}
+
+	void OnDestroy() {
+		Destroy(_trailObject);
+	}
 	
 	// Update is called once per frame
 	void Update () {
