@@ -135,8 +135,8 @@ public class OptimisedMeshTrail : MonoBehaviour {
 		_vertices = new Vector3[_pointCnt * 2];
 		_uvs = new Vector2[_pointCnt * 2];
 		_triangles = new int[(_pointCnt - 1) * 6];
-		// Scales U so it runs from 0 at the head to 1 at the oldest point.
-		_uvMultiplier = 1f/(_points[_pointCnt - 1].TimeAlive - _points[0].TimeAlive);
+		// Scales U so it runs from 0 at the head to 1 at the oldest point; 0 while both share a creation time.
+		_uvMultiplier = _points[_pointCnt - 1].TimeAlive == _points[0].TimeAlive ? 0f : 1f/(_points[_pointCnt - 1].TimeAlive - _points[0].TimeAlive);
 
 		for (int i = 0;i < _pointCnt; i++) {
 			_point = _points [i];
