@@ -11,6 +11,7 @@ public class PlatformFallTrigger : TriggerBehaviour
 		if( isTriggered)
 			return;
 	
+		isTriggered = true;
 		DoAnimationIn();
 	}
 
