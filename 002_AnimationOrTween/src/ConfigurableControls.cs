@@ -210,8 +210,8 @@ public class ConfigurableControls : MonoBehaviour
 
     private void Start()
     {
-        // Disabling at the end of Start means OnEnable has already subscribed to input once. The
-        // early return in OnDisable keeps those handlers subscribed.
+        // Disabling at the end of Start means OnEnable has already subscribed to input once, and
+        // OnDisable takes those handlers off again until configuration enables this.
         MailBox.Instance.ResetCoordinatesCalled += ObtainPositionFromHardDrive;
         MailBox.Instance.EnteredConfiguration += EnableMe;
         MailBox.Instance.ExitedConfiguration += DisableAndSavePreferences;
@@ -221,11 +221,6 @@ public class ConfigurableControls : MonoBehaviour
 
     private void OnDisable()
     {
-        // Skips unsubscribing while the component still reports enabled, so only a real disable
-        // detaches the input handlers.
-        if (enabled) {
-            return;
-        }
         InputEvents.Instance.FingerRelease -= GotReleased;
         InputEvents.Instance.FingerHold -= ConfigureControl;
     }

@@ -30,8 +30,8 @@ public class Gesture {
 	public GameObject pickObject;
 }
 
-// The EasyTouch events are static: a script destroyed without unsubscribing (Monster never does)
-// is dropped before the next event instead of being called.
+// The EasyTouch events are static: a script destroyed without unsubscribing is dropped before
+// the next event instead of being called.
 internal static class Subscribers {
 	internal static T Live<T>(T handlers) where T : Delegate {
 		if (handlers == null) return null;
