@@ -136,7 +136,8 @@ public class OptimisedMeshTrail : MonoBehaviour {
 		_uvs = new Vector2[_pointCnt * 2];
 		_triangles = new int[(_pointCnt - 1) * 6];
 		// Scales U so it runs from 0 at the head to 1 at the oldest point; 0 while both share a creation time.
-		_uvMultiplier = _points[_pointCnt - 1].TimeAlive == _points[0].TimeAlive ? 0f : 1f/(_points[_pointCnt - 1].TimeAlive - _points[0].TimeAlive);
+		float span = _points[_pointCnt - 1].TimeAlive - _points[0].TimeAlive;
+		_uvMultiplier = span == 0f ? 0f : 1f/span;
 
 		for (int i = 0;i < _pointCnt; i++) {
 			_point = _points [i];
