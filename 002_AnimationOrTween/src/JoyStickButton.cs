@@ -69,9 +69,6 @@ public class JoyStickButton : MonoBehaviour
             return;
         }
 
-        // Signal That Joy Button was Held
-        MailBox.Instance.InvokeJoyButtonHeld(InputAxisPosition);
-
         // Get The Screen Position
         Vector2 screenToPoint;
 
@@ -114,6 +111,9 @@ public class JoyStickButton : MonoBehaviour
         // Assign to Input Axis Position
         InputAxisPosition.x = (_relativeLocation.x == 0) ? 0.0f : 1.0f/(BoundaryScale.x/_relativeLocation.x);
         InputAxisPosition.y = (_relativeLocation.y == 0) ? 0.0f : 1.0f/(BoundaryScale.y/_relativeLocation.y);
+
+        // Signal That Joy Button was Held
+        MailBox.Instance.InvokeJoyButtonHeld(InputAxisPosition);
     }
 
     private void JoyStickRelease(int objectA, Collider whohit, Vector2 objectC)

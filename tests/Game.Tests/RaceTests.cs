@@ -158,7 +158,8 @@ namespace Game.Tests {
 		}
 
 		// The trick stick under the GUI camera, 200 pixels to the unit, at (780, 320) and 40 pixels
-		// (BoundaryScale) to its edge: a gesture to its right edge, then a one-frame tap at its centre.
+		// (BoundaryScale) to its edge: a gesture to its right edge, one to its top edge, then a
+		// one-frame tap at its centre.
 		[Fact]
 		public void TapOnTheTrickStickSendsTheAxisOfItsOwnPress() {
 			Host.Reset();
@@ -171,15 +172,24 @@ namespace Game.Tests {
 				stick.AddComponent<JoyStickButton>().ActiveCamera = camera;
 			});
 			List<Vector2> released = new List<Vector2>();
+			List<Vector2> held = new List<Vector2>();
 			MailBox.Instance.JoyButtonReleased += released.Add;
+			MailBox.Instance.JoyButtonHeld += held.Add;
 			Host.RunFrame();
 			Host.SetTouch(0, new Vector2(820f, 320f), TouchPhase.Began);
 			Host.Run(.1f);
 			Host.SetTouch(0, new Vector2(820f, 320f), TouchPhase.Ended);
 			Host.RunFrame();
+			held.Clear();
+			Host.SetTouch(0, new Vector2(780f, 360f), TouchPhase.Began);
+			Host.Run(.1f);
+			Host.SetTouch(0, new Vector2(780f, 360f), TouchPhase.Ended);
+			Host.RunFrame();
+			Assert.NotEmpty(held);
+			Assert.All(held, axis => Assert.Equal(Vector2.up, axis));
 			ExampleTests.Tap(0, new Vector2(780f, 320f));
 			Host.RunFrame();
-			Assert.Equal(new[] { Vector2.right, Vector2.zero }, released);
+			Assert.Equal(new[] { Vector2.right, Vector2.up, Vector2.zero }, released);
 			Assert.Empty(Host.Errors);
 		}
 
