@@ -92,9 +92,6 @@ public class JoyStickController : MonoBehaviour
             return;
         }
 
-        // pass joysick position
-        MailBox.Instance.InvokeJoyStickHorizontal(new Vector2(InputAxisPosition, 0.0f));
-
         // Get My Screen Position
         _screenPosition = atscreen;
 
@@ -112,6 +109,9 @@ public class JoyStickController : MonoBehaviour
 
         // Set New Input Axis
         InputAxisPosition = (_relativeLocation == 0) ? 0.0f : 1.0f/(BoundaryScale/_relativeLocation);
+
+        // pass joysick position
+        MailBox.Instance.InvokeJoyStickHorizontal(new Vector2(InputAxisPosition, 0.0f));
     }
 
     // Release Joy Stick

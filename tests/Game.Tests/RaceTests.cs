@@ -193,6 +193,30 @@ namespace Game.Tests {
 			Assert.Empty(Host.Errors);
 		}
 
+		// The movement stick 300 pixels left of the GUI camera's centre: each held frame sends the
+		// tilt of that frame's touch, the first too.
+		[Fact]
+		public void HeldMovementStickSendsTheTiltOfItsTouch() {
+			Host.Reset();
+			Host.SetScreen(960, 640, 326f);
+			Host.Build(() => {
+				Camera camera = Prefabs.GuiCamera("GuiCamera", Prefabs.GuiCameraPosition, 1.6f);
+				GameObject stick = new GameObject("MoveStick");
+				stick.transform.parent = new GameObject("MoveStickBase").transform;
+				stick.transform.parent.position = Prefabs.GuiCameraPosition + new Vector3(-1.5f, 0f, 10f);
+				stick.AddComponent<BoxCollider>().size = new Vector3(.5f, .5f, .1f);
+				stick.AddComponent<JoyStickController>().ActiveCamera = camera;
+			});
+			List<Vector2> axes = new List<Vector2>();
+			MailBox.Instance.JoyStickHorizontal += axes.Add;
+			Host.RunFrame();
+			Host.SetTouch(0, new Vector2(220f, 320f), TouchPhase.Began);
+			Host.Run(.1f);
+			Assert.NotEmpty(axes);
+			Assert.All(axes, axis => Assert.Equal(Vector2.right, axis));
+			Assert.Empty(Host.Errors);
+		}
+
 		[Fact]
 		public void PositionTagLightsForThePlayersPlace() {
 			Host.Reset();
