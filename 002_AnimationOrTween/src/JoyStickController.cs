@@ -135,7 +135,7 @@ public class JoyStickController : MonoBehaviour
         // pass joystick position
         MailBox.Instance.InvokeJoyStickReleased(new Vector2(InputAxisPosition, 0));
 
-        // the stick is back at the center, so the next hold starts untilted
+        // the stick is back at the center, so a later tap, released with no hold, sends no tilt
         InputAxisPosition = 0.0f;
     }
 }
