@@ -109,9 +109,9 @@ public class CharacterSpawners : MonoBehaviour
 		
 		// Indices 0 to 3 take the original materials; higher indices take the new ones.
 		if (playerCharacter < 4)
-			CreatePlayerObjects(CharacterInformation.Instance.Characters[playerCharacter], newPlayerController.transform, (LayerMask)LayerMask.NameToLayer("Water"), true, true);
+			CreatePlayerObjects(CharacterInformation.Instance.Characters[playerCharacter], newPlayerController.transform, LayerMask.NameToLayer("Water"), true, true);
 		else
-			CreatePlayerObjects(CharacterInformation.Instance.Characters[playerCharacter], newPlayerController.transform, (LayerMask)LayerMask.NameToLayer("Water"), true, false);
+			CreatePlayerObjects(CharacterInformation.Instance.Characters[playerCharacter], newPlayerController.transform, LayerMask.NameToLayer("Water"), true, false);
 
 		newPlayerController.name = CharacterInformation.Instance.Characters[playerCharacter].Name + "-Player";
 		MailBox.Instance.InvokeAssignPlayer(newPlayerController);

@@ -63,10 +63,10 @@ public class ComplexShadowPlane : MonoBehaviour
 				_columnHeight = CastToPoints.Length == 0 ? 0 : CastToPoints[0].HeightValues.Length;
 				_meshFilter = GetComponent<MeshFilter>();
 				if (_meshFilter == null)
-					_meshFilter = gameObject.AddComponent<MeshFilter>() as MeshFilter;
+					_meshFilter = gameObject.AddComponent<MeshFilter>();
 				_meshRenderer = GetComponent<MeshRenderer>();
 				if (_meshRenderer == null)
-						_meshRenderer = gameObject.AddComponent<MeshRenderer>() as MeshRenderer;
+						_meshRenderer = gameObject.AddComponent<MeshRenderer>();
 				_mesh = new Mesh (){ name = "Shadow Mesh" };
 				if (_rowLength < 2 || _columnHeight < 2)
 						return;
