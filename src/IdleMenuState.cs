@@ -67,7 +67,7 @@ public class IdleMenuState : MonoBehaviour
 	
 	/// <summary>
 	/// This is used to fix a bug when you switch resolutions using
-	/// the Observe tab in Unity at Playtime.
+	/// the Game tab in Unity at Playtime.
 	/// </summary>
 	[HideInInspector]
 	public float FieldDifference;
