@@ -26,26 +26,26 @@ public class AxleSuper : BasicSuper {
 
     private void DoSuper()
     {
-        foreach (var characterValuese in CharacterInformation.Instance.CharacterStatistics)
+        foreach (var characterValues in CharacterInformation.Instance.CharacterStatistics)
         {
 
             // The user is never hit, but its own camera shakes if it is the local player.
-            if (characterValuese.CharacterCollider == ImmunityToCharacter)
+            if (characterValues.CharacterCollider == ImmunityToCharacter)
             {
-                if(PlayerControls.PlayerName != characterValuese.CharacterName) continue;
+                if(PlayerControls.PlayerName != characterValues.CharacterName) continue;
                 CameraControls.RunEarthQuakeForLength(DebuffLastsForTime);
                 continue;
             }
 
             // Squared distances avoid a square root; with range 3 the test is sqrMagnitude < 9.
-            if ((characterValuese.CharacterTransform.position - _transform.position).sqrMagnitude < EarthQuakeRange * EarthQuakeRange)
+            if ((characterValues.CharacterTransform.position - _transform.position).sqrMagnitude < EarthQuakeRange * EarthQuakeRange)
             {
-                MailBox.Instance.InvokeCharacterBuffedOrDebuffed(characterValuese.CharacterName, -SlowsCharactersForAmmount, DebuffLastsForTime);
+                MailBox.Instance.InvokeCharacterBuffedOrDebuffed(characterValues.CharacterName, -SlowsCharactersForAmmount, DebuffLastsForTime);
 
-                MailBox.Instance.InvokePlayerSmashed(ImmunityToCharacter, characterValuese.CharacterCollider);
-                Debug.Log(ImmunityToCharacter.ToString() + " axle super " + characterValuese.CharacterCollider.ToString());
+                MailBox.Instance.InvokePlayerSmashed(ImmunityToCharacter, characterValues.CharacterCollider);
+                Debug.Log(ImmunityToCharacter.ToString() + " axle super " + characterValues.CharacterCollider.ToString());
                 // Only the local player's camera shakes for a hit rival.
-                if (PlayerControls.PlayerName != characterValuese.CharacterName) continue;
+                if (PlayerControls.PlayerName != characterValues.CharacterName) continue;
                 CameraControls.RunEarthQuakeForLength(DebuffLastsForTime);
             }
         }

@@ -49,12 +49,12 @@ public class ColtonSuper : BasicSuper
     {
         // Builds the missiles only once, however often this is called.
         if(_activeMissiles.Count > 0)return;
-        foreach (var characterValuese in CharacterInformation.Instance.CharacterStatistics.Where(charactersCollider => charactersCollider.CharacterCollider != ImmunityToCharacter))
+        foreach (var characterValues in CharacterInformation.Instance.CharacterStatistics.Where(values => values.CharacterCollider != ImmunityToCharacter))
         {
             // Kept at the same index as its missile, so SpawnMissileLate can pair them.
-            _playerPositions.Add(characterValuese.CharacterTransform);
+            _playerPositions.Add(characterValues.CharacterTransform);
             _activeMissiles.Add(new ColtonMissile(
-                BaseClasses.CreateObjectInherited(DisabledMissile, _transform), characterValuese.CharacterTransform));
+                BaseClasses.CreateObjectInherited(DisabledMissile, _transform), characterValues.CharacterTransform));
         }
     }
 	

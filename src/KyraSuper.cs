@@ -32,24 +32,24 @@ public class KyraSuper : BasicSuper
 
     private void DoSuper()
     {
-        foreach (var characterValuese in CharacterInformation.Instance.CharacterStatistics)
+        foreach (var characterValues in CharacterInformation.Instance.CharacterStatistics)
         {
 
             // The user is never hit, but its own camera shakes if it is the local player.
-            if (characterValuese.CharacterCollider == ImmunityToCharacter)
+            if (characterValues.CharacterCollider == ImmunityToCharacter)
             {
-                if(PlayerControls.PlayerName != characterValuese.CharacterName) continue;
+                if(PlayerControls.PlayerName != characterValues.CharacterName) continue;
                 CameraControls.RunEarthQuakeForLength(DebuffLastsForTime);
                 continue;
             }
 
             // Squared distance test; with range 1.8 the limit is 3.24.
-            if ((characterValuese.CharacterTransform.position - _transform.position).sqrMagnitude < StrikeRange * StrikeRange)
+            if ((characterValues.CharacterTransform.position - _transform.position).sqrMagnitude < StrikeRange * StrikeRange)
             {
 
-                MailBox.Instance.InvokePlayerSmashed(ImmunityToCharacter, characterValuese.CharacterCollider);
+                MailBox.Instance.InvokePlayerSmashed(ImmunityToCharacter, characterValues.CharacterCollider);
                 // Only the local player's camera shakes for a hit rival.
-                if (PlayerControls.PlayerName != characterValuese.CharacterName) continue;
+                if (PlayerControls.PlayerName != characterValues.CharacterName) continue;
                 CameraControls.RunEarthQuakeForLength(DebuffLastsForTime);
             }
         }

@@ -57,10 +57,10 @@ public class RunPathAnimations : MonoBehaviour
         _enabled = false;
 
         foreach (
-                var pathStatese in
+                var pathStates in
                     RunSequentialPaths.Where(path => path.EmittingMesh != null))
         {
-            pathStatese.EmittingMesh.Emit = false;
+            pathStates.EmittingMesh.Emit = false;
         }
 
         foreach (

@@ -25,23 +25,23 @@ public class ShingenSuper : BasicSuper {
 
     private void DoSuper()
     {
-        foreach (var characterValuese in CharacterInformation.Instance.CharacterStatistics)
+        foreach (var characterValues in CharacterInformation.Instance.CharacterStatistics)
         {
 
             // The user is never hit, but its own camera shakes if it is the local player.
-            if (characterValuese.CharacterCollider == ImmunityToCharacter)
+            if (characterValues.CharacterCollider == ImmunityToCharacter)
             {
-                if(PlayerControls.PlayerName != characterValuese.CharacterName) continue;
+                if(PlayerControls.PlayerName != characterValues.CharacterName) continue;
                 CameraControls.RunEarthQuakeForLength(DebuffLastsForTime);
                 continue;
             }
 
-            if (Vector3.Distance(_transform.position, characterValuese.CharacterTransform.position) < EarthQuakeRange)
+            if (Vector3.Distance(_transform.position, characterValues.CharacterTransform.position) < EarthQuakeRange)
             {
 
-                MailBox.Instance.InvokePlayerSmashed(ImmunityToCharacter, characterValuese.CharacterCollider);
+                MailBox.Instance.InvokePlayerSmashed(ImmunityToCharacter, characterValues.CharacterCollider);
                 // Only the local player's camera shakes for a hit rival.
-                if (PlayerControls.PlayerName != characterValuese.CharacterName) continue;
+                if (PlayerControls.PlayerName != characterValues.CharacterName) continue;
                 CameraControls.RunEarthQuakeForLength(DebuffLastsForTime);
             }
         }

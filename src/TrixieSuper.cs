@@ -39,7 +39,7 @@ public class TrixieSuper : BasicSuper {
         }
         foreach (var characterValue in
             CharacterInformation.Instance.CharacterStatistics.Where(
-                charactersCollider => charactersCollider.CharacterCollider != ImmunityToCharacter)) {
+                values => values.CharacterCollider != ImmunityToCharacter)) {
             // _targets and Clocks grow together, so index i pairs a character name with its clock
             // in EnableTheClocks.
             _targets.Add(characterValue.CharacterName);
