@@ -95,7 +95,7 @@ public class ObtainEndGameStats : MonoBehaviour {
     /// <summary>
     /// Only the orb, coin and mark goals are displayed. The other arguments are logged or unused.
     /// </summary>
-    private void SetGoalStats(int maxorbs, int maxcoins, int maxmarks, int maxscore, int time, int hasking, int hasKing, int bombs)
+    private void SetGoalStats(int maxorbs, int maxcoins, int maxmarks, int maxscore, int time, int position, int hasKing, int bombs)
     {
 		GoalOrbs.VisualNumber = maxorbs;
 		GoalCoins.VisualNumber = maxcoins;

@@ -27,13 +27,13 @@ public class OrbsScaleMaster : MonoBehaviour
 		//3. set to increment to level & distance
 		_evenScaleScript = this.gameObject.AddComponent<SimpleScaleLoop>();
 		_oddScaleScript = this.gameObject.AddComponent<SimpleScaleLoop>();
-		bool capable = false;
+		bool isEven = false;
 		for (int i=0;i<PickUpOrbs.Count;i++)
 		{
 			// Flips every iteration, so index 0, 2, 4… go to the even script and 1, 3, 5… to the
 			// odd one.
-			capable = !capable;
-			if (capable)
+			isEven = !isEven;
+			if (isEven)
 			{
 				_evenScaleScript.ApplyScaleTo.Add( PickUpOrbs[i]);
 			}

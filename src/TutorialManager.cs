@@ -223,11 +223,11 @@ public class TutorialManager : MonoBehaviour
         StartCoroutine(DelayForSeconds(InitialAllowContinueAfterSeconds));
     }
 
-    void AssignTutorialScreen(int player)
+    void AssignTutorialScreen(int tutorialStage)
     {
         // A trigger zone entered while a stage is still running is ignored, not queued.
         if (_inTutorial) return;
-        TutorialState = player;
+        TutorialState = tutorialStage;
         BeginTutorialGeneric();
     }
     void AssignPlayerControls(Transform player)
