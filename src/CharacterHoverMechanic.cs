@@ -76,9 +76,9 @@ public class CharacterHoverMechanic : MonoBehaviour
 		if (other.isTrigger || _disable)
 			return;
 
-		// Layer 4 is the layer CharacterSpawners puts every spawned character on, so this contact
-		// is reported as a character hit and does not count as ground.
-		if (other.gameObject.layer == 4)
+		// The Water layer is the layer CharacterSpawners puts every spawned character on, so this
+		// contact is reported as a character hit and does not count as ground.
+		if (other.gameObject.layer == LayerMask.NameToLayer("Water"))
 		{
 			MailBox.Instance.InvokePlayerHitPlayer(_myBox, other);
 			return;

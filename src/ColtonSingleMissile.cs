@@ -95,7 +95,7 @@ public class ColtonSingleMissile : MonoBehaviour
             // any frame rate.
             _transform.position = Vector3.MoveTowards(_transform.position, TargetTransform.position, (Time.time - stepTime) * LerpTowardsTargetSpeed);
             stepTime = Time.time;
-            yield return new WaitForSeconds(0.033333335f);
+            yield return new WaitForSeconds(RunMethodMaster.NormalUpdate);
         }
         // Still enabled only when it reached the target rather than timing out.
         if (enabled)

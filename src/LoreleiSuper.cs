@@ -60,7 +60,7 @@ public class LoreleiSuper : BasicSuper
         while (Time.time < _delay && !_hasTarget)
         {
             // Checks about thirty times a second.
-            yield return new WaitForSeconds(0.033333335f);
+            yield return new WaitForSeconds(RunMethodMaster.NormalUpdate);
             foreach (var values in CharacterInformation.Instance.CharacterStatistics.Where(values => values.CharacterCollider != ImmunityToCharacter)
                 .Where(values => Vector3.Distance(_transform.position, values.CharacterTransform.position) < BladesRange))
             {

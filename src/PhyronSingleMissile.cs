@@ -95,7 +95,7 @@ public class PhyronSingleMissile : MonoBehaviour
             // any frame rate.
             _transform.position = Vector3.MoveTowards(_transform.position, TargetTransform.position, (Time.time - stepTime) * LerpTowardsTargetSpeed);
             stepTime = Time.time;
-            yield return new WaitForSeconds(0.033333335f);
+            yield return new WaitForSeconds(RunMethodMaster.NormalUpdate);
         }
         // Still enabled only when the target was reached.
         if (enabled)

@@ -93,7 +93,7 @@ public class RippleEffect : MonoBehaviour
 	{
 		// One leg lasts TargetIncrementsInMovement * 1/30 s; it is split across groups. With 30
 		// increments and 3 groups, groups start 0.333 s apart.
-		float startAtIncrements  = (TargetIncrementsInMovement*0.033333335f)/ RipplesSortedToGroups;
+		float startAtIncrements  = (TargetIncrementsInMovement*RunMethodMaster.NormalUpdate)/ RipplesSortedToGroups;
 		for (int i = 0; i < RippleGroups.Count; i++)
 		{
 			for (int j = 0; j < RippleGroups[i].Count; j++)
@@ -118,14 +118,14 @@ public class RippleEffect : MonoBehaviour
 			int currentIncrement = 0;
 			while (currentIncrement < TargetIncrementsInMovement)
 			{        
-				yield return new WaitForSeconds(0.033333335f); 
+				yield return new WaitForSeconds(RunMethodMaster.NormalUpdate); 
 				_position += _normalizedTarget;       
 				currentIncrement ++;
 				_transform.position = _position;
 			}
 			while (currentIncrement > 0)
 			{
-				yield return new WaitForSeconds(0.033333335f); 
+				yield return new WaitForSeconds(RunMethodMaster.NormalUpdate); 
 				_position -= _normalizedTarget;
 				currentIncrement--;
 				_transform.position = _position;
