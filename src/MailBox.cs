@@ -28,7 +28,7 @@ public class MailBox : MonoBehaviour {
 					}else{
 						
 						// Reached only when no MailBox exists and no container is found; the new
-						// GameObject is named so the next lookup at line 18 finds it.
+						// GameObject is named so the next lookup finds it.
 						GameObject singleton = new GameObject();
 						singleton.name = "--INSTANTIATED--";
 						
