@@ -32,14 +32,14 @@ public class DelayedLevelChange : MonoBehaviour
     {
         this._champion = charname;
     }
-    void StageChangedLevelAnimate(string charname)
+    void StageChangedLevelAnimate(string stageName)
     {
         if (this._menu == null)
             return;
         // Picking the stage already shown does nothing, so there is no out-and-in animation.
-        if (this._stage == charname)
+        if (this._stage == stageName)
             return;
-        this._stage = charname;
+        this._stage = stageName;
         for (int i = 0; i < this.AnimationStatesToRun.Length; i++)
         {
             this.AnimationStatesToRun[i].AnimateOut(this.AnimationStatesToRun[i].ActiveCamera);

@@ -12,9 +12,9 @@ public class InherintPosition : MonoBehaviour
         _transform = transform;
     }
 
-    private void SetCamera(Camera player)
+    private void SetCamera(Camera gameCamera)
     {
-        _followCamera = player.transform;
+        _followCamera = gameCamera.transform;
     }
 
     private void FixedUpdate()

@@ -223,8 +223,8 @@ public class MailBox : MonoBehaviour {
 		NewCharacterSelected(charName);
 	}
 	
-	public void InvokeNewStageSelected(string charName){
-		NewStageSelected(charName);
+	public void InvokeNewStageSelected(string stageName){
+		NewStageSelected(stageName);
 	}
 	
 	public void InvokeChangeLanguage(int language){
