@@ -243,6 +243,6 @@ public class CameraControls : MonoBehaviour
 	{
 		//kept as a method in case I feel like changing the shaking effect sometime in the future
 		//currently it uses a random value in a small range for each axis
-		return new Vector3(Random.Range(-0.01f, CameraShakeAmmount), Random.Range(-0.01f, CameraShakeAmmount), Random.Range(-0.01f, CameraShakeAmmount));
+		return new Vector3(Random.Range(-CameraShakeAmmount, CameraShakeAmmount), Random.Range(-CameraShakeAmmount, CameraShakeAmmount), Random.Range(-CameraShakeAmmount, CameraShakeAmmount));
 	}
 }

@@ -21,7 +21,7 @@ public class ConfigurableScalingButton : MonoBehaviour {
         // Normalises the speed by screen size. For example, on 1024x768, 1792/1792 = 1 leaves 0.05
         // unchanged. On 1920x1080, 1792/3000 gives about 0.03, so the same physical drag resizes
         // by a similar amount.
-        TransformGrowthSpeed = ((1792F / (((float)(Screen.width + Screen.height))))) * TransformGrowthSpeed;
+        TransformGrowthSpeed = (1792F / (Screen.width + Screen.height)) * TransformGrowthSpeed;
         MailBox.Instance.EnteredConfiguration += EnableMe;
         MailBox.Instance.ExitedConfiguration += DisableMe;
         MailBox.Instance.ButtonPressed += GotPressed;

@@ -10,7 +10,7 @@ public class RunMethodMaster : MonoBehaviour
     /// FixedUpdate rotates the billboards only on every fifth fixed step.
     /// </summary>
     private const int UpdateFrequency = 5;
-    public const float NormalUpdate = 0.0333333358168602f;
+    public const float NormalUpdate = 0.033333335f;
     private static RunMethodMaster _instance;
 
     /// <summary>
