@@ -140,6 +140,11 @@ public class iTween : MonoBehaviour {
 		return value is string ? (T)Enum.Parse(typeof(T), (string)value, true) : (T)value;
 	}
 
+	// Tweens started together take their start values before any of them moves the object.
+	void Start() {
+		if (args != null && delay <= 0f && apply == null) Begin();
+	}
+
 	void Update() {
 		if (args == null) {
 			Destroy(this); // a copy made by Instantiate: its tween stays with the original
@@ -157,7 +162,7 @@ public class iTween : MonoBehaviour {
 	void Advance(float dt) {
 		if (!started) {
 			started = isRunning = true;
-			Begin();
+			if (apply == null) Begin();
 			Callback("onstart", null);
 			if (this == null) return;
 		}
@@ -193,7 +198,7 @@ public class iTween : MonoBehaviour {
 		return v is Vector3 ? (Vector3)v : otherwise;
 	}
 
-	// Captures the start values, once the delay is over, and sets apply.
+	// Captures the start values, in Start or once the delay is over, and sets apply.
 	void Begin() {
 		Transform t = owner.transform;
 		Func<float, float> eased = p => Ease(ease, p);

@@ -29,6 +29,17 @@ namespace Game.Tests {
 			Assert.Equal(new Vector3(0f, 4f, 0f), go.transform.position);
 			Assert.Equal(new Vector3(2f, 2f, 2f), go.transform.localScale);
 			Assert.Equal(Color.red, go.renderer.material.color);
+			// Tweens started together begin from where the object stood: LookTo aims from there, whatever the punch does.
+			go.transform.position = new Vector3(0f, 0f, 5f);
+			new ObjectAnimation {
+				MyMovement = new MovementAnimation { MoveTween = MasterTween.PositionTween.PunchPosition, ToPoint = new Vector3(0f, 1f, -5f), OverTime = 1f },
+				MyScaling = new ScaleAnimation { ScaleTween = MasterTween.ScaleTween.PunchScale, ToPoint = Vector3.one, OverTime = 1f },
+				MyRotation = new RotateAnimation { RotateTween = MasterTween.RotateTween.LookTo, EaseType = iTween.EaseType.linear, ToPoint = new Vector3(5f, 0f, 5f), OverTime = 1f },
+				MyColor = new ColorAnimation(), MyFade = new FadeAnimation()
+			}.RunAnimation(go);
+			Host.Run(1.1f);
+			Assert.True(Vector3.Distance(new Vector3(0f, 0f, 5f), go.transform.position) < .001f);
+			Assert.Equal(90f, go.transform.eulerAngles.y, 2);
 		}
 
 		[Fact]
