@@ -142,7 +142,7 @@ public class iTween : MonoBehaviour {
 
 	// Tweens started together take their start values before any of them moves the object.
 	void Start() {
-		if (args != null && delay <= 0f && apply == null) Begin();
+		if (args != null && delay <= 0f) Begin();
 	}
 
 	void Update() {
